@@ -1,0 +1,9 @@
+namespace PriveRel {
+    /// <summary>
+    /// A credit note number with its amount.
+    /// </summary>
+    public class gutschrift {
+        public string Number;
+        public double value;
+    }
+}

@@ -1,0 +1,67 @@
+using System.Windows.Forms;
+using Jtl.Model;
+using Common.UI.Forms;
+using Common.Helpers;
+using System.Drawing.Printing;
+using HelperNetwork;
+using Common;
+using System.Security.AccessControl;
+using DebitConnectCore;
+using HtmlAgilityPack;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Net.Http.Headers;
+using System.Net.Http;
+
+namespace TELVORIX
+{
+    public partial class MainForm : Form
+    {
+
+        /// <summary>
+        /// Values are implicit, counted from zero in declaration order, so inserting or reordering
+        /// a member shifts every later value and breaks any stored or compared integer.
+        /// </summary>
+        public enum Actions : int
+        {
+            /// <summary>
+            /// Empty holds zero, the default of an unassigned Actions value.
+            /// </summary>
+            Empty,
+            Firma,
+            RechnungDruck,
+            ZahlungsErinnerungMain,
+            InkassoMain,
+            MahnungMain,
+            ZahlungsErinnerungVor,
+            ZahlungsErinnerungBear,
+            ZahlungsErinnerungEr,
+            MahnungVor,
+            MahnungBear,
+            MahnungErl,
+            InkassoVor,
+            InkassoBear,
+            InkassoErl,
+            Papierkorb,
+            BoniList,
+            Uneinbringlich
+        }
+
+        /// <summary>
+        /// Numbered implicitly from zero; the order must stay as declared for any code that casts
+        /// these values to int.
+        /// </summary>
+        private enum PluginHooks : int
+        {
+            ZeVorschlag,
+            ZeBearbeitung,
+            ZeVersand,
+            MaVorschlag,
+            MaBearbeitung,
+            MaErledigt,
+            InVorschlag,
+            InBearbeitung,
+            InErledigt
+        }
+    }
+}
