@@ -471,7 +471,7 @@ namespace DebitConnectCore
                         DebitConnectCore.ws.newChangeArray newChangeReturn = new ws.newChangeArray();
                         // Login data is looked up per company. A kFirma with no entry throws
                         // KeyNotFoundException, which the catch turns into isError.
-                        vopLoginClass userpass = userClass.vopLoginData[kFirma];
+                        vopLoginClass userpass = userClass.belmefenLoginData[kFirma];
                         if (newchangeinterface.addNewChange(
                                     userpass.user,
                                     userpass.authCode,
@@ -691,7 +691,7 @@ namespace DebitConnectCore
                         case "OK":
                             DebitConnectCore.ws.VOPservice inter = new ws.VOPservice();
                             DebitConnectCore.ws.newChangeArray returntype = new ws.newChangeArray();
-                            vopLoginClass userpass = userClass.vopLoginData[kFirma.ToString()];
+                            vopLoginClass userpass = userClass.belmefenLoginData[kFirma.ToString()];
                             // Only the invoice number, customer number and kRechnung are sent.
                             // Every other field is empty, and the action is always UPDATE with the
                             // fixed art "Rechnung".
@@ -706,6 +706,7 @@ namespace DebitConnectCore
                                         "",
                                         "",
                                         reader[10].ToString(),
+                                        "",
                                         "",
                                         "",
                                         "",
@@ -1628,7 +1629,7 @@ namespace DebitConnectCore
             vorgang.rechnung = new rechnungSync();
             try
             {
-                vopLoginClass user = userClass.vopLoginData[vorgang.kFirma];
+                vopLoginClass user = userClass.belmefenLoginData[vorgang.kFirma];
                 DebitConnectCore.ws.VOPservice newSyncRechnung = new ws.VOPservice();
                 DebitConnectCore.ws.ResponseRechnung syncRechnung = new ws.ResponseRechnung();
                 syncRechnung = newSyncRechnung.SynchRechnung(user.user, user.authCode, vorgang.kRechnung, getRechnungSyncXML(vorgang));
@@ -1733,7 +1734,7 @@ namespace DebitConnectCore
 
             try
             {
-                vopLoginClass user = userClass.vopLoginData[back.kFirma];
+                vopLoginClass user = userClass.belmefenLoginData[back.kFirma];
                 getChangeSperreMahnserviceInkasso(input);
                 getChange(Convert.ToInt32(back.kMandant), Convert.ToInt32(back.kFirma), Convert.ToInt32(back.kRechnung));
                 input = doSynchRechnung(input);
