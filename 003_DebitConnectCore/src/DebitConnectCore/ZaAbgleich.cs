@@ -8,7 +8,7 @@ namespace DebitConnectCore
     public class ZaAbgleich
     {
         private readonly FileInfo _finfo = new FileInfo(Core.WorkingDir + "/plugins/PriveRel.dll");
-        public readonly object AlfPlugin = null;
+        public readonly dynamic AlfPlugin = null;
         public readonly bool PluginLoaded = false;
 
         public ZaAbgleich()

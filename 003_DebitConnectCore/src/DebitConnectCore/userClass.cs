@@ -17,6 +17,10 @@ namespace DebitConnectCore
         public static bool demoLogin;
 
         // The company's settings (dbo.vopfirma).
+        public static string mahnSpeichern = "False";
+        public static string JTLstufeZahlungsziel = "";
+        public static string FristZahlungsziel = "";
+        public static string JTLkeyZahlungsziel = "";
         public static string JTLstufeMahnung = "";
         public static string FristMahnung = "";
         public static string JTLkeyMahnung = "";
@@ -32,16 +36,50 @@ namespace DebitConnectCore
         /// The ERP's block type set on the customer.
         /// </summary>
         public static string Sperre = "0";
+        /// <summary>
+        /// Whether cases in dunning may be handed on to collection from the list.
+        /// </summary>
+        public static bool ueberAllInkasso;
+        /// <summary>
+        /// The lowest credit score at which an order counts as safe.
+        /// </summary>
+        public static int csafe_boniValue;
+
+        /// <summary>
+        /// The user's rights in the ERP.
+        /// </summary>
+        public static JtlRechte JTLUserRechte = new JtlRechte(0, false);
 
         /// <summary>
         /// The collection service's login per company (key: kFirma).
         /// </summary>
         public static Dictionary<string, vopLoginClass> belmefenLoginData = new Dictionary<string, vopLoginClass>();
+
+        /// <summary>
+        /// The mail settings per company (key: kFirma).
+        /// </summary>
+        public static Dictionary<string, vopEmailClass> belmefenEmailData = new Dictionary<string, vopEmailClass>();
     }
 
     public class vopLoginClass
     {
+        /// <summary>
+        /// internID1:internID2, the login the service knows the company by.
+        /// </summary>
         public string user = "";
+        /// <summary>
+        /// MD5 of authcodeplain, as the service takes it.
+        /// </summary>
         public string authCode = "";
+        public string authcodeplain = "";
+        public string internID1 = "";
+        public string internID2 = "";
+        public string internID3 = "";
+        public string NameFirma = "";
+    }
+
+    public class vopEmailClass
+    {
+        public string cBCC = "";
     }
 }

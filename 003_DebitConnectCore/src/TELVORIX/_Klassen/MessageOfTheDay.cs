@@ -20,7 +20,7 @@ namespace TELVORIX._Klassen
 
         private const string LastReadTimeRegKeyName = "Motd.LastReadTime";
 
-        private readonly Uri _fileName = new Uri("https://updates.example/downloads/motd.json");
+        private readonly Uri _fileName = new Uri(Core.getRegKey("motdUrl") != "" ? Core.getRegKey("motdUrl") : "https://updates.example/downloads/motd.json");
 
         public void Show(bool force = false)
         {

@@ -1,0 +1,28 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Windows.Forms;
+using DebitConnectCore;
+
+namespace DebitConnectWorker
+{
+    internal static class Program
+    {
+        public static Core core;
+
+        [STAThread]
+        private static void Main()
+        {
+            // The program reads and writes amounts and dates the German way.
+            CultureInfo.DefaultThreadCurrentCulture = Common.Constants.DefaultCultureInfo;
+            Thread.CurrentThread.CurrentCulture = Common.Constants.DefaultCultureInfo;
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            core = new Core();
+            var settings = new worker();
+            Application.Run(new MainWindow(settings));
+        }
+    }
+}
