@@ -7,7 +7,7 @@ using Microsoft.Win32;
 
 namespace DebitConnectCore
 {
-    public class Core
+    public partial class Core
     {
         private const string RegistryPath = @"Software\DebitConnect";
 

@@ -10,7 +10,7 @@ namespace DebitConnectCore
     /// Logs a user into a mandant and loads the session (userClass): the tenant database, the
     /// user's rights, the companies' service logins and, per company, its settings.
     /// </summary>
-    public class config
+    public partial class config
     {
         private readonly db dbconn = new db();
 

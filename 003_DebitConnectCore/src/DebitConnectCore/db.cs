@@ -10,7 +10,7 @@ namespace DebitConnectCore
     /// <summary>
     /// Access to the ERP's SQL Server and to the program's log table dbo.vopLOG.
     /// </summary>
-    public class db
+    public partial class db
     {
         /// <summary>
         /// The database the connection starts in; the statements switch with "use".

@@ -3,7 +3,7 @@ namespace DebitConnectCore
     /// <summary>
     /// The data behind one row of the main list: the invoice, its customer and the amounts shown.
     /// </summary>
-    public class lvItemData
+    public partial class lvItemData
     {
         public string kRechnung;
         public string kMandant;

@@ -6,7 +6,7 @@ using System.Net.Mime;
 
 namespace DebitConnectCore
 {
-    public class tools
+    public partial class tools
     {
         private readonly db dbconn = new db();
 

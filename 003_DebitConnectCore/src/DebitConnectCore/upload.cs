@@ -6,7 +6,7 @@ namespace DebitConnectCore
     /// <summary>
     /// Writes back into the ERP what happens to a case: dunning levels and customer blocks.
     /// </summary>
-    public class upload
+    public partial class upload
     {
         private readonly db dbconn = new db();
 

@@ -6,7 +6,7 @@ namespace DebitConnectCore
     /// The session: who is logged in, in which mandant and company, with the company's settings.
     /// Filled by config.init and config.initFirma.
     /// </summary>
-    public static class userClass
+    public static partial class userClass
     {
         public static string userID = "0";
         public static string userName = "";
