@@ -207,6 +207,14 @@ create table dbo.vopColumnSort (
     mandID int not null
 );
 
+create table dbo.vopFormularVorlage (
+    kFormularVorlage int identity(1,1) primary key,
+    cName nvarchar(255),
+    cKopf nvarchar(max),
+    cFuss nvarchar(max),
+    nStandard int
+);
+
 create table dbo.vopWVL (
     kWVL int identity(1,1) primary key,
     kMandant int,
@@ -285,7 +293,18 @@ create table dbo.belmefenWorker (
     mindestbetrag decimal(18,2),
     MSkKundengruppe nvarchar(255),
     INkKundengruppe nvarchar(255),
+    nIntervallEmail int,
+    cIntervallEmail nvarchar(255),
     primary key (kMandant, kFirma)
+);
+
+-- the hosts the worker runs on (one runner at a time)
+create table dbo.vopWorker (
+    cHost nvarchar(255) not null primary key,
+    nGestartet int,
+    nLaeuft int,
+    cArt nvarchar(10),
+    dGeaendert datetime
 );
 
 create table dbo.belmefenSelectedPaymentWorker (
@@ -307,6 +326,7 @@ create table dbo.belmefenUploadTask (
     nVersuch int not null default 0,
     nUpload int not null default 0,
     dNextVersuch datetime,
+    dUpload datetime,
     bDaten varbinary(max)
 );
 

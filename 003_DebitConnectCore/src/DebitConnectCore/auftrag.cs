@@ -267,7 +267,7 @@ namespace DebitConnectCore
                 }
 
                 var xml = OrderXml(auftrag, art, optionen);
-                var answer = ((dynamic)new ws.VOPservice()).newOrder(/*PENDING*/login.user, login.authCode,
+                var answer = new ws.VOPservice().newOrder(login.user, login.authCode,
                     Encoding.UTF8.GetBytes(Core.StringBase64Encode(xml)), Convert.ToInt32(kRechnung), auftrag.cAuftragsNr);
                 if (answer.status != "OK")
                 {

@@ -48,9 +48,9 @@ namespace DebitConnectCore
                 userClass.demoLogin = demo == 1;
                 userClass.JTLUserRechte = new JtlRechte(Convert.ToInt32(benutzerRows.Rows[0][0]), Convert.ToInt32(benutzerRows.Rows[0][3]) == 1);
 
-                decimal version;
-                Core.neueJTLWawi = decimal.TryParse(dbconn.getSingleSQLResult("use " + userClass.mandDB + "; select cVersion from dbo.tversion"),
-                    NumberStyles.Number, CultureInfo.InvariantCulture, out version) && version >= 1.0m;
+                int version;
+                Core.neueJTLWawi = int.TryParse(dbconn.getSingleSQLResult("use " + userClass.mandDB + "; select cVersion from dbo.tversion").Split('.')[0],
+                    out version) && version >= 1;
 
                 generatevopLoginData();
                 if (!string.IsNullOrEmpty(firma))

@@ -99,7 +99,7 @@ namespace DebitConnectCore
                 }
                 var row = tasks.Rows[0];
 
-                var answer = ((dynamic)new ws.VOPservice()).uploadDokument(/*PENDING*/row[6] + ":" + row[7], Core.GetMD5Hash(row[8].ToString()),
+                var answer = new ws.VOPservice().uploadDokument(row[6] + ":" + row[7], Core.GetMD5Hash(row[8].ToString()),
                     Convert.ToInt32(row[2]), row[3].ToString(), row[4].ToString(), (byte[])row[5]);
                 if (answer.status != "OK")
                 {

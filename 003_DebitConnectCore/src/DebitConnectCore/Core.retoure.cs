@@ -1,0 +1,7 @@
+namespace DebitConnectCore
+{
+    public partial class Core
+    {
+        public retoure retoure = new retoure();
+    }
+}
