@@ -35,6 +35,7 @@ create table dbo.vopAuftrag (
     fGutschein decimal(28,2),
     fRestWert decimal(28,2),
     fMahnkosten decimal(28,2),
+    Mahnstufe int,
     nVOPStatus int not null default 0,
     oldnVOPStatus int,
     nSperre int not null default 0,
@@ -330,64 +331,70 @@ create table dbo.belmefenUploadTask (
     bDaten varbinary(max)
 );
 
--- the recycle bin of cases and the older copies of the case tables
-create table dbo.belmefenAuftrag (
-    kMandant int not null,
-    kFirma int not null,
-    kRechnung int not null,
-    nBELMEFENStatus int,
-    oldnBELMEFENStatus int,
-    cRechnungsNr nvarchar(50),
-    dErstellt datetime,
-    Mahnstufe int,
-    cKundenNr nvarchar(50),
-    cFirma nvarchar(255),
-    cAnrede nvarchar(50),
-    cTitel nvarchar(50),
-    cVorname nvarchar(255),
-    cName nvarchar(255),
-    cStrasse nvarchar(255),
-    cPLZ nvarchar(24),
-    cOrt nvarchar(255),
-    cLand nvarchar(255),
-    cTel nvarchar(255),
-    cFax nvarchar(255),
-    cEMail nvarchar(255),
-    cMobil nvarchar(255),
-    cEbayName nvarchar(255),
-    nDebitorennr int,
-    cSperre nvarchar(1),
-    cKundedat nvarchar(50),
-    cHaendler nvarchar(255),
-    cGeburtstag nvarchar(50),
-    kKundenGruppe int,
-    fMahnkosten decimal(28,2),
-    fZahlung decimal(28,2),
-    fGutschrift decimal(28,2),
-    fGutschein decimal(28,2),
-    fwert decimal(28,2),
-    fRestWert decimal(28,2),
-    primary key (kMandant, kFirma, kRechnung)
-);
+-- the same case tables under their older names (belmefen*); the recycle bin keeps a case in vopAuftrag
+-- with a trash status (40, 49, 52)
+create view dbo.belmefenAuftrag as
+select
+    kMandant,
+    kFirma,
+    kRechnung,
+    nVOPStatus as nBELMEFENStatus,
+    oldnVOPStatus as oldnBELMEFENStatus,
+    cRechnungsNr,
+    dErstellt,
+    Mahnstufe,
+    cKundenNr,
+    cFirma,
+    cAnrede,
+    cTitel,
+    cVorname,
+    cName,
+    cStrasse,
+    cPLZ,
+    cOrt,
+    cLand,
+    cTel,
+    cFax,
+    cEMail,
+    cMobil,
+    cEbayName,
+    nDebitorennr,
+    cSperre,
+    cKundedat,
+    cHaendler,
+    cGeburtstag,
+    kKundenGruppe,
+    fMahnkosten,
+    fZahlung,
+    fGutschrift,
+    fGutschein,
+    fwert,
+    fRestWert
+from
+    dbo.vopAuftrag;
 
-create table dbo.belmefenAuftragDetail (
-    kMandant int not null,
-    kFirma int not null,
-    kRechnung int not null,
-    kDetail int,
-    cDetail nvarchar(50),
-    dErstellt datetime,
-    fwert decimal(28,2),
-    cRechnungsNr nvarchar(50),
-    cGutschriftNr nvarchar(50)
-);
+create view dbo.belmefenAuftragDetail as
+select
+    kMandant,
+    kFirma,
+    kRechnung,
+    kDetail,
+    cDetail,
+    dErstellt,
+    fwert,
+    cRechnungsNr,
+    cGutschriftNr
+from
+    dbo.vopAuftragDetail;
 
-create table dbo.belmefenNotizen (
-    kMandant int not null,
-    kFirma int not null,
-    kRechnung int not null,
-    cText nvarchar(max)
-);
+create view dbo.belmefenNotizen as
+select
+    kMandant,
+    kFirma,
+    kRechnung,
+    cText
+from
+    dbo.vopNotizen;
 
 create table dbo.belmefenTrash (
     kMandant int not null,
@@ -395,27 +402,31 @@ create table dbo.belmefenTrash (
     kRechnung int not null
 );
 
-create table dbo.belmefenRechnung (
-    kMandant int not null,
-    kFirma int not null,
-    kRechnung int not null,
-    kLaufnr int,
-    nRechJahr int,
-    nRechNr int,
-    dErstellt datetime,
-    fSumme decimal(18,2),
-    cRechtext nvarchar(255),
-    cKommentar nvarchar(max),
-    cRichtung nvarchar(10)
-);
+create view dbo.belmefenRechnung as
+select
+    kMandant,
+    kFirma,
+    kRechnung,
+    kLaufnr,
+    nRechJahr,
+    nRechNr,
+    dErstellt,
+    fSumme,
+    cRechtext,
+    cKommentar,
+    cRichtung
+from
+    dbo.vopRechnung;
 
-create table dbo.belmefenLOG (
-    kMandant int,
-    kBenutzer int,
-    cAction nvarchar(255),
-    kFirma int,
-    kRechnung int,
-    cData nvarchar(max),
-    dErstellt datetime,
-    nLoglevel int
-);
+create view dbo.belmefenLOG as
+select
+    kMandant,
+    kBenutzer,
+    cAction,
+    kFirma,
+    kRechnung,
+    cData,
+    dErstellt,
+    nLoglevel
+from
+    dbo.vopLOG;

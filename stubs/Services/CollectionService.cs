@@ -27,7 +27,7 @@ namespace ServicesStandIn
         public static readonly string[] Methods =
         {
             "handshake", "addNewChange", "SynchRechnung", "newOrder", "uploadDokument", "registerFirma",
-            "version_statistic", "statistik", "getStat", "getVBDaten", "getSchuldner", "getLea", "getFKTO"
+            "version_statistic", "statistik", "getStat", "getVBDaten", "getSchuldner", "getLea", "getFKTO", "nachichtSB"
         };
 
         /// <summary>
@@ -61,6 +61,7 @@ namespace ServicesStandIn
                 case "getSchuldner": return GetSchuldner(r);
                 case "getLea": return GetLea(r);
                 case "getFKTO": return GetFKTO(r);
+                case "nachichtSB": return NachichtSB(r);
             }
             throw new SoapFaultException("Unbekannte Methode " + r.Method);
         }
@@ -614,6 +615,19 @@ namespace ServicesStandIn
             return new SoapRecord().Add("Error", "").Add("evdatum", c.VBDatum).Add("text", text);
         }
 
+        private object NachichtSB(SoapRequest r)
+        {
+            var c = RequireCase(RequireAccount(r), r["wegen"]);
+            if (r["text"].Trim() == "")
+            {
+                return new SoapRecord().Add("status", "Error").Add("statusmsg", "Keine Nachricht");
+            }
+            State.Nachrichten.Add(new Nachricht { User = c.User, KRechnung = c.KRechnung, Text = r["text"], Received = DateTime.Now });
+            c.Updated = DateTime.Now;
+            _server.Save();
+            return new SoapRecord().Add("status", "OK").Add("statusmsg", "Nachricht an " + c.Sachbearbeiter + " übermittelt");
+        }
+
         private object GetLea(SoapRequest r)
         {
             var c = RequireCase(RequireAccount(r), r["wegen"]);
@@ -649,6 +663,14 @@ namespace ServicesStandIn
                     : ch.Art + (ch.KorrekturNr != "" && ch.KorrekturNr != "0" ? " " + ch.KorrekturNr : "") +
                       (ch.DErstellt != "" ? " vom " + ch.DErstellt : "") + (hatBetrag ? " über " + MoneyDe(-betrag) + " EUR" : "");
                 rows.Add(Tuple.Create(ch.Received, row(ch.Received, ch.Art + " " + was, kommentar, "", "0")));
+            }
+            foreach (var n in State.Nachrichten.Where(x => x.User == c.User && x.KRechnung == c.KRechnung))
+            {
+                rows.Add(Tuple.Create(n.Received, row(n.Received, "Nachricht an den Sachbearbeiter", n.Text, "", "0")));
+            }
+            foreach (var n in State.Nachrichten.Where(x => x.User == c.User && x.KRechnung == c.KRechnung))
+            {
+                rows.Add(Tuple.Create(n.Received, row(n.Received, "Nachricht an den Sachbearbeiter", n.Text, "", "0")));
             }
             foreach (var d in State.Documents.Where(x => x.User == c.User && x.KRechnung == c.KRechnung))
             {

@@ -27,6 +27,8 @@ namespace ServicesStandIn
         public List<ServiceInvoice> Invoices = new List<ServiceInvoice>();
         /// <summary>Documents (invoice PDFs) handed over by uploadDokument; the bytes lie in documents/.</summary>
         public List<UploadedDocument> Documents = new List<UploadedDocument>();
+        /// <summary>Messages to a case's worker (nachichtSB).</summary>
+        public List<Nachricht> Nachrichten = new List<Nachricht>();
         /// <summary>Version reports (version_statistic).</summary>
         public List<VersionReport> VersionReports = new List<VersionReport>();
 
@@ -42,6 +44,14 @@ namespace ServicesStandIn
         public int NextAccountNumber = 3;
         public int NextGatewayRequestId = 5001;
         public int NextDocumentId = 1;
+    }
+
+    public class Nachricht
+    {
+        public string User;
+        public string KRechnung;
+        public string Text;
+        public DateTime Received;
     }
 
     public class Account

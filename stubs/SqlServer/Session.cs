@@ -669,7 +669,11 @@ namespace SqlServerStandIn
                 throw new TsqlException(50000, "CREATE INDEX is not supported by the SQL Server stand-in.");
             string sql = Lexer.Render(outTokens);
             if (!_fmtOnly) RunSql(sql, Binds(rw), false);
-            if (t.Count > 2 && t[0].IsWord("create") && t[1].IsWord("view")) RecordViewTypes(t, outTokens);
+            if (t.Count > 2 && t[0].IsWord("create") && t[1].IsWord("view"))
+            {
+                RecordViewTypes(t, outTokens);
+                if (!_fmtOnly) CreateViewTriggers(t, outTokens);
+            }
             Server.Catalog.Reload(_con);
             _events.Add(new ResultEvent { Kind = EventKind.Done });
         }
@@ -695,6 +699,54 @@ namespace SqlServerStandIn
                 if (!string.IsNullOrEmpty(item.Name) && item.Type != null && !item.IsColumn)
                     RunSql("insert into " + table + " (cView, cColumn, cType) values (@v, @c, @t)",
                         new Dictionary<string, object> { { "@v", view }, { "@c", item.Name }, { "@t", item.Type } }, false);
+        }
+
+        /// <summary>
+        /// SQL Server lets a view over one table (plain columns, maybe renamed) be written to; SQLite
+        /// needs INSTEAD OF triggers for that, made here from the view's T-SQL select list.
+        /// </summary>
+        private void CreateViewTriggers(List<Token> t, List<Token> outTokens)
+        {
+            int asIdx = Rewriter.FindTop(t, 2, t.Count, "as");
+            int outAs = Rewriter.FindTop(outTokens, 2, outTokens.Count, "as");
+            if (asIdx < 0 || outAs < 0 || asIdx + 1 >= t.Count || !t[asIdx + 1].IsWord("select")) return;
+            int end = t.Count;
+            while (end > 0 && t[end - 1].Kind == Tk.Semi) end--;
+            int fromIdx = Rewriter.FindTop(t, asIdx + 2, end, "from");
+            if (fromIdx < 0) return;
+            for (int i = fromIdx + 1; i < end; i++)
+                if (!(t[i].IsName || t[i].Kind == Tk.Dot)) return;
+            string baseTable = t[end - 1].Text;
+
+            var view = new List<string>();
+            var basis = new List<string>();
+            int start = asIdx + 2;
+            for (int i = start; i <= fromIdx; i++)
+            {
+                if (i < fromIdx && t[i].Kind != Tk.Comma) continue;
+                var item = t.GetRange(start, i - start);
+                if (item.Count == 1 && item[0].IsName) { view.Add(item[0].Text); basis.Add(item[0].Text); }
+                else if (item.Count == 3 && item[0].IsName && item[1].IsWord("as") && item[2].IsName) { view.Add(item[2].Text); basis.Add(item[0].Text); }
+                else return;
+                start = i + 1;
+            }
+
+            var name = outTokens.GetRange(2, outAs - 2);
+            string alias = name.Count == 3 ? name[0].Text : DbAlias(CurrentDatabase);
+            string viewName = name[name.Count - 1].Text;
+            string q(string n) => "\"" + n + "\"";
+            string match = string.Join(" and ", basis.Select((b, i) => q(b) + " is old." + q(view[i])));
+            // a column left out of an insert into the view gets the base column's default, not null
+            var defaults = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var row in RunSql("pragma " + q(alias) + ".table_info(" + q(baseTable) + ")", null, true).Rows)
+                if (row[4] != null && row[4] != DBNull.Value) defaults[Convert.ToString(row[1])] = Convert.ToString(row[4]);
+            string value(string b, string v) => defaults.TryGetValue(b, out var d) ? "coalesce(new." + q(v) + ", " + d + ")" : "new." + q(v);
+            string trigger(string art) => "create trigger " + q(alias) + "." + q(viewName + "_" + art) + " instead of " + art + " on " + q(viewName) + " begin ";
+            RunSql(trigger("insert") + "insert into " + q(baseTable) + " (" + string.Join(", ", basis.Select(q)) + ") values ("
+                + string.Join(", ", basis.Select((b, i) => value(b, view[i]))) + "); end", null, false);
+            RunSql(trigger("update") + "update " + q(baseTable) + " set "
+                + string.Join(", ", basis.Select((b, i) => q(b) + " = new." + q(view[i]))) + " where " + match + "; end", null, false);
+            RunSql(trigger("delete") + "delete from " + q(baseTable) + " where " + match + "; end", null, false);
         }
 
         private Dictionary<string, object> Binds(Rewriter rw)

@@ -32,8 +32,8 @@ namespace DebitConnectCore
                 }
 
                 var pdf = new export().RechnungPdf(kRechnung, "");
-                var answer = ((dynamic)new ws.VOPservice()).druckAuftrag(/*PENDING*/login.user, login.authCode,
-                    Convert.ToInt32(kRechnung), auftrag.cRechnungsNr, pdf);
+                var answer = new ws.VOPservice().uploadDokument(login.user, login.authCode,
+                    Convert.ToInt32(kRechnung), "DRUCK", auftrag.cRechnungsNr, pdf);
                 if (answer.status != "OK")
                 {
                     result.isError = true;

@@ -79,6 +79,15 @@ namespace DebitConnectCore.ws
         }
 
         /// <summary>
+        /// A message to the case worker of a case (wegen); status "OK" when taken.
+        /// </summary>
+        [SoapDocumentMethod(Namespace + "nachichtSB", RequestNamespace = Namespace, ResponseNamespace = Namespace)]
+        public auftragArray nachichtSB(string user, string authCode, string bsid, string wegen, string text)
+        {
+            return (auftragArray)Invoke("nachichtSB", new object[] { user, authCode, bsid, wegen, text })[0];
+        }
+
+        /// <summary>
         /// Registers a company with the service. With status "OK" the answer holds the company's
         /// login: internID1, internID2, internID3 and the auth code (kept in dbo.vopfirma).
         /// </summary>
