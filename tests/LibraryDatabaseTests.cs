@@ -8,7 +8,7 @@ namespace DebitConnect.Tests
 {
     public class LibraryDatabaseTests : StandInTest
     {
-        public LibraryDatabaseTests()
+        public LibraryDatabaseTests(SqlServerFixture sqlServer) : base(sqlServer)
         {
             Assert.False(new Core().config.init("Muster Handel", "1", 0, "admin", "admin").isError);
         }

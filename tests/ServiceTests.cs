@@ -12,7 +12,7 @@ namespace DebitConnect.Tests
     {
         private readonly ServicesFixture _services;
 
-        public ServiceTests(ServicesFixture services)
+        public ServiceTests(SqlServerFixture sqlServer, ServicesFixture services) : base(sqlServer)
         {
             _services = services;
             Assert.False(new Core().config.init("Muster Handel", "1", 0, "admin", "admin").isError);

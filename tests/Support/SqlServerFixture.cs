@@ -2,6 +2,7 @@
 // databases cannot be had here) in-process on a free port with a fresh data folder, and points the
 // program's settings at it (HKCU\Software\DebitConnect: sqlServer, sqlUser, sqlPassword).
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +21,7 @@ namespace DebitConnect.Tests.Support
         public const string User = "sa";
         public const string Password = "stand-in";
 
-        public SqlServerStandIn.Server Server { get; }
+        public SqlServerStandIn.Server Server { get; private set; }
         public int Port { get; }
         public string DataFolder { get; }
 
@@ -33,6 +34,10 @@ namespace DebitConnect.Tests.Support
             Port = FreePort();
             Server = new SqlServerStandIn.Server(DataFolder);
             Server.Start(Port);
+            Server.Stop();
+            CopyFolder(DataFolder, DataFolder + "-seed");
+            Server = new SqlServerStandIn.Server(DataFolder);
+            Server.Start(Port);
             using (var key = Registry.CurrentUser.CreateSubKey(RegistryPath))
             {
                 key.SetValue("sqlServer", "127.0.0.1," + Port);
@@ -41,10 +46,35 @@ namespace DebitConnect.Tests.Support
             }
         }
 
+        /// <summary>
+        /// Puts the databases back to the freshly seeded state, so that each test starts from it.
+        /// </summary>
+        public void Reset()
+        {
+            Server.Stop();
+            SqlConnection.ClearAllPools();
+            Directory.Delete(DataFolder, true);
+            CopyFolder(DataFolder + "-seed", DataFolder);
+            Server = new SqlServerStandIn.Server(DataFolder);
+            Server.Start(Port);
+        }
+
         public void Dispose()
         {
             Server.Stop();
-            try { Directory.Delete(DataFolder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            foreach (var folder in new[] { DataFolder, DataFolder + "-seed" })
+            {
+                try { Directory.Delete(folder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+            }
+        }
+
+        private static void CopyFolder(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (var file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+            }
         }
 
         private static int FreePort()

@@ -14,13 +14,15 @@ namespace DebitConnect.Tests.Support
     }
 
     /// <summary>
-    /// A test on the stand-ins, run in the German culture the programs set at their start.
+    /// A test on the stand-ins, starting from the freshly seeded databases, run in the German
+    /// culture the programs set at their start.
     /// </summary>
     [Collection("StandIns")]
     public abstract class StandInTest
     {
-        protected StandInTest()
+        protected StandInTest(SqlServerFixture sqlServer)
         {
+            sqlServer.Reset();
             CultureInfo.DefaultThreadCurrentCulture = Common.Constants.DefaultCultureInfo;
             Thread.CurrentThread.CurrentCulture = Common.Constants.DefaultCultureInfo;
         }

@@ -27,19 +27,24 @@ namespace DebitConnectCore
         public string SqlOrderCurrent { get; set; } = "";
 
         /// <summary>
-        /// The states a case may be in (vopAuftrag.nVOPStatus, 0 = not handed over) to be proposed
-        /// for a payment reminder ("0"), dunning ("1") or collection ("2").
+        /// The condition on the case (vopAuftrag, nVOPStatus 0 = not handed over) for a proposal of
+        /// a payment reminder ("0"), dunning ("1") or collection ("2"): dunning and collection follow
+        /// a reminder only once its deadline (FristZahlungsziel days) has passed, collection also a
+        /// finished dunning.
         /// </summary>
         public static string ErlaubteStatus(string art)
         {
+            var status = "isnull(eazybusiness.dbo.vopAuftrag.nVOPStatus, 0)";
+            var nachErinnerung = "(" + status + " in (35, 39) and dateadd(day, " + ToInt(userClass.FristZahlungsziel)
+                + ", eazybusiness.dbo.vopAuftrag.dErstellt) < getdate())";
             switch (art.Trim())
             {
                 case "1":
-                    return "0, 35, 39";
+                    return "(" + status + " = 0 or " + nachErinnerung + ")";
                 case "2":
-                    return "0, 35, 39, 59";
+                    return "(" + status + " in (0, 59) or " + nachErinnerung + ")";
                 default:
-                    return "0";
+                    return status + " = 0";
             }
         }
 
@@ -169,7 +174,7 @@ namespace DebitConnectCore
                     and isnull({0}.dbo.trechnung.nStorno, 0) = 0
                     and {1} > 0
                     and dateadd(day, {0}.dbo.trechnung.nZahlungsziel, {0}.dbo.trechnung.dErstellt) < getdate()
-                    and isnull(eazybusiness.dbo.vopAuftrag.nVOPStatus, 0) in ({5})
+                    and {5}
                     and isnull(mahntab.Mahnstufe, 0) <= {6}
                     and {7}
                     and {8}
