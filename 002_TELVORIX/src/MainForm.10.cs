@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using TELVORIX.Dialogs;
-using TELVORIX.Controls;
 using TELVORIX._Klassen;
 using DebitConnectCore;
+using texte = DebitConnectCore.texte;
 
 namespace TELVORIX
 {
@@ -14,9 +13,6 @@ namespace TELVORIX
         private bool _pluginsEnabled = false;
         public MessageOfTheDay MessageOfTheDay;
         private bool _rmaEnabled = false;
-
-        private int ProductActivated { get; set; }
-        private Actions Action { get; set; }
 
         /// <summary>
         /// Fills the Plugins submenu with the entries of every active plugin that uses the given

@@ -1,9 +1,5 @@
 using System.Windows.Forms;
-using Jtl.Model;
-using Common.UI.Forms;
-using Common.Helpers;
 using System.Drawing.Printing;
-using HelperNetwork;
 using Common;
 using System.Security.AccessControl;
 using DebitConnectCore;
@@ -28,6 +24,10 @@ namespace TELVORIX
             /// Empty holds zero, the default of an unassigned Actions value.
             /// </summary>
             Empty,
+            /// <summary>
+            /// Nothing picked in the tree yet (the same value as Empty).
+            /// </summary>
+            Start = Empty,
             Firma,
             RechnungDruck,
             ZahlungsErinnerungMain,

@@ -7,34 +7,13 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using ComponentOwl.BetterListView;
-using DC_Abonnements.Zahlungen_und_Statistik.ControlObjects;
-using DC_Abonnements.ZAHLUNGSAVISE.ControlObjects;
-using DC_Abonnements.ZAHLUNGSAVISE.ControlObjects.DefaultOption;
-using DC_Abonnements.ZAHLUNGSAVISE.ControlObjects.Settings;
 using DebitConnectCore;
-using DebitConnectCore.JTLModel.Data;
-using DebitConnectCore.JTLModel.Repository;
 using Newtonsoft.Json;
-using VopAbonnement.DC_Abonnements;
 
 namespace TELVORIX
 {
     public partial class MainForm : Form
     {
-        public enum Actions
-        {
-            None,
-            Receivables,
-            BoniList,
-            BoniScoreDetail,
-            DebitCreditor,
-            Warning,
-            InitScore,
-            AbonnementsVoltooiingList,
-            ZahlungsAvisList,
-            StatisticDashboard
-        }
-
         private void MaVorSend()
         {
             if (!Program.core.workerRunningAuftrag(DebitConnectCore.Core.auftragArt.sendVorgang).isRunning)

@@ -1,9 +1,6 @@
 using ComponentOwl.BetterListView;
 using DebitConnectCore;
 using HtmlAgilityPack;
-using Ionic.Utils.Zip;
-using TELVORIX.Forms.Settings;
-using Mail;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -17,7 +14,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using static TELVORIX.copyClass;
 
 namespace TELVORIX

@@ -281,7 +281,7 @@ namespace TELVORIX
                             cPLZ = objReader.GetValue(plzIndex).ToString(),
                             cStrasse = objReader.GetValue(straßeIndex).ToString(),
                             cTel = objReader.GetValue(telIndex).ToString(),
-                            notizen = objReader.GetValue(_noticeIndex).ToString(),
+                            notizen = objReader.GetValue(noticeIndex).ToString(),
                             cRechnungsNr = objReader.GetValue(rechnungsnrIndex).ToString(),
                             kbestellung = objReader.GetValue(kBestellungIndex).ToString()
 

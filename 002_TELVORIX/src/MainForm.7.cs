@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Common;
 using ComponentOwl.BetterListView;
 using DebitConnectCore;
-using TELVORIX.ws;
+using DebitConnectCore.ws;
 using Font = System.Drawing.Font;
 using TreeView = System.Windows.Forms.TreeView;
 
@@ -151,8 +151,8 @@ namespace TELVORIX
 
             // These values mean "not found". They stay in place if the column is not in the
             // result.
-            _colOffen = 99999;
-            _colBetrag = 99999;
+            _colOffen = 9999;
+            _colBetrag = 9999;
             _colRgnr = 9999;
 
             while (sqlRead.Read())
@@ -569,7 +569,7 @@ namespace TELVORIX
                 return;
             }
 
-            if (!HasVopData)
+            if (!HasBelmefenData)
             {
                 MessageBox.Show("Diese Funktion steht für Sie noch nicht zur Verfügung.");
                 return;

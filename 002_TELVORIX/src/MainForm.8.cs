@@ -1,9 +1,6 @@
 using ComponentOwl.BetterListView;
-using DebitConnect_Classes;
 using DebitConnectCore;
-using DebitConnectCore.Bonitätspruefung;
 using DebitConnectCore.forms;
-using DebitConnectCore.lizenz;
 using TELVORIX.Properties;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -19,6 +16,7 @@ using System.Text;
 using System.Windows.Forms;
 using DataFormats = System.Windows.Forms.DataFormats;
 using MessageBox = System.Windows.Forms.MessageBox;
+using texte = DebitConnectCore.texte;
 
 namespace TELVORIX
 {

@@ -6,18 +6,14 @@ using System.Windows.Forms;
 using System.Xml.Schema;
 using System.Data.SqlClient;
 using System.Net.NetworkInformation;
-using Ionic.Utils.Zip;
 using System.Net.Http;
 using System.Text;
 using System.Security.Policy;
 using Newtonsoft.Json;
 using DebitConnectCore;
-using DebitConnectCore.Net;
 using DebitConnectCore.texte;
 using Common;
-using DebitConnectCore.jsonObject;
 using ComponentOwl.BetterListView;
-using System.Windows.Forms.DataVisualization.Charting;
 using TELVORIX;
 using System.Runtime.CompilerServices;
 
@@ -120,7 +116,7 @@ namespace TELVORIX
             mainView.Items.Clear();
             GetColumns();
 
-            FillListeBelmefen("39");
+            FillListeVop("39");
             text.showWelcomeForm(text.tZeErledigt, null);
         }
 
@@ -225,7 +221,7 @@ namespace TELVORIX
             mainView.Items.Clear();
             GetColumns();
 
-            FillListeBelmefen("35");
+            FillListeVop("35");
             text.showWelcomeForm(text.tZeBearbeitung, null);
         }
 
@@ -249,7 +245,7 @@ namespace TELVORIX
 
             // The list filter takes a comma-separated list of status codes, so this view shows two
             // stages at once.
-            FillListeBelmefen("55,95");
+            FillListeVop("55,95");
             // SubAction is set to "neu" again after the list is filled, whatever CheckSubAction
             // decided.
             SubAction = "neu";
@@ -272,7 +268,7 @@ namespace TELVORIX
             mainView.Items.Clear();
             GetColumns();
 
-            FillListeBelmefen("59,99");
+            FillListeVop("59,99");
             text.showWelcomeForm(text.tMaErledigt, null);
         }
 

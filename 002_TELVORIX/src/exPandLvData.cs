@@ -14,4 +14,14 @@ namespace TELVORIX
         #endregion
         #endregion
     }
+
+    /// <summary>
+    /// A merged case file of the dunning list: the orderhash its invoices share and the list
+    /// index (plus one) of its first row.
+    /// </summary>
+    public class ExPandLvData
+    {
+        public string Orderhash;
+        public int LVindex;
+    }
 }

@@ -259,7 +259,7 @@ namespace TELVORIX
 
             // The indexer runs for every run, so a company without login data fails here before
             // any invoice is sent. The thrown exception is logged by the catch below.
-            string kLvCheck = userClass.belmefenLoginData[MainForm.KFirma];
+            var kLvCheck = userClass.belmefenLoginData[MainForm.KFirma];
 
             if (aktion == "Zahlungserrinerungen")
             {
