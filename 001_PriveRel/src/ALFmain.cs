@@ -1,4 +1,5 @@
 using ComponentOwl.BetterListView;
+using DebitConnectCore;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1175,7 +1176,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag);
+                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
@@ -1314,7 +1315,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag);
+                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
@@ -1466,6 +1467,7 @@ namespace PriveRel
                         {
                             cName = row[1].ToString(),
                             kWorkflow = Convert.ToInt32(row[0].ToString()),
+                            nEvent = 10,
                         };
                         _workFlows.Add(workflow);
                     }
@@ -2692,7 +2694,7 @@ namespace PriveRel
 
             var Einstellungen = new settings.einstellungen();
             Einstellungen.ShowDialog();
-            settings.felder.getSettings();
+            InitSettings();
             GetImportedEntrys();
         }
 

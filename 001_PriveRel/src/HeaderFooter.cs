@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.tool.xml;
 namespace PriveRel
 {
     /// <summary>
@@ -9,14 +9,14 @@ namespace PriveRel
     /// </summary>
     public class HeaderFooter : PdfPageEventHelper
     {
-        public HeaderFooter(ElementList headerElements = null, ElementList footerElements = null)
+        public HeaderFooter(List<IElement> headerElements = null, List<IElement> footerElements = null)
         {
             HeaderElements = headerElements;
             FooterElements = footerElements;
         }
 
-        private ElementList HeaderElements { get; }
-        private ElementList FooterElements { get; }
+        private List<IElement> HeaderElements { get; }
+        private List<IElement> FooterElements { get; }
 
 
         /// <summary>

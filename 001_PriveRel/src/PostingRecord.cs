@@ -1,5 +1,3 @@
-using IO.Swagger.Api;
-
 namespace PriveRel
 {
     /// <summary>

@@ -276,7 +276,8 @@ create table dbo.vopZASalden (
     kMandant int not null,
     kUmsatz int,
     nKontoID int,
-    nKontoIban nvarchar(50)
+    nKontoIban nvarchar(50),
+    fSaldo decimal(28,2)
 );
 
 -- the worker: settings per company, payment methods it handles, upload queue

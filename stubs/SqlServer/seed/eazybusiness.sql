@@ -419,7 +419,7 @@ insert into dbo.tkunde (kKunde, cKundenNr, cVorname, cName, kKundenGruppe, cSper
     (10, N'K-10010', N'Anna', N'Koch', 1, 'N', 0, 10010, null, dateadd(day, -380, convert(date, getdate())), null);
 
 insert into Verkauf.tAuftrag (kAuftrag, cAuftragsNr, cExterneAuftragsnummer, kKunde, kFirma, kFirmaHistory, kZahlungsart, kVersandArt, kPlattform, nType, nStorno, nKomplettAusgeliefert, cStatus, cInet, cVerwendungszweck, dErstellt, dBezahlt) values
-    (1, N'AU-1001', null, 1, 1, 1, 2, 1, 1, 1, 0, 0, N'Offen', 'N', null, dateadd(day, -5, convert(date, getdate())), null),
+    (1, N'AU-1001', N'SHOP-1001', 1, 1, 1, 2, 1, 1, 1, 0, 0, N'Offen', 'N', null, dateadd(day, -5, convert(date, getdate())), null),
     (2, N'AU-1002', null, 2, 1, 1, 1, 1, 1, 1, 0, 1, N'Offen', 'N', null, dateadd(day, -30, convert(date, getdate())), null),
     (3, N'AU-1003', null, 3, 1, 1, 1, 1, 1, 1, 0, 1, N'Offen', 'N', null, dateadd(day, -60, convert(date, getdate())), null),
     (4, N'AU-1004', null, 4, 1, 1, 3, 1, 1, 1, 0, 1, N'Offen', 'N', null, dateadd(day, -20, convert(date, getdate())), dateadd(day, -10, convert(date, getdate()))),
@@ -710,7 +710,24 @@ insert into dbo.vopZAUmsatz (kMandant, cIdentity, nKontoID, dImport, dBuchung, c
     (1, 'TX-0002', 1, convert(date, getdate()), dateadd(day, -2, convert(date, getdate())), N'Felix', N'Becker', N'R-1007 Restbetrag', 'DE12500105170648489890', 'INGDDEFFXXX', 164.20, 1),
     (1, 'TX-0003', 1, convert(date, getdate()), dateadd(day, -1, convert(date, getdate())), N'Erika', N'Beispiel', N'Vorkasse AU-1021', 'DE89370400440532013000', 'COBADEFFXXX', 452.20, 1),
     (1, 'TX-0004', 1, convert(date, getdate()), dateadd(day, -1, convert(date, getdate())), N'', N'Lager Immobilien GmbH', N'Miete Lager', 'DE44500105175407324931', 'INGDDEFFXXX', -850.00, 2),
-    (1, 'TX-0005', 1, convert(date, getdate()), dateadd(day, -1, convert(date, getdate())), N'Karl', N'Unbekannt', N'Danke', 'DE02120300000000202051', 'BYLADEM1001', 37.10, 1);
+    (1, 'TX-0005', 1, convert(date, getdate()), dateadd(day, -1, convert(date, getdate())), N'Karl', N'Unbekannt', N'Danke', 'DE02120300000000202051', 'BYLADEM1001', 37.10, 1),
+    -- the collection service's payout for case R-1010, a returned direct debit, a credit paid back
+    (1, 'TX-0006', 1, convert(date, getdate()), convert(date, getdate()), N'V.O.P. GmbH', N'& Co. KG', N'VOP2026120400004711 Auszahlung Inkasso', 'DE39570501200000222000', 'GENODEF1S11', 200.00, 1),
+    (1, 'TX-0007', 1, convert(date, getdate()), convert(date, getdate()), N'Sophie', N'Hoffmann', N'Ruecklastschrift R-1008 K-10008 Gebuehr 3,00', 'DE27100777770209299700', 'NORSDE51XXX', -98.20, 2),
+    (1, 'TX-0008', 1, convert(date, getdate()), convert(date, getdate()), N'Felix', N'Becker', N'Auszahlung Gutschrift GU-1001 zu R-1007', 'DE12500105170648489890', 'INGDDEFFXXX', -50.00, 2);
 
-insert into dbo.vopZASalden (kMandant, kUmsatz, nKontoID, nKontoIban) values
-    (1, 4, 1, 'DE75512108001245126199');
+insert into dbo.vopZASalden (kMandant, kUmsatz, nKontoID, nKontoIban, fSaldo) values
+    (1, 1, 1, 'DE75512108001245126199', 12119.00),
+    (1, 2, 1, 'DE75512108001245126199', 12283.20),
+    (1, 3, 1, 'DE75512108001245126199', 12735.40),
+    (1, 4, 1, 'DE75512108001245126199', 11885.40),
+    (1, 5, 1, 'DE75512108001245126199', 11922.50);
+
+-- the service's statement of the payout TX-0006
+insert into dbo.vopRechnung (kMandant, kFirma, kRechnung, kLaufnr, nRechJahr, nRechNr, dErstellt, fUSt, fSumme, cName1, fZEVOP, fVorschuss, fZahlbetrag, cTransaktion, cRichtung) values
+    (1, 1, 10, 1, year(getdate()), 4711, convert(date, getdate()), 0, 752.00, N'Anna Koch', 200.00, 0, 200.00, 'VOP2026120400004711', 'E');
+
+-- the gateway login of the payment matching (credit-limit reset)
+insert into dbo.vopPluginValue (cPluginID, cKey, cValue) values
+    ('PRIVERELS', 'gwuser', 'gateway-demo'),
+    ('PRIVERELS', 'gwpwd', 'demo-gateway-1');
