@@ -181,6 +181,8 @@ namespace DebitConnect.Tests
             }
 
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select ma from dbo.belmefenWorker where kMandant = 1 and kFirma = 2"));
+            // company 1, shown first and saved on the switch, keeps its minimum amount
+            Assert.Equal("10,00", _db.getSingleSQLResult("use eazybusiness; select mindestbetrag from dbo.belmefenWorker where kMandant = 1 and kFirma = 1"));
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select count(*) from dbo.belmefenSelectedPaymentWorker where kMandant = 1 and kFirma = 2"));
             Call("SwitchMand", "Muster Handel");
             Assert.True(Get<System.Collections.Generic.Dictionary<string, SettingsClass>>("_settings")["2"].Ma);

@@ -273,8 +273,8 @@ namespace DebitConnectCore
             // lblGruppenMahnung
             // 
             this.lblGruppenMahnung.Location = new System.Drawing.Point(400, 175);
-            this.lblGruppenMahnung.Size = new System.Drawing.Size(260, 20);
-            this.lblGruppenMahnung.Text = "ohne Kundengruppen (Mahnung)";
+            this.lblGruppenMahnung.Size = new System.Drawing.Size(125, 20);
+            this.lblGruppenMahnung.Text = "ohne Gruppen: Mahnung";
             this.lblGruppenMahnung.Name = "lblGruppenMahnung";
             // 
             // clbGruppenMahnung
@@ -288,7 +288,7 @@ namespace DebitConnectCore
             // 
             this.lblGruppenInkasso.Location = new System.Drawing.Point(535, 175);
             this.lblGruppenInkasso.Size = new System.Drawing.Size(120, 20);
-            this.lblGruppenInkasso.Text = "(Inkasso)";
+            this.lblGruppenInkasso.Text = "Inkasso";
             this.lblGruppenInkasso.Name = "lblGruppenInkasso";
             // 
             // clbGruppenInkasso

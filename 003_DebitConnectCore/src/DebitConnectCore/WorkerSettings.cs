@@ -75,8 +75,7 @@ namespace DebitConnectCore
             cbxIn.Checked = text(5) == "1";
             cbxKomplett.Checked = text(6) == "1";
             cbxMinBetrag.Checked = text(7) == "1";
-            decimal minBetrag;
-            numMinBetrag.Value = decimal.TryParse(text(8), NumberStyles.Number, CultureInfo.InvariantCulture, out minBetrag) ? Math.Min(minBetrag, numMinBetrag.Maximum) : 50;
+            numMinBetrag.Value = row == null || row[8] == DBNull.Value ? 50 : Math.Min(Convert.ToDecimal(row[8]), numMinBetrag.Maximum);
             Check(clbGruppenMahnung, text(9).Split(','));
             Check(clbGruppenInkasso, text(10).Split(','));
 
@@ -102,7 +101,7 @@ namespace DebitConnectCore
             command.Parameters.AddWithValue("@in", cbxIn.Checked ? 1 : 0);
             command.Parameters.AddWithValue("@komplett", cbxKomplett.Checked ? 1 : 0);
             command.Parameters.AddWithValue("@useMinBetrag", cbxMinBetrag.Checked ? 1 : 0);
-            command.Parameters.AddWithValue("@mindestbetrag", numMinBetrag.Value.ToString(CultureInfo.InvariantCulture));
+            command.Parameters.AddWithValue("@mindestbetrag", numMinBetrag.Value);
             command.Parameters.AddWithValue("@gruppenMahnung", string.Join(",", Checked(clbGruppenMahnung)));
             command.Parameters.AddWithValue("@gruppenInkasso", string.Join(",", Checked(clbGruppenInkasso)));
             commands.Add(command);

@@ -95,7 +95,7 @@ namespace DebitConnectCore
 
         /// <summary>
         /// Sends an HTML mail (with a plain-text alternative) through the SMTP server of the
-        /// settings (smtpServer, smtpPort, smtpUser, smtpPassword).
+        /// settings (smtpServer, smtpPort, smtpUser, smtpPassword; ws.Adressen).
         /// </summary>
         public bool sendmailfromBELMEFEN(string to, string from, string subject, string html, string alternativeText)
         {
@@ -107,8 +107,7 @@ namespace DebitConnectCore
                     message.Body = alternativeText;
                     message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(html, null, MediaTypeNames.Text.Html));
 
-                    int port;
-                    using (var client = new SmtpClient(Core.getRegKey("smtpServer"), int.TryParse(Core.getRegKey("smtpPort"), out port) ? port : 25))
+                    using (var client = new SmtpClient(ws.Adressen.SmtpServer, ws.Adressen.SmtpPort))
                     {
                         if (Core.getRegKey("smtpUser") != "")
                         {
