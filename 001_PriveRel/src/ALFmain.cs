@@ -2962,9 +2962,10 @@ namespace PriveRel
                                 {
                                     foreach (var bestellung in umsatz.positivBuchung)
                                     {
-                                        // Credit limits are reset only after a commit. Gateway
-                                        // errors cannot undo the booking.
-                                        ResetKreditLimitBoniGateway(bestellung.bestellung, umsatz, Login);
+                                        // Credit limits are reset only after a commit, and only for
+                                        // the orders booked. Gateway errors cannot undo the booking.
+                                        if (bestellung.zugeordnet)
+                                            ResetKreditLimitBoniGateway(bestellung.bestellung, umsatz, Login);
                                     }
                                 }
 

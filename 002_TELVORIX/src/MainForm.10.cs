@@ -268,7 +268,7 @@ namespace TELVORIX
                 // Besides inspection and unlocking, this view shows the RGVOP, SachB and Synch
                 // entries. The trash menu is hidden here.
                 case (Actions.MahnungBear):
-                    this.ctx_Hilfe.Tag = texte.text.tInErledigt;
+                    this.ctx_Hilfe.Tag = texte.text.tMaBearbeitung;
                     this.ctx_Akteneinsicht.Visible = true;
                     this.ctx_Akteneinsicht.Enabled = isEnabled;
                     this.ctx_Werkzeuge_entsperren.Visible = true;
@@ -293,7 +293,6 @@ namespace TELVORIX
                     this.ctx_Akteneinsicht.Visible = true;
                     this.ctx_Akteneinsicht.Enabled = isEnabled;
 
-                    this.ctx_Hilfe.Tag = texte.text.tInErledigt;
                     this.ctx_Akteneinsicht.Visible = true;
                     this.ctx_Akteneinsicht.Enabled = isEnabled;
                     this.ctx_Werkzeuge_entsperren.Visible = true;

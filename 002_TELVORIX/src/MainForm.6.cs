@@ -184,7 +184,7 @@ namespace TELVORIX
                     DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB,
                     DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB,
                     DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.mandDB,
-                    SqlFilter, Datesqlfilter, WhereZahlart, _sqlOrderBack, SqlOrderRichtung);
+                    SqlFilter.Replace("eazybusiness.dbo.vopAuftrag.", "eazybusiness.dbo.belmefenAuftrag."), Datesqlfilter, WhereZahlart, _sqlOrderBack, SqlOrderRichtung);
 
             try
             {
@@ -283,6 +283,7 @@ namespace TELVORIX
                             cTel = objReader.GetValue(telIndex).ToString(),
                             notizen = objReader.GetValue(noticeIndex).ToString(),
                             cRechnungsNr = objReader.GetValue(rechnungsnrIndex).ToString(),
+                            unexpandOffen = objReader.GetValue(objReader.GetOrdinal("fRestWert")).ToString(),
                             kbestellung = objReader.GetValue(kBestellungIndex).ToString()
 
                     };
@@ -604,7 +605,7 @@ namespace TELVORIX
                         {
                         }
 
-                        var frm = new rechnungsdruckAGB("https://gateway.example/rechnungsdruck.php?token=" + token, mainView.SelectedItems.Count);
+                        var frm = new rechnungsdruckAGB(GatewaySeite("/rechnungsdruck.php?token=") + token, mainView.SelectedItems.Count);
                         frm.ShowDialog();
                         if (frm.beauftragen == true)
                         {

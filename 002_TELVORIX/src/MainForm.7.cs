@@ -507,6 +507,7 @@ namespace TELVORIX
                     ZeVor();
                     break;
                 case Actions.InkassoMain:
+                case Actions.InkassoVor:
                     InVor();
                     break;
                 case Actions.MahnungMain:

@@ -483,7 +483,7 @@ namespace TELVORIX
             {
                 var data = (lvItemData)mainView.SelectedItems[0].Tag;
                 var h = data.kRechnung;
-                Program.core.auftrag.GetAuftragPos(h, KFirma, MandId.ToString(), "1", true);
+                Program.core.auftrag.GetAuftragPos(h, KFirma, MandId.ToString(), "1", false);
             }
         }
 
@@ -584,13 +584,14 @@ namespace TELVORIX
                 foreach (BetterListViewItem selItem in mainView.SelectedItems)
                 {
                     lvItemData i;
+                    SqlTransaction myTrans2 = null;
                     try
                     {
                         i = (lvItemData)selItem.Tag;
                         // The invoice key is used as the transaction name. Each transaction is
                         // either committed or rolled back before the next one is started on this
                         // connection.
-                        SqlTransaction myTrans2 = vopsql.BeginTransaction(i.kRechnung);
+                        myTrans2 = vopsql.BeginTransaction(i.kRechnung);
 
                         SqlCommand myCommand1 = new SqlCommand
                         {
@@ -662,8 +663,9 @@ namespace TELVORIX
                     }
                     catch (Exception ex)
                     {
-                        // Any exception is shown to the user and the loop continues with the next
-                        // selected invoice.
+                        // Any exception rolls the invoice's transaction back and is shown to the
+                        // user, and the loop continues with the next selected invoice.
+                        myTrans2?.Rollback();
                         _ = MessageBox.Show(ex.ToString());
                         continue;
                     }

@@ -9,8 +9,8 @@ using static DebitConnectCore.JtlRechte;
 namespace TELVORIX
 {
     /// <summary>
-    /// Plug-ins, the update check, unlocking a customer, and the column-order and registration
-    /// menu items, taken over from the older mainform.9.2.cs and mainForm.10.2.cs.
+    /// Plug-ins, the update check, unlocking a customer, an invoice's note, and the column-order
+    /// and registration menu items, taken over from the older mainform.9.2.cs and mainForm.10.2.cs.
     /// </summary>
     public partial class MainForm : Form
     {
@@ -218,6 +218,29 @@ namespace TELVORIX
             {
 
             }
+        }
+
+        private void SetNotiz()
+        {
+            // Notes are edited for exactly one record, identified by the row name. The list is
+            // reloaded afterwards so the note is shown.
+            if (mainView.SelectedItems.Count == 1)
+            {
+
+                Notiz no = new Notiz(mainView.SelectedItems[0].Name);
+                no.ShowDialog();
+                CheckAktion();
+            }
+            else
+            {
+                NurEinenDatensatzAuswaehlen();
+            }
+
+        }
+
+        private void ctx_Werkzeuge_Notizen_Click(object sender, EventArgs e)
+        {
+            SetNotiz();
         }
 
         private void spaltensortierungToolStripMenuItem_Click(object sender, EventArgs e)

@@ -163,14 +163,24 @@ namespace TELVORIX
         }
 
         /// <summary>
-        /// After a login: the session's mandant and user, the payment methods of the filter and the
-        /// mandant's companies (choosing one builds its tree).
+        /// After a login: the session's mandant and user, the mandant's companies (choosing one
+        /// builds its tree) and the payment methods of the filter.
         /// </summary>
         private void enableContent()
         {
             UserId = userClass.userID;
             MandId = userClass.mandID;
             MandDb = userClass.mandDB;
+            // The lists group returns by the tenant's return states (and the returns entry shows)
+            // where the tenant has them.
+            _rmaEnabled = Program.core.retoure.RMA_STATUS_CODES.Count > 0;
+
+            // The companies first: binding the payment methods reloads the list (fzahlart's
+            // SelectedIndexChanged), which needs a chosen company and its settings.
+            var firmen = Program.core.dbsettings.getSQLResults("use " + userClass.mandDB + "; select kFirma, cName from dbo.tFirma order by kFirma", false);
+            CompanySelectionDropDown.DisplayMember = "cName";
+            CompanySelectionDropDown.ValueMember = "kFirma";
+            CompanySelectionDropDown.DataSource = firmen;
 
             var zahlarten = Program.core.config.getZahlarten();
             var alle = zahlarten.NewRow();
@@ -180,11 +190,6 @@ namespace TELVORIX
             fzahlart.DisplayMember = "cName";
             fzahlart.ValueMember = "kZahlungsart";
             fzahlart.DataSource = zahlarten;
-
-            var firmen = Program.core.dbsettings.getSQLResults("use " + userClass.mandDB + "; select kFirma, cName from dbo.tFirma order by kFirma", false);
-            CompanySelectionDropDown.DisplayMember = "cName";
-            CompanySelectionDropDown.ValueMember = "kFirma";
-            CompanySelectionDropDown.DataSource = firmen;
         }
 
         /// <summary>

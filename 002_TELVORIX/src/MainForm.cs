@@ -474,16 +474,14 @@ namespace TELVORIX
                         break;
                 }
 
-                // papierkorb.deleteAll is static and is read here, before this dialog is shown.
-                // Its value therefore comes from an earlier dialog run, and when it is set it
+                papierkorb papdel = new papierkorb(cNRAKTIVAfter, deleteFrom);
+                papdel.ShowDialog();
+                // papierkorb.deleteAll is static and is set by this dialog. When it is set it
                 // forces status 1000 for every source list.
                 if (papierkorb.deleteAll)
                 {
                     nBELMEFENStatus = "1000";
                 }
-
-                papierkorb papdel = new papierkorb(cNRAKTIVAfter, deleteFrom);
-                papdel.ShowDialog();
                 // Comparing with != false is the same as checking for true. The dialog sets the
                 // static papierkorb.delete flag to report whether the user confirmed.
                 if (papierkorb.delete != false)

@@ -270,13 +270,11 @@ namespace TELVORIX
             {
                 foreach (lvItemData row in inputItems)
                 {
-                    MessageBox.Show(row.kRechnung);
                     if (zahlungserinnerung == true)
                         startMultiThreading(row.kRechnung, mandID.ToString(), MainForm.KFirma, row.mahnstopplvl, row.cLand);
                     else
                         startSingleThread(row.kRechnung, mandID.ToString(), MainForm.KFirma, row.mahnstopplvl, row.cLand);
 
-                    MessageBox.Show("Done");
                     continue;
                 }
             }
@@ -471,16 +469,11 @@ namespace TELVORIX
             }
         }
 
-        /// <summary>
-        /// Unlike the other senders, a cancelled run adds no row here, so the progress bar stops
-        /// short and the form stays busy.
-        /// </summary>
         private void zeVorSend(object input)
         {
+            UploadData inputData = (UploadData)input;
             if (!abbrechen)
             {
-                UploadData inputData = (UploadData)input;
-
                 if (inputData.mahnstopp == "0")
                 {
                     auftragError resultZe = Program.core.auftrag.ZeAuftrag(inputData.kRechnung, debitConnect.zeVersandArt, debitConnect.zeCCAdresse, debitConnect.zeRechnungVersenden, debitConnect.zeCCBenutzen, updateMahnstufe, debitConnect.zekFormularVorlage);
@@ -498,6 +491,10 @@ namespace TELVORIX
                 {
                     insertListViewFehler(inputData.kRechnung, "Achtung Mahnstopp!");
                 }
+            }
+            else
+            {
+                insertListViewFehler(inputData.kRechnung, "Abbruch durch Benutzer");
             }
         }
 

@@ -68,6 +68,7 @@ namespace ComponentOwl.BetterListView
             if (_monoItemArea != null)
             {
                 _monoItemArea.Paint += (sender, e) => PaintExtras(e.Graphics);
+                _monoItemArea.WindowTarget = new MonoItemAreaTarget(this, _monoItemArea.WindowTarget);
             }
 
             _hoverTimer.Interval = SystemInformation.MouseHoverTime;
@@ -435,17 +436,23 @@ namespace ComponentOwl.BetterListView
             if (_baseHolds > 0 && --_baseHolds == 0) base.EndUpdate();
         }
 
-        /// <summary>Lets changes made one by one in a caller's loop be laid out once, when the loop is done.</summary>
+        /// <summary>
+        /// Lets changes made one by one in a caller's loop be laid out once, when the loop is done,
+        /// or earlier when Mono's row control gets a message queued before that (see MonoItemAreaTarget).
+        /// </summary>
         private void HoldLayoutUntilIdle()
         {
             if (_heldUntilIdle || !IsHandleCreated) return;
             _heldUntilIdle = true;
             HoldBase();
-            BeginInvoke(new Action(() =>
-            {
-                _heldUntilIdle = false;
-                ReleaseBase();
-            }));
+            BeginInvoke(new Action(EndIdleHold));
+        }
+
+        private void EndIdleHold()
+        {
+            if (!_heldUntilIdle) return;
+            _heldUntilIdle = false;
+            ReleaseBase();
         }
 
         /// <summary>
@@ -738,6 +745,35 @@ namespace ComponentOwl.BetterListView
         {
             FieldInfo field = typeof(ListView).GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic);
             return field == null ? null : field.GetValue(this) as Control;
+        }
+
+        /// <summary>
+        /// Sits in front of Mono's row control. Mono paints and hit-tests the rows from its last layout
+        /// even while updating, so rows held by HoldLayoutUntilIdle are laid out first.
+        /// </summary>
+        private sealed class MonoItemAreaTarget : IWindowTarget
+        {
+            private const int WM_MOUSEFIRST = 0x0200;
+            private const int WM_MOUSELAST = 0x020E;
+            private readonly BetterListView _list;
+            private readonly IWindowTarget _target;
+
+            public MonoItemAreaTarget(BetterListView list, IWindowTarget target)
+            {
+                _list = list;
+                _target = target;
+            }
+
+            public void OnHandleChange(IntPtr newHandle)
+            {
+                _target.OnHandleChange(newHandle);
+            }
+
+            public void OnMessage(ref Message m)
+            {
+                if (m.Msg == WM_PAINT || (m.Msg >= WM_MOUSEFIRST && m.Msg <= WM_MOUSELAST)) _list.EndIdleHold();
+                _target.OnMessage(ref m);
+            }
         }
 
         #endregion

@@ -668,10 +668,6 @@ namespace ServicesStandIn
             {
                 rows.Add(Tuple.Create(n.Received, row(n.Received, "Nachricht an den Sachbearbeiter", n.Text, "", "0")));
             }
-            foreach (var n in State.Nachrichten.Where(x => x.User == c.User && x.KRechnung == c.KRechnung))
-            {
-                rows.Add(Tuple.Create(n.Received, row(n.Received, "Nachricht an den Sachbearbeiter", n.Text, "", "0")));
-            }
             foreach (var d in State.Documents.Where(x => x.User == c.User && x.KRechnung == c.KRechnung))
             {
                 rows.Add(Tuple.Create(d.Received, row(d.Received, "Dokument erhalten", "Rechnung " + d.RechnungsNr + " (" + d.Bytes + " Bytes)", "", d.Id.ToString())));

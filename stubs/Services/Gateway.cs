@@ -76,13 +76,21 @@ namespace ServicesStandIn
         }
 
         /// <summary>
-        /// The gateway user when passwd is the password or its MD5; else null.
+        /// The gateway user when passwd is the password or its MD5; else null. A company
+        /// registered with the collection service logs in with its service account
+        /// (internID1:internID2 and the auth code, as the main program's consumer check sends it),
+        /// as a user without projects or Kennziffern.
         /// </summary>
         public GatewayUser Login(SoapRequest r)
         {
             var user = State.GatewayUsers.FirstOrDefault(u => u.User == r["user"]);
             var passwd = r["passwd"];
-            if (user == null || passwd == "" || string.IsNullOrEmpty(user.Password))
+            if (user == null)
+            {
+                var account = _server.Collection.Authenticate(r["user"], passwd);
+                return account == null ? null : new GatewayUser { User = account.User };
+            }
+            if (passwd == "" || string.IsNullOrEmpty(user.Password))
             {
                 return null;
             }

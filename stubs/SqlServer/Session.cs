@@ -774,12 +774,14 @@ namespace SqlServerStandIn
             string sql = rw.RewriteToSql(t);
             bool isSelect = kind == "select" || (kind == "with" && Rewriter.FindTop(t, 1, t.Count, "insert", "update", "delete") < 0);
             if (_fmtOnly && !isSelect) return;
+            // the reader does not count the changed rows with RETURNING, nor those a view's INSTEAD OF
+            // trigger writes (SQL Server counts the rows written through a view): count them all
+            long total() => Convert.ToInt64(RunSql("select total_changes()", null, false).Rows[0][0], CultureInfo.InvariantCulture);
+            long vorher = isSelect ? 0 : total();
             var r = RunSql(sql, Binds(rw), true);
-            if (!isSelect && r.FieldCount > 0)
+            if (!isSelect)
             {
-                // with RETURNING the reader does not count the changed rows
-                var changes = RunSql("select changes()", null, false);
-                r.Affected = Convert.ToInt64(changes.Rows[0][0], CultureInfo.InvariantCulture);
+                r.Affected = total() - vorher;
             }
             ushort cmd = isSelect ? (ushort)0xC1 : kind == "insert" ? (ushort)0xC3 : kind == "update" ? (ushort)0xC5 : kind == "delete" ? (ushort)0xC4 : (ushort)0;
             if (r.FieldCount > 0)

@@ -28,6 +28,7 @@ namespace DebitConnect.Tests.Support
             // The companies are loaded and the first is chosen as its combo box does, but without the
             // question about reminders without a dunning level that the choice asks first.
             MainForm.CanLogIn = false;
+            Set("_fixNoticeShowed", true);
             Call("enableContent");
             Get<ComboBox>("CompanySelectionDropDown").SelectedIndex = 0;
             MainForm.CanLogIn = true;

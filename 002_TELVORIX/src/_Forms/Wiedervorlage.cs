@@ -395,9 +395,8 @@ namespace TELVORIX._Forms
                         string anlegenTextDokument = tv_anlegen_documents.Nodes.Count > 0 ? " mit Dokument " : "";
                         updateAnmerkung(kBestellung, cbUser.Text  + " - " + dtAnlegen.Value.ToString("dd.MM.yyyy") + " - " + anlegenTextDokument);
                     }
-                    // clearAnlage does not empty lvSucheKunde, so the selected row is still there
-                    // to read the order number on the next line.
-                    clearAnlage();
+                    // The order number and the due day are read before clearAnlage resets the
+                    // create tab (its date to a week ahead).
                     if(kBestellung > 0)
                     {
                         // Presetting the search box and date makes the new reminder visible on the
@@ -410,6 +409,7 @@ namespace TELVORIX._Forms
                         tbSuche.Clear();
                         dtSuche.Value = dtAnlegen.Value;
                     }
+                    clearAnlage();
                     tabControl1.SelectedTab = tabPage1;
                     this.Suche(kBestellung);
                 }
@@ -527,14 +527,14 @@ namespace TELVORIX._Forms
                 wvlSqlFrei += " SELECT eazybusiness.dbo.vopWVL.kBestellung,eazybusiness.dbo.vopWVL.kWVL,eazybusiness.dbo.vopWVL.cTitel,eazybusiness.dbo.vopWVL.cAnmerkung,eazybusiness.dbo.vopWVL.dWVL,eazybusiness.dbo.vopWVL.dErledigt," + DebitConnectCore.userClass.mandDB + ".dbo.tbestellung.cBestellNr," + DebitConnectCore.userClass.mandDB + ".dbo.tRechnung.cRechnungsNr,eazybusiness.dbo.vopWVL.kUser from dbo.vopWVL  "+ join + " where eazybusiness.dbo.vopWVL.kMandant = " + DebitConnectCore.userClass.mandID.ToString();
 
                 // A positive kBestellung lists every reminder of that order whatever its date.
-                // Otherwise only reminders dated exactly on the dtSuche day are listed, compared
-                // as a yyyy-MM-dd string.
+                // Otherwise only reminders due on the dtSuche day are listed; the day is compared
+                // as dd-mm-yyyy text (style 105), as CheckWvl does, so the time of day is ignored.
                 if(kBestellung > 0)
                 {
                     wvlSqlFrei += "  and eazybusiness.dbo.vopWVL.kBestellung = " + kBestellung.ToString() ;
                 } else
                 {
-                    wvlSqlFrei += "  and eazybusiness.dbo.vopWVL.dWVL  = '" + dtSuche.Value.ToString("yyyy-MM-dd") + "'";
+                    wvlSqlFrei += "  and convert(varchar, eazybusiness.dbo.vopWVL.dWVL, 105)  = '" + dtSuche.Value.ToString("dd-MM-yyyy") + "'";
                 }
 
                 // The query is split into the current user's rows and everyone else's rows and

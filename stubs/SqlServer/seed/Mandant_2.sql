@@ -446,3 +446,26 @@ insert into dbo.tVersand (kVersand, kLieferschein, dVersendet) values
     (3, 3, dateadd(day, -28, convert(date, getdate()))),
     (4, 4, dateadd(day, -73, convert(date, getdate()))),
     (5, 5, dateadd(day, -108, convert(date, getdate())));
+
+-- ---------------------------------------------------------------- a customer with merged files
+-- two more invoices of customer NK-503, in collection as one file (eazybusiness: vopAuftrag/vopStatus
+-- with one orderhash), so the dunning list "in progress" shows them as one case that expands
+insert into Verkauf.tAuftrag (kAuftrag, cAuftragsNr, cExterneAuftragsnummer, kKunde, kFirma, kFirmaHistory, kZahlungsart, kVersandArt, kPlattform, nType, nStorno, nKomplettAusgeliefert, cStatus, cInet, cVerwendungszweck, dErstellt, dBezahlt) values
+    (8, N'NL-2008', null, 3, 1, 1, 1, 1, 1, 1, 0, 1, N'Offen', 'N', null, dateadd(day, -140, convert(date, getdate())), null),
+    (9, N'NL-2009', null, 3, 1, 1, 1, 1, 1, 1, 0, 1, N'Offen', 'N', null, dateadd(day, -125, convert(date, getdate())), null);
+
+insert into Verkauf.tAuftragPosition (kAuftragPosition, kAuftrag, cName, fAnzahl, fVkNetto, fMwSt, nType) values
+    (8, 8, N'Solarmodul 400W', 2, 150.0, 19, 1),
+    (9, 9, N'Wechselrichter', 1, 500.0, 19, 1);
+
+insert into Verkauf.tAuftragPositionEckdaten (kAuftragPosition, fAnzahlOffen) values
+    (8, 0),
+    (9, 0);
+
+insert into Verkauf.tAuftragAdresse (kAuftrag, nTyp, cFirma, cAnrede, cTitel, cVorname, cName, cStrasse, cAdressZusatz, cPLZ, cOrt, cLand, cISO, cTel, cFax, cMobil, cMail) values
+    (8, 1, null, N'Herr', null, N'Ole', N'Hansen', N'Strandallee 1', null, N'25980', N'Sylt', N'Deutschland', 'DE', N'033 123456', null, null, N'ole.hansen@example.invalid'),
+    (9, 1, null, N'Herr', null, N'Ole', N'Hansen', N'Strandallee 1', null, N'25980', N'Sylt', N'Deutschland', 'DE', N'033 123456', null, null, N'ole.hansen@example.invalid');
+
+insert into dbo.tRechnung (kRechnung, cRechnungsNr, tBestellung_kBestellung, tKunde_kKunde, kFirma, dErstellt, nZahlungsziel, nStorno, nMahnstop, cBezahlt) values
+    (8, N'RN-2008', 8, 3, 1, dateadd(day, -140, convert(date, getdate())), 14, 0, 0, N'N'),
+    (9, N'RN-2009', 9, 3, 1, dateadd(day, -125, convert(date, getdate())), 14, 0, 0, N'N');

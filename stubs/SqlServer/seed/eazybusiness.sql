@@ -731,3 +731,16 @@ insert into dbo.vopRechnung (kMandant, kFirma, kRechnung, kLaufnr, nRechJahr, nR
 insert into dbo.vopPluginValue (cPluginID, cKey, cValue) values
     ('PRIVERELS', 'gwuser', 'gateway-demo'),
     ('PRIVERELS', 'gwpwd', 'demo-gateway-1');
+
+-- ---------------------------------------------------------------- merged files in the lists
+-- mandant 2: the collection file of customer NK-503 holds the invoices RN-2008 and RN-2009 (one orderhash)
+insert into dbo.vopAuftrag (kMandant, kFirma, kRechnung, cRechnungsNr, dErstellt, cKundenNr, cFirma, cAnrede, cVorname, cName,
+    cStrasse, cPLZ, cOrt, cLand, cTel, cEMail, nDebitorennr, kKundenGruppe, fwert, fZahlung, fGutschrift, fGutschein, fRestWert,
+    fMahnkosten, nVOPStatus, oldnVOPStatus, nSperre) values
+    (2, 1, 8, N'RN-2008', dateadd(day, -60, convert(date, getdate())), N'NK-503', null, N'Herr', N'Ole', N'Hansen', N'Strandallee 1', N'25980', N'Sylt', N'Deutschland', N'033 123456', N'ole.hansen@example.invalid', 10003, 1, 357.00, 0.00, 0.00, 0.00, 357.00, 0.00, 95, null, 0),
+    (2, 1, 9, N'RN-2009', dateadd(day, -60, convert(date, getdate())), N'NK-503', null, N'Herr', N'Ole', N'Hansen', N'Strandallee 1', N'25980', N'Sylt', N'Deutschland', N'033 123456', N'ole.hansen@example.invalid', 10003, 1, 595.00, 0.00, 0.00, 0.00, 595.00, 0.00, 95, null, 0);
+
+insert into dbo.vopStatus (kMandant, kFirma, kRechnung, fGesamt, fOffen, nMandart, nStatus, nTituliert, nTZV, nErledigt,
+    nAdresse, nAdressDat, lastLea, lastLeaBack, orderhash) values
+    (2, 1, 8, 357.00, 357.00, 1, 1, 0, 0, 0, 0, 0, cast(convert(varchar(8), dateadd(day, -4, getdate()), 112) as int), cast(convert(varchar(8), dateadd(day, -4, getdate()), 112) as int), N'hash-2-8'),
+    (2, 1, 9, 595.00, 595.00, 1, 1, 0, 0, 0, 0, 0, cast(convert(varchar(8), dateadd(day, -4, getdate()), 112) as int), cast(convert(varchar(8), dateadd(day, -4, getdate()), 112) as int), N'hash-2-8');
