@@ -1,7 +1,7 @@
 // Plain stand-in for SQL Server with the ERP's databases, which cannot be had on these machines.
 // This file: the server — the listener on 127.0.0.1, the data folder with one SQLite file per
 // database, and its first setup from the program's schema (003_DebitConnectCore/sql) and the
-// ERP seed (stubs/SqlServer/seed, one T-SQL file per database).
+// ERP seed (stubs/SqlServer/seed: the tables of a mandant in mandant/, one T-SQL file per database).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -143,7 +143,13 @@ namespace SqlServerStandIn
                 if (_schemaFolder != null && Directory.Exists(_schemaFolder))
                     foreach (var f in Directory.GetFiles(_schemaFolder, "*.sql").OrderBy(x => x))
                         RunFile(MainDatabaseName, f);
-                foreach (var f in seeds) RunFile(Path.GetFileNameWithoutExtension(f), f);
+                string mandantFolder = Path.Combine(_seedFolder, "mandant");
+                var mandantTables = Directory.Exists(mandantFolder) ? Directory.GetFiles(mandantFolder, "*.sql").OrderBy(x => x).ToList() : new List<string>();
+                foreach (var f in seeds)
+                {
+                    foreach (var t in mandantTables) RunFile(Path.GetFileNameWithoutExtension(f), t);
+                    RunFile(Path.GetFileNameWithoutExtension(f), f);
+                }
                 File.WriteAllText(marker, DateTime.Now.ToString("s"));
             }
             Catalog = new Catalog(DataFolder);
