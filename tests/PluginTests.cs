@@ -672,13 +672,18 @@ namespace DebitConnect.Tests
         /// </summary>
         private static object Klick(Form form, string methode, params object[] args)
         {
-            var handler = form.GetType().GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            MethodInfo handler = null;
+            for (var typ = form.GetType(); handler == null; typ = typ.BaseType)
+                handler = typ.GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             return handler.Invoke(form, args.Length > 0 || handler.GetParameters().Length == 0 ? args : new object[] { form, EventArgs.Empty });
         }
 
         private static T Feld<T>(object form, string name)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            FieldInfo feld = null;
+            for (var typ = form.GetType(); feld == null; typ = typ.BaseType)
+                feld = typ.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            return (T)feld.GetValue(form);
         }
 
         private static BetterListView Liste(ALFmain alf)
