@@ -51,46 +51,8 @@ insert into dbo.tFirmaHistory (kFirmaHistory, kFirma, cName) values
     (1, 1, N'Muster Handels GmbH'),
     (2, 2, N'Beispiel Versand KG');
 
-insert into dbo.tKundenGruppe (kKundenGruppe, cName) values
-    (1, N'Endkunden'),
-    (2, N'Händler'),
-    (3, N'Großkunden');
-
-insert into dbo.tZahlungsart (kZahlungsart, cName, fSkontoWert, nSkontoZeitraum) values
-    (1, N'Überweisung', 0, 0),
-    (2, N'Rechnung', 2, 10),
-    (3, N'PayPal', 0, 0),
-    (4, N'Lastschrift', 0, 0),
-    (5, N'Vorkasse', 0, 0);
-
-insert into dbo.tversandart (kVersandArt, cName, fPrice) values
-    (1, N'DHL Paket', 4.90),
-    (2, N'Spedition', 39.00);
-
-insert into dbo.tland (cISO, cISO3, cName) values
-    ('DE', 'DEU', N'Deutschland'),
-    ('AT', 'AUT', N'Österreich'),
-    ('CH', 'CHE', N'Schweiz');
-
-insert into dbo.tMahnstufe (kMahnstufe, cName, nStufe, fGebuehrPauschal) values
-    (1, N'Zahlungserinnerung', 1, 0.00),
-    (2, N'1. Mahnung', 2, 5.00),
-    (3, N'2. Mahnung', 3, 10.00);
-
-insert into dbo.tWorkflow (kWorkflow, cName, nEvent, nTyp) values
-    (1, N'Zahlungseingang: Versand freigeben', 10, 0),
-    (2, N'Zahlungseingang: Dankesmail', 10, 0),
-    (3, N'Rechnung erstellt: Rechnung mailen', 3, 0),
-    (4, N'Rechnung erstellt: Lieferschein drucken', 3, 0),
-    (5, N'Zahlungseingang (Lieferanten)', 10, 1);
-
 insert into dbo.tWorkflowQueue (nEvent, kWorkflow, kObjektPk, kBenutzer, dStartDate, nStatus) values
     (3, 3, 1, 1, dateadd(day, -5, getdate()), 2);
-
-insert into dbo.tRMStatusSprache (kRMStatus, cName) values
-    (1, N'Angelegt'),
-    (2, N'In Bearbeitung'),
-    (3, N'Abgeschlossen');
 
 insert into dbo.tEMailEinstellung (kEMailEinstellungen, kFirma, cName) values
     (1, 1, N'Muster Handels GmbH Versand'),

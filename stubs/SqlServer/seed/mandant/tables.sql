@@ -1,6 +1,7 @@
 -- Plain stand-in data for SQL Server with the ERP's databases, which cannot be had here.
 -- The ERP tables and views of a mandant's database (just the columns the program uses), run on
--- every seed database before its own file. T-SQL, run through the stand-in's rewriting.
+-- every seed database before its own file, with the rows the ERP brings along. T-SQL, run through
+-- the stand-in's rewriting.
 -- Schemas other than dbo become a name prefix (Verkauf.tAuftrag -> Verkauf_tAuftrag).
 
 -- ---------------------------------------------------------------- ERP tables of the mandant
@@ -311,3 +312,43 @@ select
     cast(round(e.fWert - e.fZahlung - e.fGutschrift - e.fGutschein, 2) as decimal(25,2)) as fOffenerWert
 from dbo.tRechnung r
 inner join dbo.vBestellungEckDaten e on e.kBestellung = r.tBestellung_kBestellung;
+
+-- ---------------------------------------------------------------- the ERP's own rows, alike in every mandant
+
+insert into dbo.tKundenGruppe (kKundenGruppe, cName) values
+    (1, N'Endkunden'),
+    (2, N'Händler'),
+    (3, N'Großkunden');
+
+insert into dbo.tZahlungsart (kZahlungsart, cName, fSkontoWert, nSkontoZeitraum) values
+    (1, N'Überweisung', 0, 0),
+    (2, N'Rechnung', 2, 10),
+    (3, N'PayPal', 0, 0),
+    (4, N'Lastschrift', 0, 0),
+    (5, N'Vorkasse', 0, 0);
+
+insert into dbo.tversandart (kVersandArt, cName, fPrice) values
+    (1, N'DHL Paket', 4.90),
+    (2, N'Spedition', 39.00);
+
+insert into dbo.tland (cISO, cISO3, cName) values
+    ('DE', 'DEU', N'Deutschland'),
+    ('AT', 'AUT', N'Österreich'),
+    ('CH', 'CHE', N'Schweiz');
+
+insert into dbo.tMahnstufe (kMahnstufe, cName, nStufe, fGebuehrPauschal) values
+    (1, N'Zahlungserinnerung', 1, 0.00),
+    (2, N'1. Mahnung', 2, 5.00),
+    (3, N'2. Mahnung', 3, 10.00);
+
+insert into dbo.tWorkflow (kWorkflow, cName, nEvent, nTyp) values
+    (1, N'Zahlungseingang: Versand freigeben', 10, 0),
+    (2, N'Zahlungseingang: Dankesmail', 10, 0),
+    (3, N'Rechnung erstellt: Rechnung mailen', 3, 0),
+    (4, N'Rechnung erstellt: Lieferschein drucken', 3, 0),
+    (5, N'Zahlungseingang (Lieferanten)', 10, 1);
+
+insert into dbo.tRMStatusSprache (kRMStatus, cName) values
+    (1, N'Angelegt'),
+    (2, N'In Bearbeitung'),
+    (3, N'Abgeschlossen');
