@@ -84,12 +84,13 @@ namespace PriveRel
             Cursor.Current = Cursors.Default;
         }
 
-        private DataTable Lesen(string sql)
+        private DataTable Lesen(string sql, List<string> schluessel = null)
         {
             var table = new DataTable();
             using (var connection = new SqlConnection(pluginInfo.run.connectionString))
             using (var adapter = new SqlDataAdapter(sql, connection))
             {
+                pluginInfo.tool.schluesselListe(adapter.SelectCommand, schluessel ?? new List<string>());
                 adapter.SelectCommand.Parameters.AddWithValue("@kMandant", Convert.ToInt32(_kMandant));
                 adapter.SelectCommand.Parameters.AddWithValue("@von", dtpVon.Value.Date);
                 adapter.SelectCommand.Parameters.AddWithValue("@bis", dtpBis.Value.Date.AddDays(1));
@@ -133,12 +134,12 @@ namespace PriveRel
             }
             if (kAuftrag.Count > 0)
             {
-                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kAuftrag, cAuftragsNr from Verkauf.tAuftrag where kAuftrag in (" + string.Join(",", kAuftrag) + ")").Rows)
+                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kAuftrag, cAuftragsNr from Verkauf.tAuftrag where kAuftrag in (@schluessel)", kAuftrag).Rows)
                     auftraege[row[0].ToString()] = row[1].ToString();
             }
             if (kZahlung.Count > 0)
             {
-                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kZahlung, cSKRManuell from dbo.tZahlung where kZahlung in (" + string.Join(",", kZahlung) + ")").Rows)
+                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kZahlung, cSKRManuell from dbo.tZahlung where kZahlung in (@schluessel)", kZahlung).Rows)
                     konten[row[0].ToString()] = row[1].ToString();
             }
 

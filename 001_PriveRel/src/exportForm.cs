@@ -63,12 +63,13 @@ namespace PriveRel
             Cursor.Current = Cursors.Default;
         }
 
-        private DataTable Lesen(string sql, int kontoID = 0)
+        private DataTable Lesen(string sql, int kontoID = 0, List<string> schluessel = null)
         {
             var table = new DataTable();
             using (var connection = new SqlConnection(pluginInfo.run.connectionString))
             using (var adapter = new SqlDataAdapter(sql, connection))
             {
+                pluginInfo.tool.schluesselListe(adapter.SelectCommand, schluessel ?? new List<string>());
                 adapter.SelectCommand.Parameters.AddWithValue("@kMandant", Convert.ToInt32(pluginInfo.run.kMandant));
                 adapter.SelectCommand.Parameters.AddWithValue("@nKontoID", kontoID);
                 adapter.SelectCommand.Parameters.AddWithValue("@von", dtpVon.Value.Date);
@@ -109,8 +110,8 @@ namespace PriveRel
                 return;
 
             var kUmsatz = umsaetze.Rows.Cast<DataRow>().Select(x => Convert.ToInt32(x["kUmsatz"]).ToString()).ToList();
-            var buchungen = Lesen("use eazybusiness; select kUmsatz, kBestellung, nType, kZahlung, betrag from dbo.vopZAbgleich where kMandant = @kMandant and kUmsatz in (" +
-                                  string.Join(",", kUmsatz) + ") order by kBuchung");
+            var buchungen = Lesen("use eazybusiness; select kUmsatz, kBestellung, nType, kZahlung, betrag from dbo.vopZAbgleich where kMandant = @kMandant and kUmsatz in (@schluessel) order by kBuchung",
+                                  schluessel: kUmsatz);
 
             var kAuftrag = buchungen.Rows.Cast<DataRow>().Where(x => x["kBestellung"] != DBNull.Value)
                                     .Select(x => Convert.ToInt32(x["kBestellung"]).ToString()).Distinct().ToList();
@@ -144,7 +145,7 @@ namespace PriveRel
                                                          where vAuftragPosition.kAuftrag = auftrag.kAuftrag
                                                     )
                     where
-                        auftrag.kAuftrag in (" + string.Join(",", kAuftrag) + ")").Rows)
+                        auftrag.kAuftrag in (@schluessel)", schluessel: kAuftrag).Rows)
                 {
                     auftraege[Convert.ToInt32(row["kAuftrag"])] = row;
                 }
@@ -153,8 +154,8 @@ namespace PriveRel
                                          .Select(x => Convert.ToInt32(x["kRechnung"]).ToString()).ToList();
                 if (kRechnung.Count > 0)
                 {
-                    foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kRechnung, cGutschriftNr, fPreis from dbo.tgutschrift where kRechnung in (" +
-                                                  string.Join(",", kRechnung) + ")").Rows)
+                    foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kRechnung, cGutschriftNr, fPreis from dbo.tgutschrift where kRechnung in (@schluessel)",
+                                                  schluessel: kRechnung).Rows)
                     {
                         var schluessel = row["kRechnung"].ToString();
                         if (!gutschriften.ContainsKey(schluessel))
@@ -169,8 +170,8 @@ namespace PriveRel
             }
             if (kZahlung.Count > 0)
             {
-                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kZahlung, cSKRManuell from dbo.tZahlung where kZahlung in (" +
-                                              string.Join(",", kZahlung) + ")").Rows)
+                foreach (DataRow row in Lesen("use " + pluginInfo.run.dbName + "; select kZahlung, cSKRManuell from dbo.tZahlung where kZahlung in (@schluessel)",
+                                              schluessel: kZahlung).Rows)
                 {
                     konten[row["kZahlung"].ToString()] = row["cSKRManuell"].ToString();
                 }

@@ -21,6 +21,21 @@ namespace pluginInfo
         }
 
         /// <summary>
+        /// Puts the keys into the command as parameters @k0, @k1, ... where it says
+        /// "in (@schluessel)".
+        /// </summary>
+        public static void schluesselListe(SqlCommand command, IEnumerable<string> schluessel)
+        {
+            var namen = new List<string>();
+            foreach (var k in schluessel)
+            {
+                namen.Add("@k" + namen.Count);
+                command.Parameters.AddWithValue(namen[namen.Count - 1], Convert.ToInt32(k));
+            }
+            command.CommandText = command.CommandText.Replace("@schluessel", string.Join(", ", namen));
+        }
+
+        /// <summary>
         /// The rows of a query; an empty table on an error.
         /// </summary>
         public DataTable getSQLResults(string sql)

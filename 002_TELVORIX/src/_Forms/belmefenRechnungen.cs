@@ -107,9 +107,9 @@ namespace TELVORIX._Forms
                 from
                     dbo.vopRechPos
                 where
-                    kLaufnr = " + kLaufnr + @"
+                    kLaufnr = @kLaufnr
                 order by
-                    nZNR", false);
+                    nZNR", false, new SqlParameter("@kLaufnr", kLaufnr));
             foreach (DataRow row in positionen.Rows)
             {
                 var itm = new ListViewItem(row[0].ToString());

@@ -93,13 +93,13 @@ namespace DebitConnectCore
         /// </summary>
         public workerData workerRunningAuftrag(auftragArt art)
         {
-            return WorkerLaeuft("(cArt = '0' or cArt = '" + art + "')");
+            return WorkerLaeuft("cArt in ('0', @cArt)", new SqlParameter("@cArt", art.ToString()));
         }
 
-        private workerData WorkerLaeuft(string bedingung)
+        private workerData WorkerLaeuft(string bedingung, params SqlParameter[] parameter)
         {
             var result = new workerData();
-            var hosts = dbsettings.getSQLResults("use eazybusiness; select cHost from dbo.vopWorker where nLaeuft = 1 and " + bedingung, false);
+            var hosts = dbsettings.getSQLResults("use eazybusiness; select cHost from dbo.vopWorker where nLaeuft = 1 and " + bedingung, false, parameter);
             if (hosts.Rows.Count > 0)
             {
                 result.isRunning = true;

@@ -25,7 +25,7 @@ namespace DebitConnectCore
             var positionen = new DataTable();
             try
             {
-                var mandDB = dbconn.getSingleSQLResult("use eazybusiness; select cDB from dbo.tMandant where kMandant = " + ToInt(kMandant));
+                var mandDB = dbconn.getSingleSQLResult("use eazybusiness; select cDB from dbo.tMandant where kMandant = @kMandant", new SqlParameter("@kMandant", ToInt(kMandant)));
                 if (mandDB == "")
                 {
                     mandDB = userClass.mandDB;

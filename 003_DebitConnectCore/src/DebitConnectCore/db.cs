@@ -38,10 +38,10 @@ namespace DebitConnectCore
         }
 
         /// <summary>
-        /// Runs a query and returns its rows. On an error the error is logged (and shown when
-        /// showError is set) and an empty table is returned.
+        /// Runs a query with its parameters and returns its rows. On an error the error is logged
+        /// (and shown when showError is set) and an empty table is returned.
         /// </summary>
-        public DataTable getSQLResults(string sql, bool showError = true)
+        public DataTable getSQLResults(string sql, bool showError = true, params SqlParameter[] parameter)
         {
             var table = new DataTable();
             try
@@ -49,6 +49,7 @@ namespace DebitConnectCore
                 using (var connection = new SqlConnection(stringbuilder()))
                 using (var adapter = new SqlDataAdapter(sql, connection))
                 {
+                    adapter.SelectCommand.Parameters.AddRange(parameter);
                     adapter.Fill(table);
                 }
             }
@@ -62,13 +63,14 @@ namespace DebitConnectCore
         /// <summary>
         /// First column of the first row as text, "" when there is none or on an error.
         /// </summary>
-        public string getSingleSQLResult(string sql)
+        public string getSingleSQLResult(string sql, params SqlParameter[] parameter)
         {
             try
             {
                 using (var connection = new SqlConnection(stringbuilder()))
                 using (var command = new SqlCommand(sql, connection))
                 {
+                    command.Parameters.AddRange(parameter);
                     connection.Open();
                     var value = command.ExecuteScalar();
                     return value == null || value == DBNull.Value ? "" : value.ToString();

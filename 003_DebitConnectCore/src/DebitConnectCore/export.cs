@@ -92,7 +92,7 @@ namespace DebitConnectCore
                             on dbo.belmefenUploadTask.kMandant = dbo.vopfirma.kMandant
                             and dbo.belmefenUploadTask.kFirma = dbo.vopfirma.kFirma
                     where
-                        dbo.belmefenUploadTask.kUploadTask = " + Convert.ToInt32(kUploadTask), false);
+                        dbo.belmefenUploadTask.kUploadTask = @kUploadTask", false, new SqlParameter("@kUploadTask", Convert.ToInt32(kUploadTask)));
                 if (tasks.Rows.Count == 0 || tasks.Rows[0][5] == DBNull.Value)
                 {
                     return false;
@@ -142,7 +142,8 @@ namespace DebitConnectCore
         {
             var m = userClass.mandDB;
             var vorlage = dbconn.getSQLResults("use eazybusiness; select cKopf, cFuss from dbo.vopFormularVorlage where "
-                + (string.IsNullOrEmpty(kFormularVorlage) ? "nStandard = 1" : "kFormularVorlage = " + Convert.ToInt32(kFormularVorlage)), false);
+                + (string.IsNullOrEmpty(kFormularVorlage) ? "nStandard = 1" : "kFormularVorlage = @kFormularVorlage"), false,
+                new SqlParameter("@kFormularVorlage", string.IsNullOrEmpty(kFormularVorlage) ? 0 : Convert.ToInt32(kFormularVorlage)));
             var kopf = vorlage.Rows.Count > 0 ? vorlage.Rows[0][0].ToString() : "Rechnung";
             var fuss = vorlage.Rows.Count > 0 ? vorlage.Rows[0][1].ToString() : "";
 
@@ -174,7 +175,7 @@ namespace DebitConnectCore
                         on rechnungsadresse.nTyp = 1
                         and rechnungsadresse.kAuftrag = {0}.dbo.tbestellung.kBestellung
                 where
-                    {0}.dbo.trechnung.kRechnung = {1}", m, Convert.ToInt32(kRechnung)), false);
+                    {0}.dbo.trechnung.kRechnung = @kRechnung", m), false, new SqlParameter("@kRechnung", Convert.ToInt32(kRechnung)));
             if (rechnung.Rows.Count == 0)
             {
                 throw new InvalidOperationException("Rechnung " + kRechnung + " nicht gefunden");
@@ -185,7 +186,7 @@ namespace DebitConnectCore
 
                 select cName, nAnzahl, fVKNetto
                 from dbo.tbestellpos
-                where tBestellung_kBestellung = {1}", m, Convert.ToInt32(r[11])), false);
+                where tBestellung_kBestellung = @kBestellung", m), false, new SqlParameter("@kBestellung", Convert.ToInt32(r[11])));
 
             var de = Common.Constants.DefaultCultureInfo;
             using (var stream = new MemoryStream())
