@@ -5,6 +5,7 @@ using Xunit;
 
 namespace DebitConnect.Tests
 {
+    [Collection("StandIns")]
     public class ConfigurationTests
     {
         [Fact]
