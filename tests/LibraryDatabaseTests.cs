@@ -43,6 +43,15 @@ namespace DebitConnect.Tests
         }
 
         [Fact]
+        public void SyncList_FindsTheServerOfTheSettings_WhileItsResetThreadReadsThemToo()
+        {
+            for (var i = 0; i < 300; i++)
+            {
+                Assert.Equal(3, new sync().getSyncList().Count);
+            }
+        }
+
+        [Fact]
         public void SyncList_OnATenantDatabaseTheServerDoesNotHold_ThrowsItsSqlException()
         {
             var mandDB = userClass.mandDB;

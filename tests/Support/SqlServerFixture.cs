@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Microsoft.Win32;
 using Xunit;
 
@@ -31,11 +30,6 @@ namespace DebitConnect.Tests.Support
 
         public SqlServerFixture()
         {
-            // Mono's SqlClient opens its socket in tasks on the thread pool and gives up when they have
-            // not run within the connect timeout; on a machine with two cores the pool, kept busy by the
-            // test runner and the services stand-in, can be slow to add a thread. Enough from the start.
-            ThreadPool.GetMinThreads(out var worker, out var io);
-            ThreadPool.SetMinThreads(Math.Max(worker, 32), Math.Max(io, 32));
             DataFolder = Path.Combine(Path.GetTempPath(), "debitconnect-sqlserver-" + Guid.NewGuid().ToString("N"));
             Port = FreePort();
             Server = new SqlServerStandIn.Server(DataFolder);

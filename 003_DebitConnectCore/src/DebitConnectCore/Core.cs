@@ -135,20 +135,32 @@ namespace DebitConnectCore
             }
         }
 
+        /// <summary>
+        /// Mono's registry may read a value as missing while another thread opens the same key (the
+        /// sync reads the settings from a second thread), so the settings are read one at a time.
+        /// </summary>
+        private static readonly object RegistryLock = new object();
+
         public static string getRegKey(string name)
         {
-            using (var key = Registry.CurrentUser.OpenSubKey(RegistryPath))
+            lock (RegistryLock)
             {
-                var value = key?.GetValue(name);
-                return value == null ? "" : value.ToString();
+                using (var key = Registry.CurrentUser.OpenSubKey(RegistryPath))
+                {
+                    var value = key?.GetValue(name);
+                    return value == null ? "" : value.ToString();
+                }
             }
         }
 
         public static void setRegKey(string value, string name)
         {
-            using (var key = Registry.CurrentUser.CreateSubKey(RegistryPath))
+            lock (RegistryLock)
             {
-                key.SetValue(name, value);
+                using (var key = Registry.CurrentUser.CreateSubKey(RegistryPath))
+                {
+                    key.SetValue(name, value);
+                }
             }
         }
 
