@@ -250,6 +250,27 @@ namespace DebitConnectCore
         /// </summary>
         private auftragError Beauftragen(string kRechnung, string art, int status, Dictionary<string, string> optionen)
         {
+            return Uebergeben(kRechnung, "Auftrag " + art, "", (auftrag, login) =>
+            {
+                var answer = new ws.VOPservice().newOrder(login.user, login.authCode,
+                    Encoding.UTF8.GetBytes(Core.StringBase64Encode(OrderXml(auftrag, art, optionen))), Convert.ToInt32(kRechnung), auftrag.cAuftragsNr);
+                if (answer.status != "OK")
+                {
+                    return answer.statusmsg ?? "";
+                }
+                Speichern(auftrag, art, status);
+                return null;
+            });
+        }
+
+        /// <summary>
+        /// Loads the invoice and hands it over with the company's login through senden, which
+        /// answers null when the service took it and the service's message when it refused; the
+        /// outcome is logged as aktion, a success as "Rechnung ... übergeben" with wohin before
+        /// the verb.
+        /// </summary>
+        private auftragError Uebergeben(string kRechnung, string aktion, string wohin, Func<belmefenAuftrag, vopLoginClass, string> senden)
+        {
             var result = new auftragError();
             try
             {
@@ -271,26 +292,23 @@ namespace DebitConnectCore
                     return result;
                 }
 
-                var xml = OrderXml(auftrag, art, optionen);
-                var answer = new ws.VOPservice().newOrder(login.user, login.authCode,
-                    Encoding.UTF8.GetBytes(Core.StringBase64Encode(xml)), Convert.ToInt32(kRechnung), auftrag.cAuftragsNr);
-                if (answer.status != "OK")
+                var abgelehnt = senden(auftrag, login);
+                if (abgelehnt != null)
                 {
                     result.isError = true;
-                    result.errMsg = answer.statusmsg;
-                    dbconn.insertLogBuch(userClass.mandID.ToString(), userClass.userID, "Auftrag " + art, userClass.kFirma, kRechnung, answer.statusmsg, DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "10");
+                    result.errMsg = abgelehnt;
+                    dbconn.insertLogBuch(userClass.mandID.ToString(), userClass.userID, aktion, userClass.kFirma, kRechnung, abgelehnt, DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "10");
                     return result;
                 }
 
-                Speichern(auftrag, art, status);
                 result.returnKey = kRechnung;
-                dbconn.insertLogBuch(userClass.mandID.ToString(), userClass.userID, "Auftrag " + art, userClass.kFirma, kRechnung, "Rechnung " + auftrag.cRechnungsNr + " übergeben", DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "0");
+                dbconn.insertLogBuch(userClass.mandID.ToString(), userClass.userID, aktion, userClass.kFirma, kRechnung, "Rechnung " + auftrag.cRechnungsNr + wohin + " übergeben", DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "0");
             }
             catch (Exception ex)
             {
                 result.isError = true;
                 result.errMsg = ex.Message;
-                dbconn.logExceptions(ex, false, "Auftrag " + art, kRechnung);
+                dbconn.logExceptions(ex, false, aktion, kRechnung);
             }
             return result;
         }
