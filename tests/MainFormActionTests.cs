@@ -7,6 +7,7 @@ using DebitConnect.Tests.Support;
 using DebitConnectCore;
 using TELVORIX;
 using Xunit;
+using static DebitConnect.Tests.Support.Formulare;
 
 namespace DebitConnect.Tests
 {
@@ -311,30 +312,6 @@ namespace DebitConnect.Tests
         {
             var schliessen = (Button)form.Controls.Find(knopf, true).Single();
             return (fertig ?? (b => b.Text == "Schliessen"))(schliessen) && Klick(form, knopf);
-        }
-
-        /// <summary>
-        /// Clicks a button of a dialog, on the dialog's own thread.
-        /// </summary>
-        private static bool Klick(Form form, string knopf)
-        {
-            var button = (Button)form.Controls.Find(knopf, true).Single();
-            form.BeginInvoke(new Action(button.PerformClick));
-            return true;
-        }
-
-        private static bool Setze(Form form, string feld, object wert)
-        {
-            var control = form.Controls.Find(feld, true).Single();
-            if (control is CheckBox box)
-            {
-                box.Checked = (bool)wert;
-            }
-            else
-            {
-                control.Text = (string)wert;
-            }
-            return true;
         }
 
         /// <summary>

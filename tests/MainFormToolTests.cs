@@ -7,6 +7,7 @@ using DebitConnect.Tests.Support;
 using DebitConnectCore;
 using TELVORIX;
 using Xunit;
+using static DebitConnect.Tests.Support.Formulare;
 
 namespace DebitConnect.Tests
 {
@@ -560,28 +561,6 @@ namespace DebitConnect.Tests
             }
         }
 
-        private static bool Setze(Form form, string feld, object wert)
-        {
-            var control = form.Controls.Find(feld, true).Single();
-            if (control is CheckBox box)
-            {
-                box.Checked = (bool)wert;
-            }
-            else if (control is NumericUpDown zahl)
-            {
-                zahl.Value = decimal.Parse((string)wert);
-            }
-            else if (control is ComboBox auswahl)
-            {
-                auswahl.SelectedIndex = auswahl.FindStringExact((string)wert);
-            }
-            else
-            {
-                control.Text = (string)wert;
-            }
-            return true;
-        }
-
         /// <summary>
         /// Runs a step on the dialog's thread after the clicks queued before it.
         /// </summary>
@@ -647,16 +626,6 @@ namespace DebitConnect.Tests
         private static bool Lies(Form form, List<string> texte, params string[] felder)
         {
             texte.AddRange(felder.Select(feld => form.Controls.Find(feld, true).Single().Text));
-            return true;
-        }
-
-        /// <summary>
-        /// Clicks a button of a dialog, on the dialog's own thread.
-        /// </summary>
-        private static bool Klick(Form form, string knopf)
-        {
-            var button = (Button)form.Controls.Find(knopf, true).Single();
-            form.BeginInvoke(new Action(button.PerformClick));
             return true;
         }
 

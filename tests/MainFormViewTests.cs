@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ComponentOwl.BetterListView;
 using DebitConnect.Tests.Support;
 using DebitConnectCore;
 using TELVORIX;
 using Xunit;
+using static DebitConnect.Tests.Support.Formulare;
 
 namespace DebitConnect.Tests
 {
@@ -44,19 +44,6 @@ namespace DebitConnect.Tests
         private static BetterListViewItem Zeile(MainFormHost host, string rechnungsNr)
         {
             return host.List.Items.Cast<BetterListViewItem>().Single(i => ((TELVORIX.lvItemData)i.Tag).cRechnungsNr == rechnungsNr);
-        }
-
-        private static T Feld<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        /// <summary>
-        /// Runs a click handler of a form that is not shown (a button's PerformClick needs it shown).
-        /// </summary>
-        private static void Klick(object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
         [Fact]
@@ -277,14 +264,14 @@ namespace DebitConnect.Tests
 
                 using (Dialoge.MessageBoxes(DialogResult.OK, meldungen))
                 {
-                    Klick(login, "btnLogin_Click");
+                    Handler(login, "btnLogin_Click");
                 }
                 Assert.Contains("Benutzername oder Passwort falsch", meldungen.Single());
                 Assert.False(MainForm.CanLogIn);
 
                 Feld<TextBox>(login, "tbPasswort").Text = "admin";
                 Feld<CheckBox>(login, "cbDemo").Checked = true;
-                Klick(login, "btnLogin_Click");
+                Handler(login, "btnLogin_Click");
                 Assert.True(MainForm.CanLogIn);
                 Assert.True(MainForm.IsDemoLogin);
                 MainForm.IsDemoLogin = false;

@@ -10,6 +10,7 @@ using DebitConnect.Tests.Support;
 using DebitConnectCore;
 using PriveRel;
 using Xunit;
+using static DebitConnect.Tests.Support.Formulare;
 
 namespace DebitConnect.Tests
 {
@@ -62,7 +63,7 @@ namespace DebitConnect.Tests
                 Assert.Contains("keine Berechtigung", Liste(alf).EmptyText.Text);
                 using (Dialoge.MessageBoxes(DialogResult.OK, texte))
                 {
-                    Klick(alf, "button1_Click_2");
+                    Handler(alf, "button1_Click_2");
                 }
             });
             Assert.Contains(texte, t => t.Contains("Sie haben keine Berechtigung"));
@@ -85,10 +86,10 @@ namespace DebitConnect.Tests
                     Assert.False(csv.DateiLesen(kaputt));
                     Assert.False(Feld<Button>(csv, "btnImport").Enabled);
                     Assert.True(csv.DateiLesen(gut));
-                    Klick(csv, "btnImport_Click");
+                    Handler(csv, "btnImport_Click");
                 }))
                 {
-                    Klick(alf, "button1_Click_2");
+                    Handler(alf, "button1_Click_2");
                 }
                 Assert.Contains(ALFmain.Umsatzliste, u => u.Vzweck == "Rechnung R-1001" && u.Name == "Max Mustermann" && u.Betrag == "59.50");
             });
@@ -112,12 +113,12 @@ namespace DebitConnect.Tests
             {
                 using (Antwort<PriveRel.import.finAPIImport>(fin =>
                 {
-                    Klick(fin, "btnAbrufen_Click");
+                    Handler(fin, "btnAbrufen_Click");
                     Assert.Equal("5 neue Umsätze abgerufen", Feld<Label>(fin, "lblStatus").Text);
                     fin.Close();
                 }))
                 {
-                    Klick(alf, "button1_Click_2");
+                    Handler(alf, "button1_Click_2");
                 }
                 Assert.Contains(ALFmain.Umsatzliste, u => u.identity == "BANK-0003" && u.Vzweck == "Auftrag AU-1020" && u.Betrag == "595.00");
 
@@ -125,9 +126,9 @@ namespace DebitConnect.Tests
                 try
                 {
                     using (Dialoge.MessageBoxes(DialogResult.OK, texte))
-                    using (Antwort<PriveRel.import.finAPIImport>(fin => { Klick(fin, "btnAbrufen_Click"); fin.Close(); }))
+                    using (Antwort<PriveRel.import.finAPIImport>(fin => { Handler(fin, "btnAbrufen_Click"); fin.Close(); }))
                     {
-                        Klick(alf, "button1_Click_2");
+                        Handler(alf, "button1_Click_2");
                     }
                 }
                 finally
@@ -146,7 +147,7 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 Assert.Equal("TX-0001 AU-1002, TX-0002 AU-1007, TX-0003 AU-1021", Paare());
                 var unbekannt = Umsatz("TX-0005");
                 Assert.Empty(unbekannt.positivBuchung);
@@ -162,9 +163,9 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
-                Klick(alf, "button3_Click");
-                Klick(alf, "button3_Click");
+                Handler(alf, "button2_Click");
+                Handler(alf, "button3_Click");
+                Handler(alf, "button3_Click");
                 Assert.Equal("Umsatz verbucht", Zeile(alf, "TX-0001").Group.Header);
                 Assert.Null(Zeile(alf, "TX-0005").Group);
             });
@@ -182,10 +183,10 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 // meanwhile TX-0001 was removed from the imported transactions
                 _db.insertSQL("use eazybusiness; delete from dbo.vopZAUmsatz where cIdentity = 'TX-0001'");
-                Klick(alf, "button3_Click");
+                Handler(alf, "button3_Click");
                 Assert.False(Umsatz("TX-0001").verbucht);
                 Assert.True(Umsatz("TX-0002").verbucht);
             });
@@ -202,8 +203,8 @@ namespace DebitConnect.Tests
 
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
-                Klick(alf, "button3_Click");
+                Handler(alf, "button2_Click");
+                Handler(alf, "button3_Click");
             });
 
             Assert.Equal("10 1, 10 2", Zeilen("select nEvent, kWorkflow from dbo.tWorkflowQueue where kObjektPk = 1 and nStatus = 1 order by kWorkflow"));
@@ -223,9 +224,9 @@ namespace DebitConnect.Tests
 
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 Assert.Contains(Umsatz("TX-0009").positivBuchung, p => p.bestellung.BestellNr == "AU-1001" && !p.zugeordnet);
-                Klick(alf, "button3_Click");
+                Handler(alf, "button3_Click");
             });
 
             Assert.Equal("1", Zeilen("select count(*) from dbo.tZahlung where kBestellung = 2"));
@@ -241,18 +242,18 @@ namespace DebitConnect.Tests
                 using (Antwort<alfDetail>(detail =>
                 {
                     Feld<TextBox>(detail, "txtSuche").Text = "AU-1005";
-                    Klick(detail, "btnSuchen_Click");
+                    Handler(detail, "btnSuchen_Click");
                     var suche = Feld<ListView>(detail, "lvSuche");
                     Assert.Equal("AU-1005", suche.Items.Cast<ListViewItem>().Single().Text);
                     suche.Items[0].Selected = true;
-                    Klick(detail, "btnHinzufuegen_Click");
-                    Klick(detail, "btnSpeichern_Click");
+                    Handler(detail, "btnHinzufuegen_Click");
+                    Handler(detail, "btnSpeichern_Click");
                 }))
                 {
                     Oeffne(alf, "TX-0005");
                 }
                 Assert.True(Umsatz("TX-0005").verbucheUmsatz);
-                Klick(alf, "button3_Click");
+                Handler(alf, "button3_Click");
             });
 
             Assert.Equal("37,10 DebitConnect  Danke", Zeilen("select cast(fBetrag as decimal(28,2)), cHinweis from dbo.tZahlung where kBestellung = 5"));
@@ -267,12 +268,12 @@ namespace DebitConnect.Tests
                 {
                     // the receipt whose transaction reference is in the purpose is ticked
                     Assert.True(Feld<ListView>(vop, "lvBelege").Items.Cast<ListViewItem>().Single().Checked);
-                    Klick(vop, "btnSpeichern_Click");
+                    Handler(vop, "btnSpeichern_Click");
                 }))
                 {
                     Oeffne(alf, "TX-0006");
                 }
-                Klick(alf, "button3_Click");
+                Handler(alf, "button3_Click");
             });
 
             Assert.Equal("200", Zeilen("select cast(fBetrag as int) from dbo.tZahlung where kBestellung = 10 and kZahlung > 7"));
@@ -287,16 +288,16 @@ namespace DebitConnect.Tests
             _db.insertSQL("use eazybusiness; update dbo.vopZAUmsatz set dAbgleich = getdate() where cIdentity = 'TX-0002'");
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 Assert.True(Umsatz("TX-0008").negativBuchung.Single(p => p.zugeordnet).bGutschriftAuszahlung);
                 Assert.False(Umsatz("TX-0004").verbucheUmsatz);
                 var ruecklast = Umsatz("TX-0007").negativBuchung.Single(p => p.zugeordnet);
                 Assert.Equal(new[] { "AU-1008", "95.20", "3.00" }, new[] { ruecklast.bestellung.BestellNr, ruecklast.bankruecklastkosten.ausbuchung.fWert, ruecklast.bankruecklastkosten.fWert });
-                using (Antwort<alfDetailAusgang>(detail => Klick(detail, "btnSpeichern_Click")))
+                using (Antwort<alfDetailAusgang>(detail => Handler(detail, "btnSpeichern_Click")))
                 {
                     Oeffne(alf, "TX-0007");
                 }
-                Klick(alf, "button3_Click");
+                Handler(alf, "button3_Click");
                 Assert.Equal("Gutschrift ausbezahlt", Zeile(alf, "TX-0008").Group.Header);
             });
 
@@ -310,16 +311,16 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 Liste(alf).SelectedItems.Set(new[] { Zeile(alf, "TX-0005") });
                 using (Antwort<skrForm>(skr =>
                 {
                     Feld<TextBox>(skr, "txtSKR").Text = "1890";
                     Feld<TextBox>(skr, "txtBezeichnung").Text = "Privateinlage";
-                    Klick(skr, "btnSpeichern_Click");
+                    Handler(skr, "btnSpeichern_Click");
                 }))
                 {
-                    Klick(alf, "umsatzNichtInWawiVerbuchenSKRToolStripMenuItem_Click");
+                    Handler(alf, "umsatzNichtInWawiVerbuchenSKRToolStripMenuItem_Click");
                 }
                 Assert.Equal("Umsatz nicht verbucht", Zeile(alf, "TX-0005").Group.Header);
             });
@@ -336,12 +337,12 @@ namespace DebitConnect.Tests
             Einstellung("blacklistZahlart", "5");
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 Assert.Equal("TX-0001 AU-1002, TX-0002 AU-1007", Paare());
                 Assert.True(Umsatz("TX-0003").blackListEntry);
                 Assert.Equal("Ausgeschlossene Umsätze", Zeile(alf, "TX-0005").Group.Header);
                 Liste(alf).SelectedItems.Set(new[] { Zeile(alf, "TX-0005") });
-                Klick(alf, "löschenToolStripMenuItem_Click");
+                Handler(alf, "löschenToolStripMenuItem_Click");
             });
 
             Assert.Equal("3 1890 Spende", Zeilen("select nNichtverbuchen, cSKR, cExportText from dbo.vopZAUmsatz where cIdentity = 'TX-0005'"));
@@ -355,11 +356,11 @@ namespace DebitConnect.Tests
             NeuerUmsatz("TX-0009", "Lena", "Weber", "R-1004", "100.00");
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
+                Handler(alf, "button2_Click");
                 var zeile = Zeile(alf, "TX-0009");
                 Assert.Equal("Bereits in JTL Wawi Bezahlt", zeile.Group.Header);
                 Liste(alf).SelectedItems.Set(new[] { zeile });
-                Klick(alf, "ausGruppeLöschenToolStripMenuItem_Click");
+                Handler(alf, "ausGruppeLöschenToolStripMenuItem_Click");
                 Assert.Equal("Bereit zum verbuchen", zeile.Group.Header);
             });
         }
@@ -373,20 +374,20 @@ namespace DebitConnect.Tests
             var abgelegt = new List<string>();
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
-                Klick(alf, "button3_Click");
+                Handler(alf, "button2_Click");
+                Handler(alf, "button3_Click");
                 Liste(alf).SelectedItems.Set(new[] { Zeile(alf, "TX-0009") });
-                Klick(alf, "löschenToolStripMenuItem_Click");
+                Handler(alf, "löschenToolStripMenuItem_Click");
                 using (Antwort<ALFlog>(log =>
                 {
                     gebucht.AddRange(Texte(Feld<ListView>(log, "lvLog"), 6));
                     Feld<ComboBox>(log, "cbAnsicht").SelectedIndex = 1;
-                    Klick(log, "btnAnzeigen_Click");
+                    Handler(log, "btnAnzeigen_Click");
                     abgelegt.AddRange(Texte(Feld<ListView>(log, "lvLog"), 5));
                     log.Close();
                 }))
                 {
-                    Klick(alf, "button4_Click");
+                    Handler(alf, "button4_Click");
                 }
             });
 
@@ -407,18 +408,18 @@ namespace DebitConnect.Tests
                     {
                         var eindeutig = Feld<DataGridView>(dialog, "dgvPunkte").Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "eindeutig");
                         eindeutig.Cells[1].Value = "viel";
-                        Klick(dialog, "btnSpeichern_Click");
+                        Handler(dialog, "btnSpeichern_Click");
                         Assert.True(dialog.Visible);
                         eindeutig.Cells[1].Value = "200";
                         Feld<CheckBox>(dialog, "chkAusgang").Checked = true;
-                        Klick(dialog, "btnSpeichern_Click");
+                        Handler(dialog, "btnSpeichern_Click");
                     }))
                     {
-                        Klick(alf, "button5_Click");
+                        Handler(alf, "button5_Click");
                     }
                     // outgoing transactions are loaded now, and no pair reaches 200 points
                     Assert.Equal(8, Liste(alf).Items.Count);
-                    Klick(alf, "button2_Click");
+                    Handler(alf, "button2_Click");
                     Assert.DoesNotContain(ALFmain.Umsatzliste, u => u.positivBuchung.Any(p => p.zugeordnet));
                 });
             }
@@ -438,19 +439,19 @@ namespace DebitConnect.Tests
             var zeilen = new List<string>();
             Im(alf =>
             {
-                Klick(alf, "button2_Click");
-                Klick(alf, "button3_Click");
+                Handler(alf, "button2_Click");
+                Handler(alf, "button3_Click");
                 using (Antwort<exportForm>(export =>
                 {
                     Feld<DateTimePicker>(export, "dtpVon").Value = DateTime.Today.AddDays(-7);
-                    Klick(export, "btnAnzeigen_Click");
+                    Handler(export, "btnAnzeigen_Click");
                     zeilen.AddRange(Feld<ListView>(export, "lvExport").Items.Cast<ListViewItem>()
                         .Select(i => i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.SubItems[3].Text + " " + i.SubItems[12].Text));
                     export.PdfSchreiben(pdf);
                     export.Close();
                 }))
                 {
-                    Klick(alf, "btn_auszahlung_Click");
+                    Handler(alf, "btn_auszahlung_Click");
                 }
             });
 
@@ -476,7 +477,7 @@ namespace DebitConnect.Tests
             {
                 using (Dialoge.MessageBoxes(DialogResult.OK, texte))
                 {
-                    Klick(alf, "btn_auszahlung_Click");
+                    Handler(alf, "btn_auszahlung_Click");
                 }
             });
             Assert.Contains(texte, t => t.Contains("Es sind derzeit keine Salden gespeichert"));
@@ -535,12 +536,12 @@ namespace DebitConnect.Tests
                 using (var fenster = new DebitConnectWorker.MainWindow(new worker()))
                 {
                     _ = fenster.Handle;
-                    Assert.True((bool)Klick(fenster, "SwitchMand", "Muster Handel"));
+                    Assert.True((bool)Handler(fenster, "SwitchMand", "Muster Handel"));
                     var abgleich = Feld<ZaAbgleich>(fenster, "_abgleich");
                     Assert.True(abgleich.PluginLoaded);
                     Assert.False(abgleich.AlfPlugin.getLicence());
 
-                    Klick(fenster, "StarteZahlungsabgleich");
+                    Handler(fenster, "StarteZahlungsabgleich");
 
                     Assert.Null(abgleich.AlfPlugin.worker);
                     Assert.Empty(Feld<ListView>(fenster, "lvALF").Items);
@@ -619,7 +620,7 @@ namespace DebitConnect.Tests
         private static void Oeffne(ALFmain alf, string identity)
         {
             Liste(alf).SelectedItems.Set(new[] { Zeile(alf, identity) });
-            Klick(alf, "detailsToolStripMenuItem1_Click");
+            Handler(alf, "detailsToolStripMenuItem1_Click");
         }
 
         private static IEnumerable<string> Texte(ListView liste, int spalte)
@@ -665,25 +666,6 @@ namespace DebitConnect.Tests
                 }
                 return true;
             });
-        }
-
-        /// <summary>
-        /// Runs a handler of the form as its button or menu item does (or another of its methods).
-        /// </summary>
-        private static object Klick(Form form, string methode, params object[] args)
-        {
-            MethodInfo handler = null;
-            for (var typ = form.GetType(); handler == null; typ = typ.BaseType)
-                handler = typ.GetMethod(methode, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-            return handler.Invoke(form, args.Length > 0 || handler.GetParameters().Length == 0 ? args : new object[] { form, EventArgs.Empty });
-        }
-
-        private static T Feld<T>(object form, string name)
-        {
-            FieldInfo feld = null;
-            for (var typ = form.GetType(); feld == null; typ = typ.BaseType)
-                feld = typ.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-            return (T)feld.GetValue(form);
         }
 
         private static BetterListView Liste(ALFmain alf)

@@ -7,6 +7,7 @@ using DebitConnect.Tests.Support;
 using DebitConnectCore;
 using DebitConnectWorker;
 using Xunit;
+using static DebitConnect.Tests.Support.Formulare;
 
 namespace DebitConnect.Tests
 {
@@ -151,14 +152,14 @@ namespace DebitConnect.Tests
             using (var form = new loginForm(new worker()))
             {
                 _ = form.Handle;
-                Field<TextBox>(form, "tbServer").Text = Core.getRegKey("sqlServer");
-                Field<ComboBox>(form, "cbMandant").Text = "Muster Handel";
-                Field<TextBox>(form, "tbUser").Text = "buchhaltung";
-                Field<TextBox>(form, "tbPasswort").Text = "falsch";
+                Feld<TextBox>(form, "tbServer").Text = Core.getRegKey("sqlServer");
+                Feld<ComboBox>(form, "cbMandant").Text = "Muster Handel";
+                Feld<TextBox>(form, "tbUser").Text = "buchhaltung";
+                Feld<TextBox>(form, "tbPasswort").Text = "falsch";
                 Assert.False(Anmelden(form));
                 Assert.False(MainWindow.LoggedIn);
 
-                Field<TextBox>(form, "tbPasswort").Text = "buchhaltung";
+                Feld<TextBox>(form, "tbPasswort").Text = "buchhaltung";
                 Assert.True(Anmelden(form));
             }
             Assert.True(MainWindow.LoggedIn);
@@ -173,11 +174,11 @@ namespace DebitConnect.Tests
             using (var form = new WorkerSettings())
             {
                 _ = form.Handle;
-                typeof(WorkerSettings).GetMethod("WorkerSettings_Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-                Field<ComboBox>(form, "cbFirma").SelectedValue = 2;
-                Field<CheckBox>(form, "cbxMa").Checked = true;
-                Field<CheckedListBox>(form, "clbZahlarten").SetItemChecked(0, true);
-                typeof(WorkerSettings).GetMethod("btnSpeichern_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+                Handler(form, "WorkerSettings_Load");
+                Feld<ComboBox>(form, "cbFirma").SelectedValue = 2;
+                Feld<CheckBox>(form, "cbxMa").Checked = true;
+                Feld<CheckedListBox>(form, "clbZahlarten").SetItemChecked(0, true);
+                Handler(form, "btnSpeichern_Click");
             }
 
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select ma from dbo.belmefenWorker where kMandant = 1 and kFirma = 2"));
@@ -256,11 +257,6 @@ namespace DebitConnect.Tests
         private static bool Anmelden(loginForm form)
         {
             return (bool)typeof(loginForm).GetMethod("Anmelden", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { false });
-        }
-
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         private static worker LoadedWorkerSettings()
