@@ -32,5 +32,15 @@ namespace DebitConnect.Tests
             Core.setRegKey("ja", "useCustomEmailField");
             Assert.False(Configuration.GetUseCustomEmailField());
         }
+
+        [Fact]
+        public void CustomEmailFieldId_IsMinusOneWhileNoNumberIsStored()
+        {
+            Core.setRegKey("", "customEmailFieldId");
+            Assert.Equal(-1, Configuration.GetCustomEmailFieldId());
+
+            Configuration.SetCustomEmailFieldId(7);
+            Assert.Equal(7, Configuration.GetCustomEmailFieldId());
+        }
     }
 }

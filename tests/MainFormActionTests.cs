@@ -120,6 +120,7 @@ namespace DebitConnect.Tests
             Assert.Equal("95", Status(2));
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select nMandart from dbo.vopStatus where kMandant = 1 and kRechnung = 2"));
             Assert.Equal(new[] { "2 IN" }, Auftraege);
+            Assert.DoesNotContain("2", Namen());
         }
 
         [Fact]
@@ -197,6 +198,11 @@ namespace DebitConnect.Tests
             Assert.Equal("", Status(15));
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select count(*) from dbo.belmefenTrash where kMandant = 1 and kFirma = 1 and kRechnung = 15"));
             Assert.DoesNotContain("15", Namen());
+            foreach (var vorschlaege in new[] { MainForm.Actions.ZahlungsErinnerungVor, MainForm.Actions.MahnungVor, MainForm.Actions.InkassoMain })
+            {
+                _host.Open(vorschlaege);
+                Assert.DoesNotContain("15", Namen());
+            }
         }
 
         [Fact]

@@ -275,6 +275,7 @@ namespace TELVORIX
                     this.ctx_Werkzeuge_entsperren.Enabled = isEnabled;
                     this.ctx_Papierkorb.Visible = false;
 
+                    this.ctx_Auftrag.Visible = true;
                     this.ctx_Auftrag_RGVOP.Visible = true;
 
                     this.ctx_Auftrag_Synch.Visible = true;
@@ -299,6 +300,8 @@ namespace TELVORIX
                     this.ctx_Werkzeuge_entsperren.Enabled = isEnabled;
                     this.ctx_Papierkorb.Visible = true;
                     this.ctx_Papierkorb_entfernen.Visible = true;
+                    this.ctx_Auftrag.Visible = true;
+                    this.ctx_Auftrag_RGVOP.Visible = true;
                     this.ctx_Auftrag_Synch.Visible = true;
                     this.ctx_Auftrag_Synch.Enabled = isEnabled;
                     this.ctx_Auftrag_SachB.Enabled = isEnabled;

@@ -139,6 +139,8 @@ namespace TELVORIX
                     InVorSend();
                     break;
             }
+            CheckAktion();
+            CheckWarteschlange(false);
         }
         private void FillListeBestellung()
         {

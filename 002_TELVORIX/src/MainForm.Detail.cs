@@ -444,10 +444,12 @@ namespace TELVORIX
             {
                 CheckSync("button");
             }
+            _comeFromTreeView = true;
             SubAction = "neu";
             Clearfunc();
             GetColumns();
             CheckAktion();
+            _comeFromTreeView = false;
         }
 
         private void deletebtn_Click(object sender, EventArgs e)

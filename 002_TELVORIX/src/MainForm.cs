@@ -730,10 +730,10 @@ namespace TELVORIX
                 foreach (BetterListViewItem item in mainView.SelectedItems)
                 {
                     // This batch removes the invoice from all three BELMEFEN tables and records it
-                    // in belmefenTrash, all in one transaction. The trash entry presumably keeps
-                    // the invoice from being picked up again. The twelve slots must follow the
-                    // order of the argument list, and the comments in that list name the table
-                    // each group belongs to.
+                    // in belmefenTrash, all in one transaction. The trash entry keeps the invoice
+                    // out of the proposal lists (auftrag.GetVorschlagListe). The twelve slots must
+                    // follow the order of the argument list, and the comments in that list name
+                    // the table each group belongs to.
                     string query = string.Format(@"
                         use eazybusiness;
 

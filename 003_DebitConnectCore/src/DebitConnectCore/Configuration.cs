@@ -72,7 +72,12 @@ namespace DebitConnectCore
         {
             var returnValue = -1;
 
-            int.TryParse(GetRegKey(CustomEmailFieldIdKeyName), out returnValue);
+            // TryParse sets its out value to 0 when it fails, so only a read value is kept.
+            int value;
+            if (int.TryParse(GetRegKey(CustomEmailFieldIdKeyName), out value))
+            {
+                returnValue = value;
+            }
 
             return returnValue;
         }

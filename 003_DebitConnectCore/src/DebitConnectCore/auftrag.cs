@@ -53,8 +53,8 @@ namespace DebitConnectCore
         /// as art ("0" payment reminder, "1" dunning, "2" collection). filter and whereZahlart are
         /// conditions on the list's tables, dateSql the earliest order date, mahnstufe the highest
         /// dunning level the ERP may already have sent. For the worker, invoices with a dunning stop
-        /// are left out, as are the customer groups in ohneKundengruppen. Columns 0 and 1 are the
-        /// invoice key and number.
+        /// are left out, as are the customer groups in ohneKundengruppen. Invoices in the trash
+        /// (belmefenTrash) never are in it. Columns 0 and 1 are the invoice key and number.
         /// </summary>
         public string GetVorschlagListe(string art, string filter, string whereZahlart, string dateSql, string mahnstufe, bool worker = false, List<string> ohneKundengruppen = null)
         {
@@ -178,6 +178,10 @@ namespace DebitConnectCore
                     and isnull(mahntab.Mahnstufe, 0) <= {6}
                     and {7}
                     and {8}
+                    and not exists (select * from eazybusiness.dbo.belmefenTrash
+                        where eazybusiness.dbo.belmefenTrash.kMandant = {3}
+                        and eazybusiness.dbo.belmefenTrash.kFirma = {4}
+                        and eazybusiness.dbo.belmefenTrash.kRechnung = {0}.dbo.trechnung.kRechnung)
                     and {0}.dbo.tbestellung.dErstellt > {9}{10}
                 order by
                     {11} {12}",
