@@ -444,12 +444,7 @@ namespace TELVORIX
             {
                 CheckSync("button");
             }
-            _comeFromTreeView = true;
-            SubAction = "neu";
-            Clearfunc();
-            GetColumns();
-            CheckAktion();
-            _comeFromTreeView = false;
+            ListeNeuAufbauen();
         }
 
         private void deletebtn_Click(object sender, EventArgs e)

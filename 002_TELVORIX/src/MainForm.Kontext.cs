@@ -92,12 +92,7 @@ namespace TELVORIX
                 // The status updates must run before CheckSync so the sync picks up the reset
                 // records.
                 CheckSync("button");
-                _comeFromTreeView = true;
-                SubAction = "neu";
-                Clearfunc();
-                GetColumns();
-                CheckAktion();
-                _comeFromTreeView = false;
+                ListeNeuAufbauen();
 
             }
 

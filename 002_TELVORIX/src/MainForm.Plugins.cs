@@ -248,15 +248,22 @@ namespace TELVORIX
             sortForm sf = new sortForm(MandId, Convert.ToInt32(UserId));
             if (sf.ShowDialog() == DialogResult.OK)
             {
-                // _comeFromTreeView is true only while the list is rebuilt with the new column
-                // order, and is reset afterwards.
-                this._comeFromTreeView = true;
-                this.SubAction = "neu";
-                Clearfunc();
-                GetColumns();
-                CheckAktion();
-                this._comeFromTreeView = false;
+                ListeNeuAufbauen();
             }
+        }
+
+        /// <summary>
+        /// Rebuilds the list with its columns and headers. _comeFromTreeView is true only while the
+        /// list is rebuilt, so the headers are added again, and is reset afterwards.
+        /// </summary>
+        private void ListeNeuAufbauen()
+        {
+            this._comeFromTreeView = true;
+            this.SubAction = "neu";
+            Clearfunc();
+            GetColumns();
+            CheckAktion();
+            this._comeFromTreeView = false;
         }
 
         private void spaltensortierung_demo_Click(object sender, EventArgs e)
