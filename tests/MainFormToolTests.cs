@@ -91,6 +91,13 @@ namespace DebitConnect.Tests
             var faelle = _services.Server.Cases.Where(c => c.User == ServicesFixture.User && (c.Art == "MA" || c.Art == "IN")).ToList();
             Assert.Equal(faelle.Count.ToString(), zahlen[0]);
             Assert.Equal(faelle.Select(c => c.Received.ToString("yyyyMM")).Distinct().Count(), zahlen.Count - 1);
+
+            // when the service refuses the figures, an error is shown instead of the form
+            _host.Set("AuthCode", "falsch");
+            var gezeigt = false;
+            Antworte("statistik_Click", f => f is statistikForm && Klick(f, "schliessen") && (gezeigt = true));
+            Assert.False(gezeigt);
+            Assert.Contains(_meldungen, m => m.Contains("Fehler Passiert"));
         }
 
         [Fact]
@@ -132,6 +139,12 @@ namespace DebitConnect.Tests
 
             Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy") + " Rückruf", liste);
             Assert.Equal(System.Drawing.Color.Red, _host.Get<Button>("btnWVL").ForeColor);
+
+            // one for an invoice's order, with the note option: the order's note gets it on lines of its own
+            Waehle(MainForm.Actions.ZahlungsErinnerungVor, "3");
+            Antworte("ctx_Wiedervorlagen_NeueWiedervorlage_Click", f => f is TELVORIX._Forms.Wiedervorlage w && Setze(w, "cbxAnlegenAnmerkungAuftrag", true)
+                && Setze(w, "tbAnlegenTitel", "Rückruf") && Setze(w, "rtb_anlegen_nachricht", "Kunde zurückrufen") && Klick(w, "btn_erstellen") && Nachher(w, () => w.Close()));
+            Assert.StartsWith("\r\n---- WVL ----\r\n admin - ", Sql("select cAnmerkung from Verkauf.tAuftragText where kAuftrag = 3"));
         }
 
         [Fact]

@@ -141,10 +141,12 @@ namespace DebitConnect.Tests
         [Fact]
         public void Trash_ListsTheCasesPutAside_AndItsSearchFindsOne()
         {
+            // a case whose invoice the ERP no longer holds has no open amount, and lists with the others
+            new db().insertSQL("use eazybusiness; insert into dbo.belmefenAuftrag (kMandant, kFirma, kRechnung, nBELMEFENStatus, cRechnungsNr, dErstellt) values (1, 1, 99, 40, 'R-1099', dateadd(day, -99, getdate()))");
             using (var host = Anmelden())
             {
                 host.Open(MainForm.Actions.Papierkorb);
-                Assert.Equal(new[] { "R-1017", "R-1016", "R-1015", "R-1014" }, host.Column("RechnungsNr"));
+                Assert.Equal(new[] { "R-1099", "R-1017", "R-1016", "R-1015", "R-1014" }, host.Column("RechnungsNr"));
 
                 host.Get<TextBox>("f_rgnr").Text = "R-1016";
                 host.Call("filter_Click", null, EventArgs.Empty);

@@ -250,6 +250,8 @@ namespace TELVORIX
                 _sqlOrder.Add(feldVierzehn);
                 _sqlOrder.Add(feldFuenfzehn);
                 _sqlOrder.Add(feldSechszehn);
+                _sqlOrder.Add(feldSiebzehn);
+                _sqlOrder.Add(feldAchtzehn);
 
                 SqlConnection conn = new SqlConnection(StringBuilder());
                 SqlCommand cmd = new SqlCommand();
@@ -473,6 +475,8 @@ namespace TELVORIX
                 }
                 catch (Exception ex)
                 {
+                    conn.Close();
+                    mainView.EndUpdate();
                     Program.core.dbsettings.insertLogBuch(MandId.ToString(), userClass.userID, "Bonitätsliste", KFirma, "", $"{ex.Message}", debitConnect.dtNow, "10");
                 }
             }
@@ -534,6 +538,7 @@ namespace TELVORIX
             }
             catch (Exception exception)
             {
+                conn.Close();
             }
 
             return ergebnis;

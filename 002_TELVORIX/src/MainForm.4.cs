@@ -759,6 +759,8 @@ namespace TELVORIX
             }
             catch (Exception ex)
             {
+                con.Close();
+                mainView.EndUpdate();
                 Program.core.dbsettings.insertLogBuch(MandId.ToString(), DebitConnectCore.userClass.userID,
                     "Bearbeitungsliste", KFirma, "", ex?.ToString() ?? "", debitConnect.dtNow, "10");
             }

@@ -523,6 +523,8 @@ namespace TELVORIX
 
             catch (Exception ex)
             {
+                conn.Close();
+                mainView.EndUpdate();
                 Program.core.dbsettings.insertLogBuch(MandId.ToString(), userClass.userID, "Bearbeitungsliste", KFirma, "", ex?.ToString() ?? "", debitConnect.dtNow, "10");
             }
         }

@@ -243,7 +243,7 @@ namespace TELVORIX
                
                 while (objReader.Read() == true)
                 {
-                    gesammtBetrag = gesammtBetrag + double.Parse(objReader.GetValue(objReader.GetOrdinal("fRestWert")).ToString());
+                    gesammtBetrag = gesammtBetrag + (objReader.IsDBNull(objReader.GetOrdinal("fRestWert")) ? 0 : double.Parse(objReader.GetValue(objReader.GetOrdinal("fRestWert")).ToString()));
                     Array.Resize(ref lvElements, lvElements.Length + 1);
                     try
                     {
@@ -313,6 +313,8 @@ namespace TELVORIX
             }
             catch (Exception ex)
             {
+                conSql.Close();
+                this.mainView.EndUpdate();
                 Program.core.dbsettings.insertLogBuch(MandId.ToString(), DebitConnectCore.userClass.userID, "VorschlagslisteAuftrag", KFirma, "", ex.Message ?? "", debitConnect.dtNow, "10");
             }
             DebitConnectCore.texte.text.showWelcomeForm(DebitConnectCore.texte.text.tPapierkorb, null);

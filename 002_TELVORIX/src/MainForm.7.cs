@@ -331,55 +331,54 @@ namespace TELVORIX
                 // division throws DivideByZeroException.
                 var x = Convert.ToDecimal(fGesamt);
                 var pro = Convert.ToDecimal(fOffen) / x * 100;
-                // The bands overlap on fractions. For example 9.5 % first matches index 10, then
-                // index 9 overwrites it, because the later band wins. Values outside 0..100, such
-                // as negative amounts or more open than total, keep index 0.
+                // Each band starts at its lower bound, so 9.5 % takes index 10. Values outside
+                // 0..100, such as negative amounts or more open than total, keep index 0.
                 if (pro >= 0 && pro < 10)
                 {
                     imageIndex = 10;
                 }
 
-                if (pro > 9 && pro < 20)
+                if (pro >= 10 && pro < 20)
                 {
                     imageIndex = 9;
                 }
 
-                if (pro > 19 && pro < 30)
+                if (pro >= 20 && pro < 30)
                 {
                     imageIndex = 8;
                 }
 
-                if (pro > 29 && pro < 40)
+                if (pro >= 30 && pro < 40)
                 {
                     imageIndex = 7;
                 }
 
-                if (pro > 39 && pro < 50)
+                if (pro >= 40 && pro < 50)
                 {
                     imageIndex = 6;
                 }
 
-                if (pro > 49 && pro < 60)
+                if (pro >= 50 && pro < 60)
                 {
                     imageIndex = 5;
                 }
 
-                if (pro > 59 && pro < 70)
+                if (pro >= 60 && pro < 70)
                 {
                     imageIndex = 4;
                 }
 
-                if (pro > 69 && pro < 80)
+                if (pro >= 70 && pro < 80)
                 {
                     imageIndex = 3;
                 }
 
-                if (pro > 79 && pro < 90)
+                if (pro >= 80 && pro < 90)
                 {
                     imageIndex = 2;
                 }
 
-                if (pro > 89 && pro <= 100)
+                if (pro >= 90 && pro <= 100)
                 {
                     imageIndex = 1;
                 }
@@ -836,7 +835,8 @@ namespace TELVORIX
 
                 // realq is read as a comma-decimal string. The integer part becomes the progress
                 // bar value, so for "45,7" the bar shows 45. A value above 100 or one that is not
-                // numeric throws. That error is caught and logged below.
+                // numeric throws. That error is logged below and handed on to DoWork, which sets
+                // HasDetailError.
                 var realAr = realq.Split(',');
                 _stat.progressBar1.Maximum = 100;
                 _stat.progressBar1.Value = Convert.ToInt32(realAr[0]);
@@ -864,6 +864,7 @@ namespace TELVORIX
             {
                 Program.core.dbsettings.insertLogBuch(MandId.ToString(), userClass.userID, "Statistik",
                     KFirma, "0", "Statistik :" + e.Message, debitConnect.dtNow, "10");
+                throw;
             }
         }
 

@@ -670,6 +670,7 @@ namespace TELVORIX
                         continue;
                     }
                 }
+                vopsql.Close();
             }
             // The list is refreshed even when the dialog was cancelled or nothing was booked.
             CheckAktion();

@@ -21,7 +21,7 @@ namespace TELVORIX
 				// read from DebitConnectCore.userClass, unlike the context handler.
 				CustomPlugins[PluginID.PluginID].instance.runPlugin(DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.userID, KFirma, DebitConnectCore.userClass.mandID.ToString());
 			}
-			catch (Exception ex) { }
+			catch (Exception ex) { System.Windows.Forms.MessageBox.Show(ex.Message); }
 		}
 
 		#region Plugin Erweiterung
@@ -30,6 +30,7 @@ namespace TELVORIX
 		{
 			var frm = new pluginSetup();
 			frm.ShowDialog();
+			frm.Dispose();
 
 			// Menus are rebuilt after the dialog closes so added or removed extensions appear at
 			// once.
@@ -66,7 +67,7 @@ namespace TELVORIX
 					CheckAktion();
 				}
 			}
-			catch (Exception ex) { }
+			catch (Exception ex) { System.Windows.Forms.MessageBox.Show(ex.Message); }
 		}
 
 		#endregion Plugin Erweiterung ListContextMenu

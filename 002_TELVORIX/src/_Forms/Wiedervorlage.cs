@@ -443,7 +443,7 @@ namespace TELVORIX._Forms
                         (
                             select
                                 {kBestellung} as kAuftrag,
-                                '\r\n---- WVL ----\r\n {dbconn.escape(anmerkung)}' as cAnmerkung
+                                concat(char(13), char(10), '---- WVL ----', char(13), char(10), ' {dbconn.escape(anmerkung)}') as cAnmerkung
                         ) as new_note
                         on auftrag_text.kAuftrag = new_note.kAuftrag
                     when matched then update
