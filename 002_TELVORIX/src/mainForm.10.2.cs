@@ -355,6 +355,12 @@ namespace TELVORIX
         {
             sichereZahlartWaehlen szw = new sichereZahlartWaehlen();
             szw.ShowDialog();
+            // A cancelled dialog leaves sichZahlArt empty; then nothing is written, as in
+            // zAAendern.
+            if (debitConnect.sichZahlArt == "")
+            {
+                return;
+            }
 
             // The row colour encodes the credit result; LightSalmon and LightYellow map to the
             // same flags, as do SandyBrown and PeachPuff. Rows with any other colour are left out.

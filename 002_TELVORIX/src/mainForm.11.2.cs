@@ -648,12 +648,13 @@ namespace TELVORIX
         eazyConn.Open();
         foreach (var row in this.mainView.SelectedItems)
         {
+          SqlTransaction transaction = null;
           try
           {
             lvItemData data = row.Tag as lvItemData;
             // The invoice key is used as the transaction name. That name only labels the
             // transaction; it does not lock or scope anything.
-            SqlTransaction transaction = eazyConn.BeginTransaction(data.kRechnung);
+            transaction = eazyConn.BeginTransaction(data.kRechnung);
 
             SqlCommand eazyCom = new SqlCommand();
             // The write-off row is written with zero run, year and number fields and the text
@@ -694,12 +695,14 @@ namespace TELVORIX
 
           catch (Exception q)
           {
-            // An exception leaves that invoice's transaction uncommitted, and the loop continues
-            // with the next selected row.
+            // An exception rolls back that invoice's transaction, so the next one can begin on
+            // the shared connection, and the loop continues with the next selected row.
+            transaction?.Rollback();
             MessageBox.Show(q.ToString());
           }
 
         }
+        eazyConn.Close();
       }
       // The list is refreshed even when the dialog was cancelled.
       checkAktion();

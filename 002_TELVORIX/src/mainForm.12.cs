@@ -23,18 +23,19 @@ namespace TELVORIX
                     showALF();
                 }
                 else { 
-                // Any exception from a plugin is swallowed by the empty catch, so a failing plugin
-                // leaves the window open and unchanged.
+                // Any exception from a plugin is shown by the catch below; the window stays open and
+                // unchanged.
                 customPlugins[pluginMainName.PluginID].instance.runPlugin(userClass.mandDB, userClass.userID, kFirma, userClass.mandID.ToString());
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
         }
 
         private void pluginVerwaltung(object sender, EventArgs e)
         {
             pluginSetup plg = new pluginSetup();
             plg.ShowDialog();
+            plg.Dispose();
 
             // Menus and context menu are rebuilt after the setup dialog closes, so plugins added
             // or removed there show up at once.
@@ -72,7 +73,7 @@ namespace TELVORIX
                 }
             
             }
-            catch (Exception) { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
 
         }
     }

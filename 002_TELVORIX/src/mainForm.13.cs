@@ -214,9 +214,9 @@ namespace TELVORIX
                     this.ctx_Werkzeuge_entsperren.Visible = true;
                     this.ctx_Akteneinsicht.Visible = true;
                     this.ctx_Akteneinsicht.Enabled = flag;
-                    // This second assignment is the one that holds, so the help tag in this view
-                    // ends as tInErledigt.
-                    this.ctx_Hilfe.Tag = (object)texte.text.tInErledigt;
+                    // This second assignment is the one that holds; it keeps the completed-dunning
+                    // help, tMaErledigt.
+                    this.ctx_Hilfe.Tag = (object)texte.text.tMaErledigt;
                     this.ctx_Akteneinsicht.Visible = true;
                     this.ctx_Akteneinsicht.Enabled = flag;
                     this.ctx_Werkzeuge_entsperren.Visible = true;

@@ -326,6 +326,8 @@ namespace TELVORIX
                                     SqlConnection sqlCon = new SqlConnection(stringbuilder());
                                     SqlCommand sql = new SqlCommand();
                                     sqlCon.Open();
+                                    // Nothing below uses the connection, so it is closed again at once.
+                                    sqlCon.Close();
                                     uploadThreadForm uForm = new uploadThreadForm();
                                     uploadThreadForm.aktion = "Zahlungserrinerungen";
                                     uploadThreadForm.mandDB = mandDB;
@@ -486,6 +488,8 @@ namespace TELVORIX
                                 SqlConnection sqlCon = new SqlConnection(stringbuilder());
                                 SqlCommand sql = new SqlCommand();
                                 sqlCon.Open();
+                                // Nothing below uses the connection, so it is closed again at once.
+                                sqlCon.Close();
 
                                 uploadForm = new mainUploadFormDLL();
                                 mainUploadFormDLL.aktion = "Inkasso Aufträge";
@@ -548,6 +552,8 @@ namespace TELVORIX
                                 SqlConnection sqlCon = new SqlConnection(stringbuilder());
                                 SqlCommand sql = new SqlCommand();
                                 sqlCon.Open();
+                                // Nothing below uses the connection, so it is closed again at once.
+                                sqlCon.Close();
 
                                 uploadThreadForm uForm = new uploadThreadForm();
                                 uploadThreadForm.aktion = "Inkasso Aufträge";

@@ -237,12 +237,12 @@ namespace TELVORIX {
             cn.Open();
             string querySql = "";
             querySql += " use eazybusiness ";
-            querySql += "DELETE FROM [dbo].[belmefenAuftragDetail] ([kMandant],[kFirma],[kRechnung],[kDetail],[cDetail],[dErstellt],[fwert]) ";
+            querySql += "DELETE FROM [dbo].[belmefenAuftragDetail] ";
             querySql += "WHERE  ";
             querySql += "kMandant = @mandant";
             querySql += " AND kFirma = @firma ";
             querySql += " AND kRechnung = @rechnung ";
-            querySql += " AMD kDetail = @kdetail ";
+            querySql += " AND kDetail = @kdetail ";
             querySql += " AND cDetail = @detail";
             querySql += " AND dErstellt = @datum ";
             querySql += " AND fwert = REPLACE(@wert,',','.') ";
@@ -263,7 +263,9 @@ namespace TELVORIX {
             try {
                 cmd.ExecuteNonQuery();
             } catch (Exception e) {
-
+                // A failed delete reaches the caller, as a failed insert in fillSave does.
+                cn.Close();
+                throw;
             }
             cn.Close();
         }

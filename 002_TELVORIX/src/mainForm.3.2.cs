@@ -67,7 +67,7 @@ namespace TELVORIX
 
                 SqlConnection varConnection = new SqlConnection(stringbuilder());
 				SqlCommand Command = new SqlCommand();
-                SqlDataReader myReader;
+                SqlDataReader myReader = null;
                 string vstrSQL = "use " + mainForm.mandDB + " ";
                 vstrSQL = vstrSQL + "   SELECT     tbestellung.tKunde_kKunde, tbestellung.kBestellung, tbestellung.cBestellNr, Convert(varchar(10),tbestellung.dErstellt, 104) AS dErstellt, tbestellung.kFirma, CAST(ROUND(dbo.vBestellungEckDaten.fWert,2) as decimal(28,2)) as fWert, tkunde.kKunde, ";
                 vstrSQL = vstrSQL + "         rechnungsadresse.cFirma, rechnungsadresse.cAnrede, rechnungsadresse.cVorname, rechnungsadresse.cName, rechnungsadresse.cStrasse, rechnungsadresse.cPLZ, rechnungsadresse.cOrt, rechnungsadresse.cLand, tkunde.cSperre ,eazybusiness.dbo.belmefenBoniLog.cNachbehandlung,eazybusiness.dbo.belmefenBoniLog.cScorebereich,eazybusiness.dbo.belmefenBoniLog.cScorewert,eazybusiness.dbo.belmefenBoniLog.cBewertung,eazybusiness.dbo.belmefenBoniLog.cArt,eazybusiness.dbo.belmefenBoniLog.cNachbehandlungID,tbestellung.dErstellt AS dErstelltSort,tZahlungsart.cName as NameZa,tkunde.cKundenNr,tbestellung.cStatus";
@@ -228,6 +228,9 @@ namespace TELVORIX
                 }
                 catch (Exception ee)
                 {
+                    // BeginUpdate follows the opening of the reader, so only then is EndUpdate owed.
+                    if (myReader != null) { myReader.Close(); mainView.EndUpdate(); }
+                    varConnection.Close();
                     Program.core.dbsettings.insertLogBuch(mandID.ToString(), DebitConnectCore.userClass.userID, "Bonitätsliste", mainForm.kFirma, "", ee.Message ?? "", debitConnect.dtNow, "10");
                 }
             }
@@ -281,7 +284,7 @@ namespace TELVORIX
             }
             catch (Exception)
             {
-                
+                varConnection.Close();
             }
             return erg;
 

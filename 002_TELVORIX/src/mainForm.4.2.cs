@@ -42,7 +42,7 @@ namespace TELVORIX
             _query = where;
             SqlConnection conn = new SqlConnection(stringbuilder());
             SqlCommand SqlCmd = new SqlCommand();
-            SqlDataReader dr1;
+            SqlDataReader dr1 = null;
             string test;
             string qhelp = " ";
             string fromhelp;
@@ -560,6 +560,9 @@ namespace TELVORIX
             }
             catch (Exception ex)
             {
+                // BeginUpdate follows the opening of the reader, so only then is EndUpdate owed.
+                if (dr1 != null) { dr1.Close(); mainView.EndUpdate(); }
+                conn.Close();
                 TorveZoCore.db dbhlo = Program.core.dbsettings;
                 string dbhlm = mandID.ToString();
                 string dbhlu = TorveZoCore.userClass.userID;

@@ -61,7 +61,7 @@ namespace TELVORIX
             _query = where;
             SqlConnection sqlConDebitConnect = new SqlConnection(stringbuilder());
             SqlCommand sqlcmdDebitConnect = new SqlCommand();
-            SqlDataReader sqlReaderDebitConnect;
+            SqlDataReader sqlReaderDebitConnect = null;
             String strsqlqueryDebitConnect;
             string joinvb = " ";
             string zbStopp = "";
@@ -590,6 +590,9 @@ namespace TELVORIX
             }
                 catch (Exception fex)
                 {
+                // BeginUpdate follows the opening of the reader, so only then is EndUpdate owed.
+                if (sqlReaderDebitConnect != null) { sqlReaderDebitConnect.Close(); mainView.EndUpdate(); }
+                sqlConDebitConnect.Close();
                 // Every failure is written to the log book under "Bearbeitungsliste" with level
                 // "10", including the full exception text.
                 Program.core.dbsettings.insertLogBuch(mandID.ToString(), DebitConnectCore.userClass.userID, "Bearbeitungsliste", kFirma, "", fex?.ToString(), debitConnect.dtNow, "10");

@@ -20,7 +20,7 @@ namespace TELVORIX
             mainView.ImageList = emptylist;
             SqlConnection myConnection = new SqlConnection(stringbuilder());
             SqlCommand myCommand = new SqlCommand();
-            SqlDataReader myReader;
+            SqlDataReader myReader = null;
             string sql = "";
             string deleteSql = "";
             string botable = "";
@@ -42,7 +42,7 @@ namespace TELVORIX
             sql += " , CAST(ROUND(vopAuftrag.fGutschein,2) as decimal(28,2)) as fGutschein ";
             sql = sql + " , CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2)) as fRestWertold , CAST(ROUND(fMahnkosten,2) as decimal(28,2)) as fMahnkosten,[oldnVOPStatus],dVersandt.dVersandt," + userClass.mandDB + ".dbo.tZahlungsart.cName as ZahlArtName " +
                 ",  CASE WHEN " + userClass.mandDB + ".dbo.tbestellung.nKomplettAusgeliefert > 0 THEN 100 ELSE CAST(ROUND(Reserviert.ProzGeliefert,0) As int)  END AS prozentGeliefert ";
-            sql += ", eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort,mahntab.datumMahnung as datumMahnung,dEckdaten.gesammt, dEckdaten.offen as fRestWert, eazybusiness.dbo.vopNotizen.cText,0 AS RMASTATUS    ";
+            sql += ", eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort,mahntab.datumMahnung as datumMahnung,dEckdaten.gesammt, ISNULL(dEckdaten.offen,CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2))) as fRestWert, eazybusiness.dbo.vopNotizen.cText,0 AS RMASTATUS    ";
             sql = sql + "," + userClass.mandDB + ".dbo.tbestellung.cBestellNr,dbo.tBestellung.kBestellung from dbo.vopAuftrag ";
 
             sql = sql + " LEFT OUTER JOIN " + userClass.mandDB + ".dbo.tbestellung on eazybusiness.dbo.vopAuftrag.kRechnung = " + userClass.mandDB + ".dbo.tbestellung.tRechnung_kRechnung AND eazybusiness.dbo.vopAuftrag.kFirma = " + userClass.mandDB + ".dbo.tbestellung.kFirma " +
@@ -169,7 +169,13 @@ namespace TELVORIX
                 betragos.Text = "Gesamtbetrag : " + Math.Round(ges_betrag, 2);
                 mainView.EndUpdate();
             }
-            catch (Exception e) { Program.core.dbsettings.insertLogBuch(mandID.ToString(), userClass.userID, "VorschlagslisteAuftrag", kFirma, "", e.Message, debitConnect.dtNow, "10"); }
+            catch (Exception e)
+            {
+                // BeginUpdate follows the opening of the reader, so only then is EndUpdate owed.
+                if (myReader != null) { myReader.Close(); mainView.EndUpdate(); }
+                myConnection.Close();
+                Program.core.dbsettings.insertLogBuch(mandID.ToString(), userClass.userID, "VorschlagslisteAuftrag", kFirma, "", e.Message, debitConnect.dtNow, "10");
+            }
             DebitConnectCore.texte.text.showWelcomeForm(DebitConnectCore.texte.text.tPapierkorb, null);
         }
         private void fillListe(string where, string sqlWhere)

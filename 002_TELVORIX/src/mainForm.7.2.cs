@@ -246,47 +246,47 @@ namespace TELVORIX
                     numberAsIndex = 10;
                 }
 
-                if (onepercent > 9 && onepercent < 20)
+                if (onepercent >= 10 && onepercent < 20)
                 {
                     numberAsIndex = 9;
                 }
 
-                if (onepercent > 19 && onepercent < 30)
+                if (onepercent >= 20 && onepercent < 30)
                 {
                     numberAsIndex = 8;
                 }
 
-                if (onepercent > 29 && onepercent < 40)
+                if (onepercent >= 30 && onepercent < 40)
                 {
                     numberAsIndex = 7;
                 }
 
-                if (onepercent > 39 && onepercent < 50)
+                if (onepercent >= 40 && onepercent < 50)
                 {
                     numberAsIndex = 6;
                 }
 
-                if (onepercent > 49 && onepercent < 60)
+                if (onepercent >= 50 && onepercent < 60)
                 {
                     numberAsIndex = 5;
                 }
 
-                if (onepercent > 59 && onepercent < 70)
+                if (onepercent >= 60 && onepercent < 70)
                 {
                     numberAsIndex = 4;
                 }
 
-                if (onepercent > 69 && onepercent < 80)
+                if (onepercent >= 70 && onepercent < 80)
                 {
                     numberAsIndex = 3;
                 }
 
-                if (onepercent > 79 && onepercent < 90)
+                if (onepercent >= 80 && onepercent < 90)
                 {
                     numberAsIndex = 2;
                 }
 
-                if (onepercent > 89 && onepercent <= 100)
+                if (onepercent >= 90 && onepercent <= 100)
                 {
                     numberAsIndex = 1;
                 }

@@ -1034,8 +1034,14 @@ namespace TELVORIX
         {
             sichereZahlartWaehlen frmzA = new sichereZahlartWaehlen();
             frmzA.ShowDialog();
-            // Runs whatever the dialog returned. Only the six listed colours write an entry; rows
-            // in other colours are skipped, whereas zAAendern writes (true, true, true) for them.
+            // A cancelled dialog leaves sichZahlArt empty; then nothing is written, as in
+            // zAAendern.
+            if (debitConnect.sichZahlArt == "")
+            {
+                return;
+            }
+            // Only the six listed colours write an entry; rows in other colours are skipped,
+            // whereas zAAendern writes (true, true, true) for them.
             foreach (ComponentOwl.BetterListView.BetterListViewItem itm in this.mainView.SelectedItems)
             {
                 if (itm.BackColor == Color.GreenYellow)

@@ -240,8 +240,18 @@ namespace TELVORIX
         private void auskunftAnsehenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             
+            if (mainView.SelectedItems.Count < 1)
+            {
+                MessageBox.Show("Bitte einen Datensatz auswählen");
+                return;
+            }
             // This needs exactly one selected row whose key exists in auskuenfte. Type 2 opens the
-            // PDF report endpoint, and every other type opens the result page.
+            // PDF report endpoint, and every other type opens the result page. A row without a
+            // report opens nothing, as in the context menu.
+            if (!auskuenfte.ContainsKey(mainView.SelectedItems[0].Name))
+            {
+                return;
+            }
             if (Convert.ToInt32(auskuenfte[mainView.SelectedItems[0].Name].art) == 2)
             {
                 System.Diagnostics.Process.Start("https://gateway.credit-reports.example/custom/schnittstellen/creditsafe/pdf.php?id=" + auskuenfte[mainView.SelectedItems[0].Name].id);
