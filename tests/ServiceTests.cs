@@ -34,7 +34,7 @@ namespace DebitConnect.Tests
         }
 
         [Fact]
-        public void SyncStatus_PushesANewPayment_AndWritesBackTheStatusTheServiceAnswers()
+        public void SyncStatus_PushesANewPaymentAndAChangedTotal_AndWritesBackTheStatusTheServiceAnswers()
         {
             var dbconn = new db();
             Assert.True(dbconn.insertSQL(@"use eazybusiness;
@@ -52,6 +52,25 @@ namespace DebitConnect.Tests
             var fOffen = dbconn.getSingleSQLResult("use eazybusiness; select fOffen from dbo.vopStatus where kMandant = 1 and kRechnung = 10");
             Assert.Equal(decimal.Parse(offen, System.Globalization.CultureInfo.InvariantCulture), decimal.Parse(fOffen));
             Assert.Equal("700,00", fOffen);
+
+            // A changed total that the service refuses stays due, and goes out with the total once it is taken.
+            Assert.True(dbconn.insertSQL("use eazybusiness; update Verkauf.tAuftragPosition set fVkNetto = 850.0 where kAuftragPosition = 10") > 0);
+            _services.Server.Update(s => s.Accounts.Single(a => a.User == ServicesFixture.User).AuthCode = "gesperrt");
+            try
+            {
+                new sync().getSyncStatus(vorgang);
+            }
+            finally
+            {
+                _services.Server.Update(s => s.Accounts.Single(a => a.User == ServicesFixture.User).AuthCode = ServicesFixture.AuthCode);
+            }
+            Assert.Equal("952,00", dbconn.getSingleSQLResult("use eazybusiness; select fwert from dbo.vopAuftrag where kMandant = 1 and kRechnung = 10"));
+
+            new sync().getSyncStatus(vorgang);
+
+            var rechnung = _services.Server.Changes.Last(c => c.KRechnung == "10" && c.Art == "Rechnung");
+            Assert.Equal("1011,50", rechnung.Betrag);
+            Assert.Equal("1011,50", dbconn.getSingleSQLResult("use eazybusiness; select fwert from dbo.vopAuftrag where kMandant = 1 and kRechnung = 10"));
         }
     }
 }

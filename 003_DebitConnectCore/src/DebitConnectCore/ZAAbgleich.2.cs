@@ -23,6 +23,7 @@ namespace DebitConnectCore
                 // Argument order must match the plugin's constructor: connection string, database
                 // name, then the decrypted key4 value.
                 ALFPlugin = Activator.CreateInstance(tp, new object[] { db.globalConnString, db.database, Core.StringEntschluesseln((byte[])key.GetValue("key4"), false) });
+                key.Close();
 
                 pluginLoaded = true;
             }

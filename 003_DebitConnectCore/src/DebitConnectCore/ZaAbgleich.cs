@@ -24,6 +24,7 @@ namespace DebitConnectCore
                 // The argument order must match the plugin constructor: connection string,
                 // database, decrypted key.
                 AlfPlugin = Activator.CreateInstance(mytype, db.globalConnString, db.database, Core.StringEntschluesseln((byte[])sk.GetValue("key4"), false));
+                sk.Close();
 
                 PluginLoaded = true;
             }

@@ -397,7 +397,7 @@ namespace DebitConnectCore
                     from
                         eazybusiness.dbo.vopAuftrag
                         inner join dbo.trechnung
-                            on " + mandID + @" = eazybusiness.dbo.vopAuftrag.kMandant
+                            on " + kMandant + @" = eazybusiness.dbo.vopAuftrag.kMandant
                             and dbo.trechnung.kFirma = eazybusiness.dbo.vopAuftrag.kFirma
                             and dbo.trechnung.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung
                         inner join dbo.vBestellungEckDaten
@@ -613,9 +613,8 @@ namespace DebitConnectCore
             myConnection.Close();
         }
         /// <summary>
-        /// Pushes a changed invoice total. It first copies the live fWert and open value into
-        /// vopAuftrag, and only then calls the service, so the local cache is updated even when the
-        /// push fails.
+        /// Pushes a changed invoice total. The live fWert and open value are copied into vopAuftrag
+        /// only after the service took the change, so a failed push is tried again on the next run.
         /// </summary>
         private void syncRechnung(int kMandant, int kFirma, int kRechnung)
         {
@@ -671,7 +670,7 @@ namespace DebitConnectCore
                     from
                         eazybusiness.dbo.vopAuftrag
                         inner join dbo.trechnung
-                            on " + mandID + @" = eazybusiness.dbo.vopAuftrag.kMandant
+                            on " + kMandant + @" = eazybusiness.dbo.vopAuftrag.kMandant
                             and dbo.trechnung.kFirma = eazybusiness.dbo.vopAuftrag.kFirma
                             and dbo.trechnung.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung
                         inner join dbo.vBestellungEckDaten
@@ -681,7 +680,6 @@ namespace DebitConnectCore
                     where
                         dbo.trechnung.kRechnung = " + kRechnung + @"
                         and dbo.trechnung.kFirma = " + kFirma;
-                this.insertDaten(updateInsert);
                 try
                 {
                     string handshakeString = this.handshake();
@@ -691,9 +689,9 @@ namespace DebitConnectCore
                             DebitConnectCore.ws.VOPservice inter = new ws.VOPservice();
                             DebitConnectCore.ws.newChangeArray returntype = new ws.newChangeArray();
                             vopLoginClass userpass = userClass.belmefenLoginData[kFirma.ToString()];
-                            // Only the invoice number, customer number and kRechnung are sent.
-                            // Every other field is empty, and the action is always UPDATE with the
-                            // fixed art "Rechnung".
+                            // Only the invoice number, customer number, kRechnung and the new
+                            // total are sent. Every other field is empty, and the action is always
+                            // UPDATE with the fixed art "Rechnung".
                             if (inter.addNewChange(
                                         userpass.user,
                                         userpass.authCode,
@@ -724,10 +722,11 @@ namespace DebitConnectCore
                                         "",
                                         "",
                                         kRechnung.ToString(),
-                                        "",
+                                        reader[11].ToString(),
                                         "UPDATE").status == "ValidEntry")
                             {
                                 //if Valid Entry
+                                this.insertDaten(updateInsert);
                                 this.dbconn.insertLogBuch(kMandant.ToString(), userClass.userID, "Synchronisierung", kFirma.ToString(), kRechnung.ToString(), "Rechnung übermittelt", DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "0");
                             }
                             else
@@ -1010,7 +1009,7 @@ namespace DebitConnectCore
                         from
                             eazybusiness.dbo.vopAuftrag
                             inner join dbo.trechnung
-                                on " + mandID + @" = eazybusiness.dbo.vopAuftrag.kMandant
+                                on " + kMandant + @" = eazybusiness.dbo.vopAuftrag.kMandant
                                 and dbo.trechnung.kFirma = eazybusiness.dbo.vopAuftrag.kFirma
                                 and dbo.trechnung.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung
                             inner join dbo.vBestellungEckDaten
@@ -1419,15 +1418,15 @@ namespace DebitConnectCore
             // A date not in yyyyMMdd form leaves DateTime.MinValue, which lies outside the SQL
             // datetime range.
             DateTime.TryParseExact(rechnung.dDatum, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out ne_dDatum);
-            // Dots become commas, and then parsing uses the current culture, so "19.00" parses as
-            // 19 only under a comma-decimal culture. A failed parse leaves 0.
-            decimal.TryParse(rechnung.fUSt.Replace('.', ','), out ne_fUSt);
-            decimal.TryParse(rechnung.fSumme.Replace('.', ','), out ne_fSumme);
-            decimal.TryParse(rechnung.fZEGL.Replace('.', ','), out ne_fZEGL);
-            decimal.TryParse(rechnung.fZEVOP.Replace('.', ','), out ne_fZEVOP);
-            decimal.TryParse(rechnung.fVorschuss.Replace('.', ','), out ne_fVorschuss);
-            decimal.TryParse(rechnung.fValue.Replace('.', ','), out ne_fValue);
-            decimal.TryParse(rechnung.fAusgezahlt.Replace('.', ','), out ne_fAusgezahlt);
+            // Dots become commas, which are read the German way, so "19.00" parses as 19 under
+            // any culture. A failed parse leaves 0.
+            decimal.TryParse(rechnung.fUSt.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fUSt);
+            decimal.TryParse(rechnung.fSumme.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fSumme);
+            decimal.TryParse(rechnung.fZEGL.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fZEGL);
+            decimal.TryParse(rechnung.fZEVOP.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fZEVOP);
+            decimal.TryParse(rechnung.fVorschuss.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fVorschuss);
+            decimal.TryParse(rechnung.fValue.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fValue);
+            decimal.TryParse(rechnung.fAusgezahlt.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fAusgezahlt);
 
             string query = @"
                 use eazybusiness
@@ -1571,10 +1570,10 @@ namespace DebitConnectCore
                     decimal ne_fMaxGeb;
                     decimal ne_fGebuehr;
                     decimal ne_fGeb1;
-                    decimal.TryParse(rechPot.fMingeb.Replace('.', ','), out ne_fMinGeb);
-                    decimal.TryParse(rechPot.fMaxgeb.Replace('.', ','), out ne_fMaxGeb);
-                    decimal.TryParse(rechPot.fGebuehr.Replace('.', ','), out ne_fGebuehr);
-                    decimal.TryParse(rechPot.fGebuehr1.Replace('.', ','), out ne_fGeb1);
+                    decimal.TryParse(rechPot.fMingeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMinGeb);
+                    decimal.TryParse(rechPot.fMaxgeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMaxGeb);
+                    decimal.TryParse(rechPot.fGebuehr.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGebuehr);
+                    decimal.TryParse(rechPot.fGebuehr1.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGeb1);
                     SqlCommand newpos = new SqlCommand(@"
                         use eazybusiness;
 
