@@ -214,6 +214,28 @@ namespace DebitConnect.Tests
         }
 
         [Fact]
+        public void Verbuchen_BuchtAuch_WennDieWorkflowsErstNachDemOeffnenEingeschaltetWurden()
+        {
+            Im(alf =>
+            {
+                // meanwhile another session turns the workflows on; the import reloads the settings
+                Einstellung("workFlows", "1");
+                using (Antwort<csvImport>(csv => csv.Close()))
+                {
+                    Handler(alf, "button1_Click_2");
+                }
+                Handler(alf, "button2_Click");
+                using (Dialoge.MessageBoxes(DialogResult.OK))
+                {
+                    Handler(alf, "button3_Click");
+                }
+                Assert.True(Umsatz("TX-0001").verbucht);
+            });
+
+            Assert.Equal("1", Zeilen("select count(*) from dbo.tZahlung where kBestellung = 2"));
+        }
+
+        [Fact]
         public void Verbuchen_GibtDasKreditlimitEinesNurAehnlichenAuftragsNichtFrei()
         {
             // Max Mustermann pays R-1002 of another customer (Erika Beispiel's TX-0001 was booked
@@ -304,6 +326,28 @@ namespace DebitConnect.Tests
             Assert.Equal("6 -95,20, 4 -3,00", Zeilen("select nType, cast(betrag as decimal(28,2)) from dbo.vopZAbgleich where kBestellung = 8 order by kBuchung"));
             Assert.Equal("4 0", Zeilen("select nNichtverbuchen, (select count(*) from dbo.vopZAbgleich where kBestellung = 7) from dbo.vopZAUmsatz where cIdentity = 'TX-0008'"));
             Assert.Equal("", Zeilen("select dAbgleich from dbo.vopZAUmsatz where cIdentity = 'TX-0004'"));
+        }
+
+        [Fact]
+        public void Ausgang_RuecklastschriftMitSteuererstattungWirdGebucht()
+        {
+            Einstellung("ausgang", "1");
+            Im(alf =>
+            {
+                Handler(alf, "button2_Click");
+                using (Antwort<alfDetailAusgang>(detail => Handler(detail, "btnSpeichern_Click")))
+                {
+                    Oeffne(alf, "TX-0007");
+                }
+                Umsatz("TX-0007").negativBuchung.Single(p => p.zugeordnet).steuererstattung.fWert = "15.20";
+                using (Dialoge.MessageBoxes(DialogResult.OK))
+                {
+                    Handler(alf, "button3_Click");
+                }
+                Assert.True(Umsatz("TX-0007").verbucht);
+            });
+
+            Assert.Equal("6 -95,20, 4 -3,00, 7 -15,20", Zeilen("select nType, cast(betrag as decimal(28,2)) from dbo.vopZAbgleich where kBestellung = 8 order by kBuchung"));
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace PriveRel
         private IContainer components;
         public static string AlfUser;
         public static string AlfPassword;
-        private List<jtlWorkflows> _workFlows;
+        private List<jtlWorkflows> _workFlows = new List<jtlWorkflows>();
         /// <summary>
         /// Checked by LoopUmsatz to skip remaining rows; button2_Click resets it.
         /// </summary>
@@ -675,8 +675,8 @@ namespace PriveRel
             else if (art == BuchungsArt.Bankruecklastkosten)
             {
                 artString = "Bankruecklastkosten";
-                // Outgoing parts (chargeback costs, write-off, refund) are booked as negative
-                // amounts.
+                // Outgoing parts (chargeback costs, write-off, refund, tax refund) are booked as
+                // negative amounts.
                 betragString = "-" + position.bankruecklastkosten.fWert;
             }
             else if (art == BuchungsArt.Ausbuchung)
@@ -688,6 +688,11 @@ namespace PriveRel
             {
                 artString = "Erstattung";
                 betragString = "-" + position.erstattung.fWert;
+            }
+            else if (art == BuchungsArt.Steuererstattung)
+            {
+                artString = "Steuererstattung";
+                betragString = "-" + position.steuererstattung.fWert;
             }
             else if (art == BuchungsArt.Rundungsdifferenz)
             {
@@ -1180,6 +1185,8 @@ namespace PriveRel
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
+
+                        sqlConnection.Close();
                     }
                 }
                 else

@@ -33,7 +33,7 @@ namespace PriveRel
                 ct.AddText(myText);
                 // The text box lies between 100 and 40 units below the bottom margin, inside the
                 // margin area.
-                ct.SetSimpleColumn(document.Left, document.GetBottom(-100), document.Right, document.GetBottom(-40), 10, Element.ALIGN_MIDDLE);
+                ct.SetSimpleColumn(document.Left, document.GetBottom(-100), document.Right, document.GetBottom(-40), 10, Element.ALIGN_CENTER);
                 ct.Go();
             }
             catch(DocumentException de)

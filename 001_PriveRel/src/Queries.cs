@@ -54,7 +54,7 @@ namespace PriveRel {
                         isnull(auftrag.kKunde, 0) as tKunde_kKunde,
                         auftrag.dErstellt,
                         auftrag.cVerwendungszweck,
-                        count(eazybusiness.dbo.vopRechnung.kLaufnr) as countBelege,
+                        count(distinct eazybusiness.dbo.vopRechnung.kLaufnr) as countBelege,
                         tZahlungsart.fSkontoWert,
                         tZahlungsart.nSkontoZeitraum
                     from
