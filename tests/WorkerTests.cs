@@ -74,6 +74,7 @@ namespace DebitConnect.Tests
         {
             _db.insertSQL("use eazybusiness; update dbo.belmefenWorker set ze = 0, ma = 0, \"in\" = 1 where kMandant = 1 and kFirma = 1");
             Assert.True((bool)Call("SwitchMand", "Muster Handel"));
+            MainWindow.IsBusy = true;
 
             Call("StartUploadTasks");
 
@@ -82,6 +83,8 @@ namespace DebitConnect.Tests
             Assert.Equal(0, log.zahlungserinnerung.vorschlagcount);
             Assert.Equal(5, log.inkasso.count);
             Assert.Contains(_services.Server.Orders, o => o.User == ServicesFixture.User && o.KRechnung == "2" && o.Art == "IN");
+            // the run goes on with the sync and the uploads: closing, logout and the next tick wait
+            Assert.True(MainWindow.IsBusy);
         }
 
         [Fact]
@@ -224,6 +227,26 @@ namespace DebitConnect.Tests
             Assert.Equal(12 * 60 * 60 * 1000, Get<int>("_timerWaitCountMillis"));
             Assert.True(zwoelf.Checked);
             Assert.False(Get<ToolStripMenuItem>("interval6HMenuItem").Checked);
+
+            // autologin with the single run ("einmalig"): no wait, so the run ends the worker
+            Set("_autologin", new worker { useAutoLogin = true, intervall = "4" });
+            try
+            {
+                Call("Form1_Load", _window, EventArgs.Empty);
+                Assert.Equal(0, Get<int>("_timerWaitCountMillis"));
+            }
+            finally
+            {
+                // the run it started ends at once, and without ending the tests
+                Set("_stopWorker", true);
+                Set("_timerWaitCountMillis", 6 * 60 * 60 * 1000);
+                var lauf = Get<System.Threading.Thread>("_thread");
+                while (lauf != null && lauf.IsAlive)
+                {
+                    Application.DoEvents();
+                }
+                Set("_firstStart", false);
+            }
         }
 
         [Fact]

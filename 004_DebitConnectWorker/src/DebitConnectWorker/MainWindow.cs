@@ -617,8 +617,8 @@ namespace DebitConnectWorker
 
         /// <summary>
         /// Login comes first, because InitWorkerData and the settings need a logged-in user. Stored
-        /// interval codes map "0" to 3 h, "2" to 12 h and "3" to 24 h. Any other code gives 6 h.
-        /// Passing null unchecks every interval menu item.
+        /// interval codes map "0" to 3 h, "2" to 12 h, "3" to 24 h and "4" to 0, a single run. Any
+        /// other code gives 6 h. Passing null unchecks every interval menu item.
         /// </summary>
         private void Form1_Load(object sender, System.EventArgs e)
         {
@@ -636,6 +636,9 @@ namespace DebitConnectWorker
                         break;
                     case "3":
                         hours = 24;
+                        break;
+                    case "4":
+                        hours = 0;
                         break;
                 }
                 Switchintervall(hours,null);
@@ -985,8 +988,6 @@ namespace DebitConnectWorker
 
                 
             }
-
-            IsBusy = false;
         }
         /// <summary>
         /// Runs on the calling worker thread. Index i is the position in syncListe. It matches a
@@ -1027,7 +1028,6 @@ namespace DebitConnectWorker
                
             // Maximum 1000 with value 0 shows an empty bar while waiting for the next tick.
             this.SetIntervallWarteanzeige();
-            IsBusy = false;
         }
 
         private void SetIntervallWarteanzeige()
@@ -1434,9 +1434,6 @@ namespace DebitConnectWorker
                             }
                         }
                     }
-                    // IsBusy drops to false after each mandant and is set again at the top of the
-                    // loop.
-                    IsBusy = false;
                 }
                 if (_timerWaitCountMillis == 0)
                 {
@@ -1451,6 +1448,9 @@ namespace DebitConnectWorker
                 
 
             }
+            // The run ends only here: the steps above leave IsBusy set, so closing, logout and
+            // the next tick wait for the report.
+            IsBusy = false;
             // A zero interval means run once: the worker stops itself the same way the Stop menu
             // does. WorkerEnde then exits the application.
             if (_timerWaitCountMillis == 0)
@@ -1743,7 +1743,6 @@ namespace DebitConnectWorker
                         }
                         UpdateProgessbar();
                     }
-                    IsBusy = false;
                 }
 
 
@@ -1829,7 +1828,6 @@ namespace DebitConnectWorker
                 Program.core.dbsettings.logExceptions(ex, false, "STARTMA", "0");
                
             }
-                IsBusy = false;
 
         }
 
@@ -2018,8 +2016,6 @@ namespace DebitConnectWorker
                         UpdateProgessbar();
                     }
                 }
-
-                IsBusy = false;
 
           
         }
