@@ -98,6 +98,59 @@ namespace DebitConnect.Tests
         }
 
         [Fact]
+        public void UploadAssistant_RemindersOnThePool_StepTheBarOnlyOnItsOwnThread()
+        {
+            Waehle(MainForm.Actions.ZahlungsErinnerungVor, "2", "3");
+            uploadThreadForm.aktion = "Zahlungserrinerungen";
+            uploadThreadForm.inputItems = _host.List.SelectedItems.Select(i => (TELVORIX.lvItemData)i.Tag).ToList();
+            var upload = new uploadThreadForm();
+            typeof(mainUploadFormDLL).GetField("abbrechen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(upload, true);
+
+            // as .NET does under a debugger: a control touched from another thread throws
+            var pruefen = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (new Dialoge(f => f is mainUploadFormDLL && Fertig(f)))
+                {
+                    upload.ShowDialog();
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = pruefen;
+            }
+
+            Assert.Equal(2, ((ProgressBar)upload.Controls.Find("progressBar1", true).Single()).Value);
+        }
+
+        [Fact]
+        public void UploadAssistant_ForACompanyWithoutLoginData_ShowsTheErrorAndCanBeClosed()
+        {
+            Waehle(MainForm.Actions.ZahlungsErinnerungVor, "2", "3");
+            uploadThreadForm.aktion = "Zahlungserrinerungen";
+            uploadThreadForm.inputItems = _host.List.SelectedItems.Select(i => (TELVORIX.lvItemData)i.Tag).ToList();
+            var login = userClass.belmefenLoginData["1"];
+            userClass.belmefenLoginData.Remove("1");
+            try
+            {
+                using (Dialoge.MessageBoxes(DialogResult.OK, _meldungen))
+                using (new Dialoge(f => f is mainUploadFormDLL && Fertig(f)))
+                {
+                    new uploadThreadForm().ShowDialog();
+                }
+            }
+            finally
+            {
+                userClass.belmefenLoginData["1"] = login;
+            }
+
+            Assert.Contains(_meldungen, m => m.Contains("KeyNotFoundException"));
+            Assert.Empty(Auftraege);
+            Assert.Equal(new[] { "", "" }, new[] { Status(2), Status(3) });
+        }
+
+        [Fact]
         public void Dunning_AsksForEachInvoiceWithoutReminder_AndHandsOverOnlyTheConfirmed()
         {
             Waehle(MainForm.Actions.MahnungVor, "3", "9");
@@ -153,6 +206,32 @@ namespace DebitConnect.Tests
 
             Assert.Contains(_meldungen, m => m.Contains("Dienst nicht verfügbar"));
             Assert.Equal("", Status(2));
+        }
+
+        [Fact]
+        public void Sending_WhenTheServiceFailsDuringTheRun_MarksEachInvoiceAndTheAssistantCanBeClosed()
+        {
+            Waehle(MainForm.Actions.MahnungVor, "3", "9");
+            uploadThreadForm.aktion = "Mahnungen";
+            uploadThreadForm.inputItems = _host.List.SelectedItems.Select(i => (TELVORIX.lvItemData)i.Tag).ToList();
+            var upload = new uploadThreadForm();
+            var serviceUrl = Core.getRegKey("serviceUrl");
+            Core.setRegKey("http://127.0.0.1:1/VOPservice.asmx", "serviceUrl");
+            try
+            {
+                using (new Dialoge(f => f is mainUploadFormDLL && Fertig(f)))
+                {
+                    upload.ShowDialog();
+                }
+            }
+            finally
+            {
+                Core.setRegKey(serviceUrl, "serviceUrl");
+            }
+
+            var zeilen = ((ListView)upload.Controls.Find("listView1", true).Single()).Items.Cast<ListViewItem>();
+            Assert.Equal(new[] { "Fehler : V.O.P Server leider nicht erreichbar.", "Fehler : V.O.P Server leider nicht erreichbar." }, zeilen.Select(z => z.SubItems[3].Text));
+            Assert.Empty(Auftraege);
         }
 
         [Fact]
@@ -244,6 +323,34 @@ namespace DebitConnect.Tests
                 : f is velvenex_boniform && Fertig(f, "schliessen", b => b.Enabled));
 
             Assert.Equal("1", _db.getSingleSQLResult("use eazybusiness; select cArt from dbo.vopBoniLog where kMandant = 1 and kBestellung = 21"));
+        }
+
+        [Fact]
+        public void CreditCheck_OfCompaniesWithoutKennziffern_SaysSoAndChecksNothing()
+        {
+            _services.Server.Update(s => s.GatewayUsers.Single(u => u.User == ServicesFixture.GatewayUser).Kennziffern.Clear());
+            Waehle(MainForm.Actions.BoniList, "21");
+            var abstuerze = new List<object>();
+            UnhandledExceptionEventHandler absturz = (sender, e) => abstuerze.Add(e.ExceptionObject);
+            AppDomain.CurrentDomain.UnhandledException += absturz;
+            try
+            {
+                Antworte("ctx_Boni_Firmen_Click", f => f is boniLoginForm && Setze(f, "tbUser", ServicesFixture.GatewayUser) && Setze(f, "tbPasswort", ServicesFixture.GatewayPassword) && Klick(f, "btnAnmelden"));
+                // a check started behind the closed form would fail on it within this second
+                for (var start = DateTime.Now; DateTime.Now - start < TimeSpan.FromSeconds(1);)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= absturz;
+            }
+
+            Assert.Empty(abstuerze);
+            Assert.Contains(_meldungen, m => m.Contains("Bitte hinterlegen Sie ihre Kennziffern"));
+            Assert.Equal("0", _db.getSingleSQLResult("use eazybusiness; select count(*) from dbo.vopBoniLog where kMandant = 1 and kBestellung = 21"));
         }
 
         [Fact]

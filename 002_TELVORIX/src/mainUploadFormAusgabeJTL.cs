@@ -156,9 +156,8 @@ namespace TELVORIX
                     con.Close();
                 }));
             }
-            // Every item reaches this method and then the outer maVorSend/inVorSend/zeVorSend
-            // steps again, so one invoice advances the bar by two steps; syncErg has to be counted
-            // with that in mind or the "finished" branch is never hit.
+            // Every item reaches this method or insertListView exactly once, so one invoice
+            // advances the bar by one step.
             SetProgressBarValueTHREAD();
         }
 
@@ -197,8 +196,8 @@ namespace TELVORIX
 
         private void uploadDataToBELMEFENThread(object input)
         {
-            // Any handshake answer other than "OK" drops the item without a list row or progress
-            // step, so the bar cannot reach syncErg in that case.
+            // Any handshake answer other than "OK" sends nothing; the item gets an error row and
+            // its progress step.
             switch (handshake())
             {
                 case "OK":
@@ -217,15 +216,16 @@ namespace TELVORIX
                             break;
                     }
                     break;
+
+                default:
+                    insertListViewFehler(((UploadData)input).kRechnung, "V.O.P Server leider nicht erreichbar.");
+                    break;
             }
         }
 
         private void getSync()
         {
             setProgressbarStart();
-            // Throws if the current KFirma has no login entry, before any item is processed; the
-            // catch below only wraps the loop, so this escapes the worker thread.
-            var userData = DebitConnectCore.userClass.belmefenLoginData[MainForm.KFirma];
             var multiThread = false;
             // Only payment reminders are queued to the thread pool; dunning and collection orders
             // run one after another on this thread because checkLand/checkLandMahnservice may open
@@ -234,10 +234,13 @@ namespace TELVORIX
             {
                 multiThread = true;
             }
-            // Any exception stops the remaining items silently; the progress bar then never
-            // reaches syncErg.
+            // Any exception stops the remaining items; the catch shows it and lets the form close,
+            // as the progress bar then never reaches syncErg.
             try
             {
+                // Throws if the current KFirma has no login entry, before any item is processed.
+                var userData = DebitConnectCore.userClass.belmefenLoginData[MainForm.KFirma];
+
                 foreach (var lvItem in inputItems)
                 {
                     if (multiThread)
@@ -252,9 +255,12 @@ namespace TELVORIX
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-                // ignored
+                MessageBox.Show(exception.ToString());
+                Program.core.dbsettings.logExceptions(exception, false, "bootstrapGetSync", "0");
+                isBusy = false;
+                enableButton();
             }
         }
 
@@ -376,7 +382,6 @@ namespace TELVORIX
             {
                 insertListViewFehler(data.kRechnung, "Abbruch durch Benutzer");
             }
-            SetProgressBarValueTHREAD();
         }
 
         private void inVorSend(object input)
@@ -412,7 +417,6 @@ namespace TELVORIX
             {
                 insertListViewFehler(data.kRechnung, "Abbruch durch Benutzer");
             }
-            SetProgressBarValueTHREAD();
         }
 
         private void startAusgabeAsync()
@@ -421,12 +425,9 @@ namespace TELVORIX
 
         private void zeVorSend(object input)
         {
-            // On cancel no row is written for this invoice, unlike maVorSend and inVorSend, but
-            // the bar still steps once.
+            var data = (UploadData)input;
             if (!abbrechen)
             {
-                var data = (UploadData)input;
-
                 // Nur übermitteln wenn kein MS vorhanden.
                 if (data.mahnstopp == "0")
                 {
@@ -438,8 +439,11 @@ namespace TELVORIX
                     if (!ergData.isError)
                     {
                         // kListe is a plain List<int> written from several thread-pool threads at
-                        // once in the payment-reminder path.
-                        kListe.Add(ergData.returnKey);
+                        // once in the payment-reminder path, so each write takes its lock.
+                        lock (kListe)
+                        {
+                            kListe.Add(ergData.returnKey);
+                        }
                         insertListView(data.kRechnung);
                     }
                     else
@@ -452,8 +456,10 @@ namespace TELVORIX
                     insertListViewFehler(data.kRechnung, "Achtung Mahnstopp!");
                 }
             }
-
-            SetProgressBarValueTHREAD();
+            else
+            {
+                insertListViewFehler(data.kRechnung, "Abbruch durch Benutzer");
+            }
         }
 
         private void startSingleThread(string kRechnung, string kMandant, string kFirma, string mahnstopp, string land)
@@ -585,18 +591,17 @@ namespace TELVORIX
             {
                 if (progressBar1.InvokeRequired)
                 {
-                    // Runs on a worker thread, so this check reads Value before the PerformStep
-                    // below; isBusy clears only when a further step arrives after the bar is
-                    // already full, and the FormClosing guard keeps refusing to close until then.
+                    progressBar1.Invoke(new MethodInvoker(delegate
+                    {
+                        progressBar1.PerformStep();
+                    }));
+                    // Runs on a worker thread after the step above, so the step that fills the
+                    // bar clears isBusy and the FormClosing guard lets the form close.
                     if (progressBar1.Maximum == progressBar1.Value)
                     {
                         isBusy = false;
                     }
 
-                    progressBar1.Invoke(new MethodInvoker(delegate
-                    {
-                        progressBar1.PerformStep();
-                    }));
                     label4.Invoke(new MethodInvoker(delegate
                     {
                         changelabeltext(progressBar1.Value);

@@ -24,9 +24,9 @@ namespace TELVORIX
         private bool isBusy = false;
 
         /// <summary>
-        /// Closing is refused while isBusy is true; the flag clears only once the progress bar
-        /// reaches its Maximum, so the form can only close after every invoice has produced a
-        /// result row.
+        /// Closing is refused while isBusy is true; the flag clears once the progress bar reaches
+        /// its Maximum, so the form can only close after every invoice has produced a result row,
+        /// or after the run has stopped on an error that getSync shows.
         /// </summary>
         private void waitforStop(object sender, FormClosingEventArgs e)
         {
@@ -217,8 +217,7 @@ namespace TELVORIX
 
         /// <summary>
         /// Each invoice repeats the handshake before sending. If the service is not "OK", nothing
-        /// is sent, no row is added and the progress bar does not move. The bar then cannot reach
-        /// Maximum, so the form stays busy.
+        /// is sent and the invoice gets an error row, so the progress bar still moves.
         /// </summary>
         private void uploadDataToBELMEFENThread(object input)
         {
@@ -246,6 +245,10 @@ namespace TELVORIX
                         break;
                 }
             }
+            else
+            {
+                insertListViewFehler(((UploadData)input).kRechnung, "V.O.P Server leider nicht erreichbar.");
+            }
         }
 
         /// <summary>
@@ -257,10 +260,6 @@ namespace TELVORIX
             setProgressbarStart();
             bool zahlungserinnerung = false;
 
-            // The indexer runs for every run, so a company without login data fails here before
-            // any invoice is sent. The thrown exception is logged by the catch below.
-            var kLvCheck = userClass.belmefenLoginData[MainForm.KFirma];
-
             if (aktion == "Zahlungserrinerungen")
             {
                 zahlungserinnerung = true;
@@ -268,6 +267,10 @@ namespace TELVORIX
 
             try
             {
+                // The indexer runs for every run, so a company without login data fails here before
+                // any invoice is sent. The thrown exception is shown and logged by the catch below.
+                var kLvCheck = userClass.belmefenLoginData[MainForm.KFirma];
+
                 foreach (lvItemData row in inputItems)
                 {
                     if (zahlungserinnerung == true)
@@ -282,6 +285,9 @@ namespace TELVORIX
             {
                 MessageBox.Show(e.ToString());
                 Program.core.dbsettings.logExceptions(e, false, "bootstrapGetSync", "0");
+                // The invoices that remain get no step, so the form is let go here.
+                isBusy = false;
+                enableButton();
             }
         }
 
@@ -592,16 +598,16 @@ namespace TELVORIX
         }
 
         /// <summary>
-        /// Called once per finished invoice, possibly from several pool threads. The completion
-        /// checks and the label update are marshalled to the UI thread.
+        /// Called once per finished invoice, possibly from several pool threads. The step, the
+        /// completion checks and the label update are marshalled to the UI thread.
         /// </summary>
         private void SetProgressBarValueTHREAD()
         {
             try
             {
-                progressBar1.PerformStep();
                 progressBar1.Invoke(new MethodInvoker(delegate ()
                 {
+                    progressBar1.PerformStep();
                     if (progressBar1.Maximum == progressBar1.Value)
                     {
                         isBusy = false;

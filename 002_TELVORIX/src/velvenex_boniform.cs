@@ -50,15 +50,17 @@ namespace TELVORIX
                 }
                 else
                 {
-                    // Close inside Load does not stop execution; the code below still runs and
-                    // starts the worker thread.
+                    // Close inside Load does not stop execution, so return keeps the code below
+                    // from starting the worker thread.
                     this.Close();
+                    return;
                 }
             }
-            else if (boniLoginForm.kennziffern.Length == 0)
+            else if (boniLoginForm.kennziffern == null || boniLoginForm.kennziffern.Length == 0)
             {
                 MessageBox.Show("Bitte hinterlegen Sie ihre Kennziffern im BoniGateway");
                 this.Close();
+                return;
             }
 
             // request is cleared before the worker starts, so no company choice from an earlier
@@ -444,9 +446,9 @@ namespace TELVORIX
                         gatewayAPI.treffer[] multientity = Boniervice.getSCHUFAB2BTrefferliste(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, reader[OrdiKFirma].ToString(), "", reader[OrdiKStrasse].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString());
 
                         // Only element 0 is inspected for an error, so an error must arrive as a
-                        // single-element array. An empty array would throw here before the Length
-                        // == 0 branch below is ever reached.
-                        if (multientity[0].error == null)
+                        // single-element array. An empty array has no element 0 and goes to the
+                        // Length == 0 branch below.
+                        if (multientity.Length == 0 || multientity[0].error == null)
                         {
                             // With more than one candidate, the user picks one in a modal dialog
                             // that runs on this worker thread. The chosen id is expected back in
