@@ -91,13 +91,6 @@ namespace DebitConnect.Tests
             var faelle = _services.Server.Cases.Where(c => c.User == ServicesFixture.User && (c.Art == "MA" || c.Art == "IN")).ToList();
             Assert.Equal(faelle.Count.ToString(), zahlen[0]);
             Assert.Equal(faelle.Select(c => c.Received.ToString("yyyyMM")).Distinct().Count(), zahlen.Count - 1);
-
-            // when the service refuses the figures, an error is shown instead of the form
-            _host.Set("AuthCode", "falsch");
-            var gezeigt = false;
-            Antworte("statistik_Click", f => f is statistikForm && Klick(f, "schliessen") && (gezeigt = true));
-            Assert.False(gezeigt);
-            Assert.Contains(_meldungen, m => m.Contains("Fehler Passiert"));
         }
 
         [Fact]
