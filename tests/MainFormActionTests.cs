@@ -87,26 +87,8 @@ namespace DebitConnect.Tests
             // the user cancelled before the assistant came to these invoices
             typeof(mainUploadFormDLL).GetField("abbrechen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(upload, true);
 
-            using (new Dialoge(f => f is mainUploadFormDLL && Fertig(f)))
-            {
-                upload.ShowDialog();
-            }
-
-            var zeilen = ((ListView)upload.Controls.Find("listView1", true).Single()).Items.Cast<ListViewItem>();
-            Assert.Equal(new[] { "Fehler : Abbruch durch Benutzer", "Fehler : Abbruch durch Benutzer" }, zeilen.Select(z => z.SubItems[3].Text));
-            Assert.Equal(new[] { "", "" }, new[] { Status(2), Status(3) });
-        }
-
-        [Fact]
-        public void UploadAssistant_RemindersOnThePool_StepTheBarOnlyOnItsOwnThread()
-        {
-            Waehle(MainForm.Actions.ZahlungsErinnerungVor, "2", "3");
-            uploadThreadForm.aktion = "Zahlungserrinerungen";
-            uploadThreadForm.inputItems = _host.List.SelectedItems.Select(i => (TELVORIX.lvItemData)i.Tag).ToList();
-            var upload = new uploadThreadForm();
-            typeof(mainUploadFormDLL).GetField("abbrechen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(upload, true);
-
-            // as .NET does under a debugger: a control touched from another thread throws
+            // the reminders run on the pool; as .NET does under a debugger, a control touched from
+            // another thread throws
             var pruefen = Control.CheckForIllegalCrossThreadCalls;
             Control.CheckForIllegalCrossThreadCalls = true;
             try
@@ -121,7 +103,10 @@ namespace DebitConnect.Tests
                 Control.CheckForIllegalCrossThreadCalls = pruefen;
             }
 
+            var zeilen = ((ListView)upload.Controls.Find("listView1", true).Single()).Items.Cast<ListViewItem>();
+            Assert.Equal(new[] { "Fehler : Abbruch durch Benutzer", "Fehler : Abbruch durch Benutzer" }, zeilen.Select(z => z.SubItems[3].Text));
             Assert.Equal(2, ((ProgressBar)upload.Controls.Find("progressBar1", true).Single()).Value);
+            Assert.Equal(new[] { "", "" }, new[] { Status(2), Status(3) });
         }
 
         [Fact]
