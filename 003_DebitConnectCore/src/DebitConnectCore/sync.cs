@@ -28,12 +28,11 @@ namespace DebitConnectCore
             try
             {
                 DebitConnectCore.ws.VOPservice newhandshake = new ws.VOPservice();
-                DebitConnectCore.ws.handshakearray newhandshakearray = new ws.handshakearray();
                 return newhandshake.handshake().status;
             }
-            catch (Exception fd)
+            catch (Exception ex)
             {
-                dbconn.logExceptions(fd, false, "HandshakeSync", "0");
+                dbconn.logExceptions(ex, false, "HandshakeSync", "0");
                 return "Error";
             }
         }
@@ -467,7 +466,6 @@ namespace DebitConnectCore
                 {
                     case "OK":
                         DebitConnectCore.ws.VOPservice newchangeinterface = new ws.VOPservice();
-                        DebitConnectCore.ws.newChangeArray newChangeReturn = new ws.newChangeArray();
                         // Login data is looked up per company. A kFirma with no entry throws
                         // KeyNotFoundException, which the catch turns into isError.
                         vopLoginClass userpass = userClass.belmefenLoginData[kFirma];
@@ -687,7 +685,6 @@ namespace DebitConnectCore
                     {
                         case "OK":
                             DebitConnectCore.ws.VOPservice inter = new ws.VOPservice();
-                            DebitConnectCore.ws.newChangeArray returntype = new ws.newChangeArray();
                             vopLoginClass userpass = userClass.belmefenLoginData[kFirma.ToString()];
                             // Only the invoice number, customer number, kRechnung and the new
                             // total are sent. Every other field is empty, and the action is always
@@ -1106,7 +1103,7 @@ namespace DebitConnectCore
             string kMandant = vorgang.kMandant;
             string kFirma = vorgang.kFirma;
             string syncArt = syncdaten.art;
-            string statustest = "Akte in vorbereitung";
+            string statusText = "Akte in vorbereitung";
             try
             {
                 // When the service sends no art, nothing is written, and the status text stays
@@ -1337,19 +1334,19 @@ namespace DebitConnectCore
                     switch (finalFlag)
                     {
                         case "00":
-                            statustest = "Mahnung in weiterer Bearbeitung";
+                            statusText = "Mahnung in weiterer Bearbeitung";
                             break;
                         case "01":
-                            statustest = "Mahnung erledigt";
+                            statusText = "Mahnung erledigt";
                             break;
                         case "10":
-                            statustest = "Inkasso in weiterer Bearbeitung";
+                            statusText = "Inkasso in weiterer Bearbeitung";
                             break;
                         case "11":
-                            statustest = "Inkasso erledigt";
+                            statusText = "Inkasso erledigt";
                             break;
                         default:
-                            statustest = finalFlag;
+                            statusText = finalFlag;
                             break;
                     }
                     myConnection.Close();
@@ -1362,7 +1359,7 @@ namespace DebitConnectCore
                 this.dbconn.insertLogBuch(kMandant, userClass.userID, "Synchronisierung", kFirma, kRechnung, "UpdateVOPStatus : " + ex.Message, DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "10");
                 this.dbconn.insertLogBuch(kMandant, userClass.userID, "Synchronisierung", kFirma, kRechnung, "Fehler : Status konnte nicht abgerufen werden", DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "1");
             }
-            syncergebnis.StatusText = statustest;
+            syncergebnis.StatusText = statusText;
             vorgang.ergebnis = syncergebnis;
 
             return vorgang;
@@ -1488,37 +1485,35 @@ namespace DebitConnectCore
                 )";
             try
             {
-                byte[] docss = System.Convert.FromBase64String(rechnung.blob);
+                byte[] dokumentBytes = System.Convert.FromBase64String(rechnung.blob);
                 // A document of 10 bytes or less is treated as absent. The header row always
                 // stores bDocument as NULL, and the bytes go to vopRechDoc instead.
-                byte[] docsss = (docss.Length > 10) ? docss : null;
+                byte[] dokument = (dokumentBytes.Length > 10) ? dokumentBytes : null;
                 cmd = new SqlCommand(query);
-                // Convert.ToInt32 returns an int, so the ?? fallback never applies. A missing or
-                // non-numeric value throws instead.
-                cmd.Parameters.Add("@kMandant", SqlDbType.Int).Value = (object)Convert.ToInt32(vorgang.kMandant) ?? DBNull.Value;
-                cmd.Parameters.Add("@kFirma", SqlDbType.Int).Value = (object)Convert.ToInt32(vorgang.kFirma) ?? DBNull.Value;
-                cmd.Parameters.Add("@kRechnung", SqlDbType.Int).Value = (object)Convert.ToInt32(vorgang.kRechnung) ?? DBNull.Value;
-                cmd.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = (object)Convert.ToInt32(rechnung.kLaufnr) ?? DBNull.Value;
-                cmd.Parameters.Add("@nRechJahr", SqlDbType.Int).Value = (object)Convert.ToInt32(rechnung.nRechja) ?? DBNull.Value;
-                cmd.Parameters.Add("@nRechNr", SqlDbType.Int).Value = (object)Convert.ToInt32(rechnung.nRechnr) ?? DBNull.Value;
+                cmd.Parameters.Add("@kMandant", SqlDbType.Int).Value = Convert.ToInt32(vorgang.kMandant);
+                cmd.Parameters.Add("@kFirma", SqlDbType.Int).Value = Convert.ToInt32(vorgang.kFirma);
+                cmd.Parameters.Add("@kRechnung", SqlDbType.Int).Value = Convert.ToInt32(vorgang.kRechnung);
+                cmd.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = Convert.ToInt32(rechnung.kLaufnr);
+                cmd.Parameters.Add("@nRechJahr", SqlDbType.Int).Value = Convert.ToInt32(rechnung.nRechja);
+                cmd.Parameters.Add("@nRechNr", SqlDbType.Int).Value = Convert.ToInt32(rechnung.nRechnr);
                 cmd.Parameters.Add("@dErstellt", SqlDbType.Date).Value = ne_dDatum;
                 cmd.Parameters.Add("@fUSt", SqlDbType.Decimal).Value = ne_fUSt;
                 cmd.Parameters.Add("@fSumme", SqlDbType.Decimal).Value = ne_fSumme;
-                cmd.Parameters.Add("@cRechtext", SqlDbType.VarChar).Value = (object)rechnung.cRechtext ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cName1", SqlDbType.VarChar).Value = (object)rechnung.cName1 ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cName2", SqlDbType.VarChar).Value = (object)rechnung.cName2 ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cStrasse", SqlDbType.VarChar).Value = (object)rechnung.cStrasse ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cPLZ", SqlDbType.VarChar).Value = (object)rechnung.cPLZ ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cOrt", SqlDbType.VarChar).Value = (object)rechnung.cOrt ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@bDocument", SqlDbType.VarBinary).Value = (object)DBNull.Value;
+                cmd.Parameters.Add("@cRechtext", SqlDbType.VarChar).Value = (object)rechnung.cRechtext ?? DBNull.Value;
+                cmd.Parameters.Add("@cName1", SqlDbType.VarChar).Value = (object)rechnung.cName1 ?? DBNull.Value;
+                cmd.Parameters.Add("@cName2", SqlDbType.VarChar).Value = (object)rechnung.cName2 ?? DBNull.Value;
+                cmd.Parameters.Add("@cStrasse", SqlDbType.VarChar).Value = (object)rechnung.cStrasse ?? DBNull.Value;
+                cmd.Parameters.Add("@cPLZ", SqlDbType.VarChar).Value = (object)rechnung.cPLZ ?? DBNull.Value;
+                cmd.Parameters.Add("@cOrt", SqlDbType.VarChar).Value = (object)rechnung.cOrt ?? DBNull.Value;
+                cmd.Parameters.Add("@bDocument", SqlDbType.VarBinary).Value = DBNull.Value;
                 cmd.Parameters.Add("@fZEGL", SqlDbType.Decimal).Value = ne_fZEGL;
                 cmd.Parameters.Add("@fZEVOP", SqlDbType.Decimal).Value = ne_fZEVOP;
                 cmd.Parameters.Add("@fVorschuss", SqlDbType.Decimal).Value = ne_fVorschuss;
                 cmd.Parameters.Add("@fZahlbetrag", SqlDbType.Decimal).Value = ne_fValue;
                 cmd.Parameters.Add("@fAusgezahlt", SqlDbType.Decimal).Value = ne_fAusgezahlt;
-                cmd.Parameters.Add("@cKommentar", SqlDbType.VarChar).Value = (object)rechnung.ckommentar ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cRichtung", SqlDbType.VarChar).Value = (object)rechnung.cRichtung ?? (object)DBNull.Value;
-                cmd.Parameters.Add("@cTransaktion", SqlDbType.VarChar).Value = (object)rechnung.cTransaktion ?? (object)DBNull.Value;
+                cmd.Parameters.Add("@cKommentar", SqlDbType.VarChar).Value = (object)rechnung.ckommentar ?? DBNull.Value;
+                cmd.Parameters.Add("@cRichtung", SqlDbType.VarChar).Value = (object)rechnung.cRichtung ?? DBNull.Value;
+                cmd.Parameters.Add("@cTransaktion", SqlDbType.VarChar).Value = (object)rechnung.cTransaktion ?? DBNull.Value;
                 commandList.Add(cmd);
                 commandList.Add(
                     new SqlCommand()
@@ -1544,7 +1539,7 @@ namespace DebitConnectCore
                                 kLaufnr = @kLaufnr",
                         Parameters = { new SqlParameter("@kLaufnr", SqlDbType.Int) { Value = Convert.ToInt32(rechnung.kLaufnr) } }
                     });
-                if (docsss != null)
+                if (dokument != null)
                 {
                     SqlCommand newDocumentInsert = new SqlCommand(@"
                         use eazybusiness
@@ -1560,20 +1555,20 @@ namespace DebitConnectCore
                             @kLaufnr,
                             @bDocument
                         )");
-                    newDocumentInsert.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = (object)Convert.ToInt32(rechnung.kLaufnr) ?? DBNull.Value;
-                    newDocumentInsert.Parameters.Add("@bDocument", SqlDbType.VarBinary).Value = docsss;
+                    newDocumentInsert.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = Convert.ToInt32(rechnung.kLaufnr);
+                    newDocumentInsert.Parameters.Add("@bDocument", SqlDbType.VarBinary).Value = dokument;
                     commandList.Add(newDocumentInsert);
                 }
-                foreach (syncDataRechnungRechpos rechPot in rechnung.rechpos)
+                foreach (syncDataRechnungRechpos rechPos in rechnung.rechpos)
                 {
                     decimal ne_fMinGeb;
                     decimal ne_fMaxGeb;
                     decimal ne_fGebuehr;
                     decimal ne_fGeb1;
-                    decimal.TryParse(rechPot.fMingeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMinGeb);
-                    decimal.TryParse(rechPot.fMaxgeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMaxGeb);
-                    decimal.TryParse(rechPot.fGebuehr.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGebuehr);
-                    decimal.TryParse(rechPot.fGebuehr1.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGeb1);
+                    decimal.TryParse(rechPos.fMingeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMinGeb);
+                    decimal.TryParse(rechPos.fMaxgeb.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fMaxGeb);
+                    decimal.TryParse(rechPos.fGebuehr.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGebuehr);
+                    decimal.TryParse(rechPos.fGebuehr1.Replace('.', ','), NumberStyles.Number, Common.Constants.DefaultCultureInfo, out ne_fGeb1);
                     SqlCommand newpos = new SqlCommand(@"
                         use eazybusiness;
 
@@ -1600,12 +1595,12 @@ namespace DebitConnectCore
                             @fGebuehr,
                             @fGebuehr1
                         )");
-                    newpos.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = (object)Convert.ToInt32(rechnung.kLaufnr) ?? DBNull.Value;
-                    newpos.Parameters.Add("@nZNR", SqlDbType.Int).Value = (object)Convert.ToInt32(rechPot.nZNR) ?? DBNull.Value;
-                    newpos.Parameters.Add("@nArtzeile", SqlDbType.Int).Value = (object)Convert.ToInt32(rechPot.nArtzeile) ?? DBNull.Value;
+                    newpos.Parameters.Add("@kLaufnr", SqlDbType.Int).Value = Convert.ToInt32(rechnung.kLaufnr);
+                    newpos.Parameters.Add("@nZNR", SqlDbType.Int).Value = Convert.ToInt32(rechPos.nZNR);
+                    newpos.Parameters.Add("@nArtzeile", SqlDbType.Int).Value = Convert.ToInt32(rechPos.nArtzeile);
                     newpos.Parameters.Add("@fMingeb", SqlDbType.Decimal).Value = ne_fMinGeb;
                     newpos.Parameters.Add("@fMaxgeb", SqlDbType.Decimal).Value = ne_fMaxGeb;
-                    newpos.Parameters.Add("@cGebText", SqlDbType.VarChar).Value = (object)rechPot.cGebtext ?? (object)DBNull.Value;
+                    newpos.Parameters.Add("@cGebText", SqlDbType.VarChar).Value = (object)rechPos.cGebtext ?? DBNull.Value;
                     newpos.Parameters.Add("@fGebuehr", SqlDbType.Decimal).Value = ne_fGebuehr;
                     newpos.Parameters.Add("@fGebuehr1", SqlDbType.Decimal).Value = ne_fGeb1;
                     commandList.Add(newpos);
@@ -1628,8 +1623,7 @@ namespace DebitConnectCore
             {
                 vopLoginClass user = userClass.belmefenLoginData[vorgang.kFirma];
                 DebitConnectCore.ws.VOPservice newSyncRechnung = new ws.VOPservice();
-                DebitConnectCore.ws.ResponseRechnung syncRechnung = new ws.ResponseRechnung();
-                syncRechnung = newSyncRechnung.SynchRechnung(user.user, user.authCode, vorgang.kRechnung, getRechnungSyncXML(vorgang));
+                DebitConnectCore.ws.ResponseRechnung syncRechnung = newSyncRechnung.SynchRechnung(user.user, user.authCode, vorgang.kRechnung, getRechnungSyncXML(vorgang));
                 if (syncRechnung.Error == "success")
                 {
                     Byte[] b = System.Convert.FromBase64String(syncRechnung.synch);
@@ -1638,16 +1632,16 @@ namespace DebitConnectCore
                     {
                         XmlSerializer ser = new XmlSerializer(typeof(syncData));
                         MemoryStream memStream = new MemoryStream(b);
-                        syncData card = (syncData)ser.Deserialize(memStream);
-                        if (card.getStatus != null)
+                        syncData daten = (syncData)ser.Deserialize(memStream);
+                        if (daten.getStatus != null)
                         {
-                            vorgang = updateVOPStatusXML(vorgang, card.getStatus[0]);
+                            vorgang = updateVOPStatusXML(vorgang, daten.getStatus[0]);
                         }
                         //Set Rechnung
-                        if (Convert.ToInt32(card.count) > 0)
+                        if (Convert.ToInt32(daten.count) > 0)
                         {
-                            vorgang.rechnung.counter = Convert.ToInt32(card.count);
-                            foreach (syncDataRechnung rechnung in card.rechnung)
+                            vorgang.rechnung.counter = Convert.ToInt32(daten.count);
+                            foreach (syncDataRechnung rechnung in daten.rechnung)
                             {
                                 System.Collections.Generic.List<SqlCommand> commandlist = this.insertRechnung(rechnung, vorgang);
                                 if (commandlist.Count == 0)
@@ -1720,20 +1714,16 @@ namespace DebitConnectCore
 
         /// <summary>
         /// Full sync of one case, in this order: customer block check, push of local changes, then
-        /// pull of the service status and invoices. The local error object is never set and not
-        /// returned.
+        /// pull of the service status and invoices.
         /// </summary>
         public syncVorgang getSyncStatus(syncVorgang input)
         {
-            syncErgebnis syncerg = new syncErgebnis();
-            errorClass error = new errorClass(); error.isError = false;
-            syncVorgang back = input;
 
             try
             {
-                vopLoginClass user = userClass.belmefenLoginData[back.kFirma];
+                vopLoginClass user = userClass.belmefenLoginData[input.kFirma];
                 getChangeSperreMahnserviceInkasso(input);
-                getChange(Convert.ToInt32(back.kMandant), Convert.ToInt32(back.kFirma), Convert.ToInt32(back.kRechnung));
+                getChange(Convert.ToInt32(input.kMandant), Convert.ToInt32(input.kFirma), Convert.ToInt32(input.kRechnung));
                 input = doSynchRechnung(input);
 
             }
@@ -1741,7 +1731,6 @@ namespace DebitConnectCore
             {
                 this.dbconn.logExceptions(ex, false, "Sync", "0");
             }
-            syncerg.error = error;
 
             return input;
         }
