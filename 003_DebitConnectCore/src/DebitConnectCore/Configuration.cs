@@ -93,12 +93,9 @@ namespace DebitConnectCore
             DebitConnectCore.Core.setRegKey(value, key);
         }
 
-        /// <summary>
-        /// The parameter holds the key name, not a value.
-        /// </summary>
-        static private string GetRegKey(string value)
+        static private string GetRegKey(string key)
         {
-            return DebitConnectCore.Core.getRegKey(value);
+            return DebitConnectCore.Core.getRegKey(key);
         }
     }
 

@@ -27,21 +27,21 @@ namespace DebitConnectCore
 
             if (dt.Rows.Count > 0)// wenn es gibt, die an zufügendich JTL Workflowque
             {
-                foreach (DataRow jr in dt.Rows)
+                foreach (DataRow row in dt.Rows)
                 {
-                    var workFlows = new jtlWorkflows()
+                    var workFlow = new jtlWorkflows()
                     {
-                        cName = jr[1].ToString(),
-                        kWorkflow = Convert.ToInt32(jr[0].ToString())
+                        cName = row[1].ToString(),
+                        kWorkflow = Convert.ToInt32(row[0].ToString())
                     };
 
-                    workFlowListe.Add(workFlows);
+                    workFlowListe.Add(workFlow);
                 }
 
                 if (workFlowListe.Count > 0)
                 {
                     var sqlListCmd = new List<SqlCommand>();
-                    foreach (var tm in workFlowListe)
+                    foreach (var workFlow in workFlowListe)
                     {
                         var sqlq = "";
 
@@ -56,8 +56,8 @@ namespace DebitConnectCore
 
                         sqlCmd.CommandType = CommandType.Text;
                         sqlCmd.CommandText = sqlq;
-                        sqlCmd.Parameters.AddWithValue("@nEvent", tm.nEvent);
-                        sqlCmd.Parameters.AddWithValue("@kWorkflow", tm.kWorkflow);
+                        sqlCmd.Parameters.AddWithValue("@nEvent", workFlow.nEvent);
+                        sqlCmd.Parameters.AddWithValue("@kWorkflow", workFlow.kWorkflow);
                         sqlCmd.Parameters.AddWithValue("@kObjektPk", kBestellung);
                         sqlCmd.Parameters.AddWithValue("@kBenutzer", (object)userClass.userID ?? DBNull.Value);
                         // Each row is scheduled one minute after it is built, in local server

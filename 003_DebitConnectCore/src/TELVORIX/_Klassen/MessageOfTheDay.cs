@@ -20,7 +20,7 @@ namespace TELVORIX._Klassen
 
         private const string LastReadTimeRegKeyName = "Motd.LastReadTime";
 
-        private readonly Uri _fileName = new Uri(Core.getRegKey("motdUrl") != "" ? Core.getRegKey("motdUrl") : "https://updates.example/downloads/motd.json");
+        private readonly Uri _messagesUri = new Uri(Core.getRegKey("motdUrl") != "" ? Core.getRegKey("motdUrl") : "https://updates.example/downloads/motd.json");
 
         public void Show(bool force = false)
         {
@@ -30,16 +30,16 @@ namespace TELVORIX._Klassen
             {
                 // A forced call shows the list starting at the newest message, whether or not it
                 // was already read.
-                var mlf = new MessageOfTheDayForm(messages, messages.Count - 1);
-                mlf.Show();
+                var messageForm = new MessageOfTheDayForm(messages, messages.Count - 1);
+                messageForm.Show();
             }
             else
             {
                 int oldestNewMessageIndex;
                 if(NewMessagesPresent(messages, out oldestNewMessageIndex))
                 {
-                    var mlf = new MessageOfTheDayForm(messages, oldestNewMessageIndex);
-                    mlf.Show();
+                    var messageForm = new MessageOfTheDayForm(messages, oldestNewMessageIndex);
+                    messageForm.Show();
 
                     // The list is sorted oldest first, so this saves the newest timestamp. Later
                     // runs compare message dates against it.
@@ -68,7 +68,7 @@ namespace TELVORIX._Klassen
 
                 try
                 {
-                    var json = webClient.DownloadString(this._fileName);
+                    var json = webClient.DownloadString(this._messagesUri);
 
                     // An empty or whitespace response leaves the list empty, so no form is shown.
                     if (!String.IsNullOrWhiteSpace(json))//if a message is set
