@@ -576,8 +576,8 @@ namespace DebitConnectWorker
               {
                   // Shown on its own thread so that the message box does not hold up creating the
                   // timer.
-                  Thread test = new Thread(MessageBoxtoThread);
-                  test.Start();
+                  Thread hinweis = new Thread(MessageBoxtoThread);
+                  hinweis.Start();
               }
                 
                     try
@@ -886,9 +886,9 @@ namespace DebitConnectWorker
                 try
                 {
                 WriteSysProtokoll("Suche Dokumente " +versuch+" / 10 ","Upload");
-                SqlConnection conn2 = new SqlConnection(Stringbuilder());
+                SqlConnection conn = new SqlConnection(Stringbuilder());
 
-                SqlCommand cmd2 = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
                 string sql = @"
                         use eazybusiness;
 
@@ -920,15 +920,15 @@ namespace DebitConnectWorker
                             and dbo.belmefenUploadTask.kMandant = @kMandant
                         order by
                             eazybusiness.dbo.belmefenUploadTask.dNextVersuch asc";
-                cmd2.CommandText = sql;
-                cmd2.Parameters.AddWithValue("@kMandant", DebitConnectCore.userClass.mandID);
-                cmd2.CommandType = CommandType.Text;
-                cmd2.Connection = conn2;
-                conn2.Open();
+                cmd.CommandText = sql;
+                cmd.Parameters.AddWithValue("@kMandant", DebitConnectCore.userClass.mandID);
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                conn.Open();
 
                 DataTable dt = new DataTable();
-                dt.Load(cmd2.ExecuteReader());
-                conn2.Close();
+                dt.Load(cmd.ExecuteReader());
+                conn.Close();
                 if (dt.Rows.Count > 0)
                 {
 
@@ -945,7 +945,7 @@ namespace DebitConnectWorker
                             // stored value is 1.
                             int.TryParse(row[14].ToString(), out int bisherigeVersuche);
                             int newCounter = bisherigeVersuche + 1;
-                            string sql2 = $@"
+                            string sqlVersuch = $@"
                                 use eazybusiness;
 
                                 update
@@ -956,7 +956,7 @@ namespace DebitConnectWorker
                                     kUploadTask = {row[6]}";
                             // The counter is written before the upload. nVersuch therefore also
                             // counts attempts that fail or throw.
-                            Program.core.dbsettings.insertSQL(sql2);
+                            Program.core.dbsettings.insertSQL(sqlVersuch);
 
                             if (!_stopWorker && row[15].ToString().Length>0)
                             {
@@ -1097,15 +1097,15 @@ namespace DebitConnectWorker
           
             ClearLv(this.syncView);
             DrawProgressbar(syncListe.Count);
-            foreach (DebitConnectCore.syncVorgang syncart in syncListe)
+            foreach (DebitConnectCore.syncVorgang vorgang in syncListe)
             {
 
                 try
                 {
                     var row = new ListViewItem(CurrentMandant);
                     row.SubItems.Add(
-                        Program.core.config.user.belmefenLoginData[syncart.kFirma].NameFirma);
-                    row.SubItems.Add(syncart.cRechnungsNr);
+                        Program.core.config.user.belmefenLoginData[vorgang.kFirma].NameFirma);
+                    row.SubItems.Add(vorgang.cRechnungsNr);
                     AddLvItem(syncView, row);
                 }
                 catch (Exception )
@@ -1558,11 +1558,11 @@ namespace DebitConnectWorker
         /// </summary>
         private void LoopZabgleich()
         {
-            int result = _abgleich.AlfPlugin.worker.returnAnzahlUmsaetze();
-            this.DrawProgressbar(result);
-            WriteSysProtokoll(result+" Umsätze abgerufen","Zahlungsabgleich");
+            int anzahlUmsaetze = _abgleich.AlfPlugin.worker.returnAnzahlUmsaetze();
+            this.DrawProgressbar(anzahlUmsaetze);
+            WriteSysProtokoll(anzahlUmsaetze+" Umsätze abgerufen","Zahlungsabgleich");
             _abgleich.AlfPlugin.worker.ResetDefiniteMatches();
-            for (int i = 0; i < result; i++)
+            for (int i = 0; i < anzahlUmsaetze; i++)
             {
                 try
                 {
@@ -1672,26 +1672,26 @@ namespace DebitConnectWorker
                 Program.core.config.initFirma(kFirma);
                 SetFirmaTextBox(kFirma);
 
-                SqlConnection conn1 = new SqlConnection(Stringbuilder());
-                SqlCommand cmd1 = new SqlCommand();
+                SqlConnection conn = new SqlConnection(Stringbuilder());
+                SqlCommand cmd = new SqlCommand();
                 string sql =Program.core.auftrag.GetVorschlagListe("0", "1=1", input.WhereZahlart,
                     "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss") +"',102) ",
                     "1",true);
-                cmd1.CommandText = sql;
-                conn1.Open();
+                cmd.CommandText = sql;
+                conn.Open();
 
-                cmd1.CommandType = CommandType.Text;
-                cmd1.Connection = conn1;
-                SqlDataReader rdr1 = cmd1.ExecuteReader();
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                SqlDataReader rdr = cmd.ExecuteReader();
                 // prozentGeliefert and fRestWert are looked up by name. Columns 0 and 1, the order
                 // key and the invoice number, are read by position and must stay there.
-                var prozentIndex =rdr1.GetOrdinal("prozentGeliefert");
-                var fRestIndex =rdr1.GetOrdinal("fRestWert");
+                var prozentIndex =rdr.GetOrdinal("prozentGeliefert");
+                var fRestIndex =rdr.GetOrdinal("fRestWert");
                 DataTable dt = new DataTable();
-                dt.Load(rdr1);
-                rdr1.Close();
+                dt.Load(rdr);
+                rdr.Close();
 
-                conn1.Close();
+                conn.Close();
 
                 _log.zahlungserinnerung.vorschlagcount += dt.Rows.Count;
                 if (dt.Rows.Count > 0)
@@ -1958,24 +1958,24 @@ namespace DebitConnectWorker
                 Program.core.config.initFirma(kFirma);
                 SetFirmaTextBox(kFirma);
 
-                SqlConnection conn1 = new SqlConnection(Stringbuilder());
-                SqlCommand cmd1 = new SqlCommand();
+                SqlConnection conn = new SqlConnection(Stringbuilder());
+                SqlCommand cmd = new SqlCommand();
                 string sql = Program.core.auftrag.GetVorschlagListe("2", "1=1", input.WhereZahlart,
                     "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss")+"',102) "  ,"1",true,input.OhnekKundenGruppInkasso);
-                cmd1.CommandText = sql;
-                conn1.Open();
+                cmd.CommandText = sql;
+                conn.Open();
 
-                cmd1.CommandType = CommandType.Text;
-                cmd1.Connection = conn1;
-                SqlDataReader rdr1 = cmd1.ExecuteReader();
-                var prozentIndex  =rdr1.GetOrdinal("prozentGeliefert");
-                var fRestIndex = rdr1.GetOrdinal("fRestWert");
-                var landIndex = rdr1.GetOrdinal("cLand");
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                SqlDataReader rdr = cmd.ExecuteReader();
+                var prozentIndex  =rdr.GetOrdinal("prozentGeliefert");
+                var fRestIndex = rdr.GetOrdinal("fRestWert");
+                var landIndex = rdr.GetOrdinal("cLand");
                 DataTable dt = new DataTable();
-                dt.Load(rdr1);
-                rdr1.Close();
+                dt.Load(rdr);
+                rdr.Close();
 
-                conn1.Close();
+                conn.Close();
 
                 _log.inkasso.vorschlagcount+=dt.Rows.Count;
                 if (dt.Rows.Count > 0)
