@@ -311,11 +311,8 @@ namespace DebitConnectWorker
 
                     // An empty or NULL list gives one empty string, not an empty list. For
                     // example, "3,7" gives ["3","7"].
-                    var tmpMahnservice = rdr[10].ToString().Split(',').ToList();
-                    var tmpInkasso = rdr[11].ToString().Split(',').ToList();
-
-                    input.OhnekKundenGruppeMahnservice = tmpMahnservice;
-                    input.OhnekKundenGruppInkasso = tmpInkasso;
+                    input.OhnekKundenGruppeMahnservice = rdr[10].ToString().Split(',').ToList();
+                    input.OhnekKundenGruppInkasso = rdr[11].ToString().Split(',').ToList();
 
 
                     // Keyed by the kFirma text. A duplicate key throws and ends the load.
@@ -518,8 +515,7 @@ namespace DebitConnectWorker
         private void MessageBoxtoThread()
         {
             string message = "Worker gestartet, nächster Intervall am ";
-            DateTime nextTick = DateTime.Now;
-            nextTick = nextTick.AddMilliseconds(_timerWaitCountMillis);
+            DateTime nextTick = DateTime.Now.AddMilliseconds(_timerWaitCountMillis);
             MessageBox.Show(message + nextTick.ToString());
         }
         /// <summary>
@@ -1569,11 +1565,10 @@ namespace DebitConnectWorker
                 this.UpdateStatusText("Zahlungsabgleich Umsatz #" + (i + 1));
                 if (!_stopWorker)
                 {
-                    string message = _abgleich.AlfPlugin.worker.compare(i).ToString();
+                    int punkte = _abgleich.AlfPlugin.worker.compare(i);
                     
-                    // A row turns green once its score reaches the plugin's threshold (>=). If the
-                    // result is not numeric, Convert.ToInt32 throws and the row is left unmarked.
-                    if (Convert.ToInt32(message) >= _abgleich.AlfPlugin.worker.returnEindeutig())
+                    // A row turns green once its score reaches the plugin's threshold (>=).
+                    if (punkte >= _abgleich.AlfPlugin.worker.returnEindeutig())
                     {
 
                         // Invoke runs the lambda before it returns, so the lambda reads the
@@ -2078,7 +2073,7 @@ namespace DebitConnectWorker
                 bool itemIsClicked = false;
                 if (clickedMenuItem != null)
                 {
-                    itemIsClicked = item.Equals((ToolStripMenuItem)clickedMenuItem);
+                    itemIsClicked = item.Equals(clickedMenuItem);
 
                 }
                 ((ToolStripMenuItem)item).Checked = itemIsClicked;
