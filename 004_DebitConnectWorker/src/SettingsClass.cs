@@ -21,7 +21,7 @@ public class SettingsClass
     /// <summary>
     /// Null, not empty, until assigned.
     /// </summary>
-    public List<string> OhnekKundenGruppInkasso = null;
+    public List<string> OhnekKundenGruppeInkasso = null;
     public List<string> OhnekKundenGruppeMahnservice = null;
 
     /// <summary>

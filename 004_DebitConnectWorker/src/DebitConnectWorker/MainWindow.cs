@@ -124,7 +124,7 @@ namespace DebitConnectWorker
         /// read only when a timer is created, so a change does not reach a timer that is already
         /// running. The checks for 0 in DoAllTasks and WorkerEnde treat zero as a single run.
         /// </summary>
-        private int _timerWaitCountMillis = 21600000;// 21600000
+        private int _timerWaitCountMillis = 21600000;
         private System.Threading.Thread _thread;
         private System.Timers.Timer _timer;
         private bool _voptestmode;
@@ -312,7 +312,7 @@ namespace DebitConnectWorker
                     // An empty or NULL list gives one empty string, not an empty list. For
                     // example, "3,7" gives ["3","7"].
                     input.OhnekKundenGruppeMahnservice = rdr[10].ToString().Split(',').ToList();
-                    input.OhnekKundenGruppInkasso = rdr[11].ToString().Split(',').ToList();
+                    input.OhnekKundenGruppeInkasso = rdr[11].ToString().Split(',').ToList();
 
 
                     // Keyed by the kFirma text. A duplicate key throws and ends the load.
@@ -473,7 +473,7 @@ namespace DebitConnectWorker
             }
         }
 
-        #endregion Inir
+        #endregion Init
 
 
         /// <summary>
@@ -827,7 +827,7 @@ namespace DebitConnectWorker
             }
         }
 
-        private void UpdateProgessbar()
+        private void UpdateProgressbar()
         {
             try
             {
@@ -963,7 +963,7 @@ namespace DebitConnectWorker
                                 }
                             }
                      
-                        UpdateProgessbar();
+                        UpdateProgressbar();
 
                     }
            
@@ -1013,7 +1013,7 @@ namespace DebitConnectWorker
                     this.UpdateListView(syncView, i, "Abbruch durch Benutzer", true);
                 }
 
-                UpdateProgessbar();
+                UpdateProgressbar();
                 Program.core.getsync.BereinigeErledigte();
                 i++;
             }
@@ -1590,7 +1590,7 @@ namespace DebitConnectWorker
                 }
 
 
-                this.UpdateProgessbar();
+                this.UpdateProgressbar();
             }
 
 
@@ -1736,7 +1736,7 @@ namespace DebitConnectWorker
                             }
 
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
 
@@ -1814,7 +1814,7 @@ namespace DebitConnectWorker
                                 WriteSysProtokoll("Achtung! - Intervall Mahnwesen wird beendet", "Fehler");
                             }
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
             }
@@ -1956,7 +1956,7 @@ namespace DebitConnectWorker
                 SqlConnection conn = new SqlConnection(Stringbuilder());
                 SqlCommand cmd = new SqlCommand();
                 string sql = Program.core.auftrag.GetVorschlagListe("2", "1=1", input.WhereZahlart,
-                    "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss")+"',102) "  ,"1",true,input.OhnekKundenGruppInkasso);
+                    "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss")+"',102) "  ,"1",true,input.OhnekKundenGruppeInkasso);
                 cmd.CommandText = sql;
                 conn.Open();
 
@@ -2008,7 +2008,7 @@ namespace DebitConnectWorker
                                 WriteSysProtokoll("Achtung! - Intervall Mahnwesen wird beendet", "Fehler");
                             }
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
 
