@@ -1155,7 +1155,7 @@ namespace DebitConnectWorker
         /// Tray Start. It does what StarteWorker does and also reloads the payment types. It does
         /// not reset IsBusy or _errorInMahnwesen.
         /// </summary>
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void starttray_Click(object sender, EventArgs e)
         {
             this.UpdateStatusText("Worker gestartet...");
 
@@ -2035,7 +2035,7 @@ namespace DebitConnectWorker
         }
 
 
-        private void menuItem3_Click_1(object sender, EventArgs e)
+        private void menuItem3_Click(object sender, EventArgs e)
         {
             this.Show();
             WindowState = FormWindowState.Normal;
@@ -2225,7 +2225,7 @@ namespace DebitConnectWorker
             // 
             this.menuItem3.Index = 0;
             this.menuItem3.Text = "Anzeigen";
-            this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click_1);
+            this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
             // 
             // menuItem2
             // 
@@ -2239,7 +2239,7 @@ namespace DebitConnectWorker
             // 
             this.starttray.Index = 0;
             this.starttray.Text = "Start";
-            this.starttray.Click += new System.EventHandler(this.menuItem3_Click);
+            this.starttray.Click += new System.EventHandler(this.starttray_Click);
             // 
             // stoptray
             // 
