@@ -124,7 +124,7 @@ namespace DebitConnectWorker
         /// read only when a timer is created, so a change does not reach a timer that is already
         /// running. The checks for 0 in DoAllTasks and WorkerEnde treat zero as a single run.
         /// </summary>
-        private int _timerWaitCountMillis = 21600000;// 21600000
+        private int _timerWaitCountMillis = 21600000;
         private System.Threading.Thread _thread;
         private System.Timers.Timer _timer;
         private bool _voptestmode;
@@ -311,11 +311,8 @@ namespace DebitConnectWorker
 
                     // An empty or NULL list gives one empty string, not an empty list. For
                     // example, "3,7" gives ["3","7"].
-                    var tmpMahnservice = rdr[10].ToString().Split(',').ToList();
-                    var tmpInkasso = rdr[11].ToString().Split(',').ToList();
-
-                    input.OhnekKundenGruppeMahnservice = tmpMahnservice;
-                    input.OhnekKundenGruppInkasso = tmpInkasso;
+                    input.OhnekKundenGruppeMahnservice = rdr[10].ToString().Split(',').ToList();
+                    input.OhnekKundenGruppeInkasso = rdr[11].ToString().Split(',').ToList();
 
 
                     // Keyed by the kFirma text. A duplicate key throws and ends the load.
@@ -476,7 +473,7 @@ namespace DebitConnectWorker
             }
         }
 
-        #endregion Inir
+        #endregion Init
 
 
         /// <summary>
@@ -518,8 +515,7 @@ namespace DebitConnectWorker
         private void MessageBoxtoThread()
         {
             string message = "Worker gestartet, nächster Intervall am ";
-            DateTime nextTick = DateTime.Now;
-            nextTick = nextTick.AddMilliseconds(_timerWaitCountMillis);
+            DateTime nextTick = DateTime.Now.AddMilliseconds(_timerWaitCountMillis);
             MessageBox.Show(message + nextTick.ToString());
         }
         /// <summary>
@@ -576,8 +572,8 @@ namespace DebitConnectWorker
               {
                   // Shown on its own thread so that the message box does not hold up creating the
                   // timer.
-                  Thread test = new Thread(MessageBoxtoThread);
-                  test.Start();
+                  Thread hinweis = new Thread(MessageBoxtoThread);
+                  hinweis.Start();
               }
                 
                     try
@@ -831,7 +827,7 @@ namespace DebitConnectWorker
             }
         }
 
-        private void UpdateProgessbar()
+        private void UpdateProgressbar()
         {
             try
             {
@@ -886,9 +882,9 @@ namespace DebitConnectWorker
                 try
                 {
                 WriteSysProtokoll("Suche Dokumente " +versuch+" / 10 ","Upload");
-                SqlConnection conn2 = new SqlConnection(Stringbuilder());
+                SqlConnection conn = new SqlConnection(Stringbuilder());
 
-                SqlCommand cmd2 = new SqlCommand();
+                SqlCommand cmd = new SqlCommand();
                 string sql = @"
                         use eazybusiness;
 
@@ -920,15 +916,15 @@ namespace DebitConnectWorker
                             and dbo.belmefenUploadTask.kMandant = @kMandant
                         order by
                             eazybusiness.dbo.belmefenUploadTask.dNextVersuch asc";
-                cmd2.CommandText = sql;
-                cmd2.Parameters.AddWithValue("@kMandant", DebitConnectCore.userClass.mandID);
-                cmd2.CommandType = CommandType.Text;
-                cmd2.Connection = conn2;
-                conn2.Open();
+                cmd.CommandText = sql;
+                cmd.Parameters.AddWithValue("@kMandant", DebitConnectCore.userClass.mandID);
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                conn.Open();
 
                 DataTable dt = new DataTable();
-                dt.Load(cmd2.ExecuteReader());
-                conn2.Close();
+                dt.Load(cmd.ExecuteReader());
+                conn.Close();
                 if (dt.Rows.Count > 0)
                 {
 
@@ -945,7 +941,7 @@ namespace DebitConnectWorker
                             // stored value is 1.
                             int.TryParse(row[14].ToString(), out int bisherigeVersuche);
                             int newCounter = bisherigeVersuche + 1;
-                            string sql2 = $@"
+                            string sqlVersuch = $@"
                                 use eazybusiness;
 
                                 update
@@ -956,7 +952,7 @@ namespace DebitConnectWorker
                                     kUploadTask = {row[6]}";
                             // The counter is written before the upload. nVersuch therefore also
                             // counts attempts that fail or throw.
-                            Program.core.dbsettings.insertSQL(sql2);
+                            Program.core.dbsettings.insertSQL(sqlVersuch);
 
                             if (!_stopWorker && row[15].ToString().Length>0)
                             {
@@ -967,7 +963,7 @@ namespace DebitConnectWorker
                                 }
                             }
                      
-                        UpdateProgessbar();
+                        UpdateProgressbar();
 
                     }
            
@@ -1017,7 +1013,7 @@ namespace DebitConnectWorker
                     this.UpdateListView(syncView, i, "Abbruch durch Benutzer", true);
                 }
 
-                UpdateProgessbar();
+                UpdateProgressbar();
                 Program.core.getsync.BereinigeErledigte();
                 i++;
             }
@@ -1097,15 +1093,15 @@ namespace DebitConnectWorker
           
             ClearLv(this.syncView);
             DrawProgressbar(syncListe.Count);
-            foreach (DebitConnectCore.syncVorgang syncart in syncListe)
+            foreach (DebitConnectCore.syncVorgang vorgang in syncListe)
             {
 
                 try
                 {
                     var row = new ListViewItem(CurrentMandant);
                     row.SubItems.Add(
-                        Program.core.config.user.belmefenLoginData[syncart.kFirma].NameFirma);
-                    row.SubItems.Add(syncart.cRechnungsNr);
+                        Program.core.config.user.belmefenLoginData[vorgang.kFirma].NameFirma);
+                    row.SubItems.Add(vorgang.cRechnungsNr);
                     AddLvItem(syncView, row);
                 }
                 catch (Exception )
@@ -1159,7 +1155,7 @@ namespace DebitConnectWorker
         /// Tray Start. It does what StarteWorker does and also reloads the payment types. It does
         /// not reset IsBusy or _errorInMahnwesen.
         /// </summary>
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void starttray_Click(object sender, EventArgs e)
         {
             this.UpdateStatusText("Worker gestartet...");
 
@@ -1558,22 +1554,21 @@ namespace DebitConnectWorker
         /// </summary>
         private void LoopZabgleich()
         {
-            int result = _abgleich.AlfPlugin.worker.returnAnzahlUmsaetze();
-            this.DrawProgressbar(result);
-            WriteSysProtokoll(result+" Umsätze abgerufen","Zahlungsabgleich");
+            int anzahlUmsaetze = _abgleich.AlfPlugin.worker.returnAnzahlUmsaetze();
+            this.DrawProgressbar(anzahlUmsaetze);
+            WriteSysProtokoll(anzahlUmsaetze+" Umsätze abgerufen","Zahlungsabgleich");
             _abgleich.AlfPlugin.worker.ResetDefiniteMatches();
-            for (int i = 0; i < result; i++)
+            for (int i = 0; i < anzahlUmsaetze; i++)
             {
                 try
                 {
                 this.UpdateStatusText("Zahlungsabgleich Umsatz #" + (i + 1));
                 if (!_stopWorker)
                 {
-                    string message = _abgleich.AlfPlugin.worker.compare(i).ToString();
+                    int punkte = _abgleich.AlfPlugin.worker.compare(i);
                     
-                    // A row turns green once its score reaches the plugin's threshold (>=). If the
-                    // result is not numeric, Convert.ToInt32 throws and the row is left unmarked.
-                    if (Convert.ToInt32(message) >= _abgleich.AlfPlugin.worker.returnEindeutig())
+                    // A row turns green once its score reaches the plugin's threshold (>=).
+                    if (punkte >= _abgleich.AlfPlugin.worker.returnEindeutig())
                     {
 
                         // Invoke runs the lambda before it returns, so the lambda reads the
@@ -1595,7 +1590,7 @@ namespace DebitConnectWorker
                 }
 
 
-                this.UpdateProgessbar();
+                this.UpdateProgressbar();
             }
 
 
@@ -1672,26 +1667,26 @@ namespace DebitConnectWorker
                 Program.core.config.initFirma(kFirma);
                 SetFirmaTextBox(kFirma);
 
-                SqlConnection conn1 = new SqlConnection(Stringbuilder());
-                SqlCommand cmd1 = new SqlCommand();
+                SqlConnection conn = new SqlConnection(Stringbuilder());
+                SqlCommand cmd = new SqlCommand();
                 string sql =Program.core.auftrag.GetVorschlagListe("0", "1=1", input.WhereZahlart,
                     "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss") +"',102) ",
                     "1",true);
-                cmd1.CommandText = sql;
-                conn1.Open();
+                cmd.CommandText = sql;
+                conn.Open();
 
-                cmd1.CommandType = CommandType.Text;
-                cmd1.Connection = conn1;
-                SqlDataReader rdr1 = cmd1.ExecuteReader();
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                SqlDataReader rdr = cmd.ExecuteReader();
                 // prozentGeliefert and fRestWert are looked up by name. Columns 0 and 1, the order
                 // key and the invoice number, are read by position and must stay there.
-                var prozentIndex =rdr1.GetOrdinal("prozentGeliefert");
-                var fRestIndex =rdr1.GetOrdinal("fRestWert");
+                var prozentIndex =rdr.GetOrdinal("prozentGeliefert");
+                var fRestIndex =rdr.GetOrdinal("fRestWert");
                 DataTable dt = new DataTable();
-                dt.Load(rdr1);
-                rdr1.Close();
+                dt.Load(rdr);
+                rdr.Close();
 
-                conn1.Close();
+                conn.Close();
 
                 _log.zahlungserinnerung.vorschlagcount += dt.Rows.Count;
                 if (dt.Rows.Count > 0)
@@ -1741,7 +1736,7 @@ namespace DebitConnectWorker
                             }
 
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
 
@@ -1819,7 +1814,7 @@ namespace DebitConnectWorker
                                 WriteSysProtokoll("Achtung! - Intervall Mahnwesen wird beendet", "Fehler");
                             }
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
             }
@@ -1958,24 +1953,24 @@ namespace DebitConnectWorker
                 Program.core.config.initFirma(kFirma);
                 SetFirmaTextBox(kFirma);
 
-                SqlConnection conn1 = new SqlConnection(Stringbuilder());
-                SqlCommand cmd1 = new SqlCommand();
+                SqlConnection conn = new SqlConnection(Stringbuilder());
+                SqlCommand cmd = new SqlCommand();
                 string sql = Program.core.auftrag.GetVorschlagListe("2", "1=1", input.WhereZahlart,
-                    "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss")+"',102) "  ,"1",true,input.OhnekKundenGruppInkasso);
-                cmd1.CommandText = sql;
-                conn1.Open();
+                    "CONVERT(DATETIME,'" + DateTime.Today.AddDays(-36500).ToString("yyyy-MM-dd HH:mm:ss")+"',102) "  ,"1",true,input.OhnekKundenGruppeInkasso);
+                cmd.CommandText = sql;
+                conn.Open();
 
-                cmd1.CommandType = CommandType.Text;
-                cmd1.Connection = conn1;
-                SqlDataReader rdr1 = cmd1.ExecuteReader();
-                var prozentIndex  =rdr1.GetOrdinal("prozentGeliefert");
-                var fRestIndex = rdr1.GetOrdinal("fRestWert");
-                var landIndex = rdr1.GetOrdinal("cLand");
+                cmd.CommandType = CommandType.Text;
+                cmd.Connection = conn;
+                SqlDataReader rdr = cmd.ExecuteReader();
+                var prozentIndex  =rdr.GetOrdinal("prozentGeliefert");
+                var fRestIndex = rdr.GetOrdinal("fRestWert");
+                var landIndex = rdr.GetOrdinal("cLand");
                 DataTable dt = new DataTable();
-                dt.Load(rdr1);
-                rdr1.Close();
+                dt.Load(rdr);
+                rdr.Close();
 
-                conn1.Close();
+                conn.Close();
 
                 _log.inkasso.vorschlagcount+=dt.Rows.Count;
                 if (dt.Rows.Count > 0)
@@ -2013,7 +2008,7 @@ namespace DebitConnectWorker
                                 WriteSysProtokoll("Achtung! - Intervall Mahnwesen wird beendet", "Fehler");
                             }
                         }
-                        UpdateProgessbar();
+                        UpdateProgressbar();
                     }
                 }
 
@@ -2040,7 +2035,7 @@ namespace DebitConnectWorker
         }
 
 
-        private void menuItem3_Click_1(object sender, EventArgs e)
+        private void menuItem3_Click(object sender, EventArgs e)
         {
             this.Show();
             WindowState = FormWindowState.Normal;
@@ -2078,7 +2073,7 @@ namespace DebitConnectWorker
                 bool itemIsClicked = false;
                 if (clickedMenuItem != null)
                 {
-                    itemIsClicked = item.Equals((ToolStripMenuItem)clickedMenuItem);
+                    itemIsClicked = item.Equals(clickedMenuItem);
 
                 }
                 ((ToolStripMenuItem)item).Checked = itemIsClicked;
@@ -2230,7 +2225,7 @@ namespace DebitConnectWorker
             // 
             this.menuItem3.Index = 0;
             this.menuItem3.Text = "Anzeigen";
-            this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click_1);
+            this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
             // 
             // menuItem2
             // 
@@ -2244,7 +2239,7 @@ namespace DebitConnectWorker
             // 
             this.starttray.Index = 0;
             this.starttray.Text = "Start";
-            this.starttray.Click += new System.EventHandler(this.menuItem3_Click);
+            this.starttray.Click += new System.EventHandler(this.starttray_Click);
             // 
             // stoptray
             // 
