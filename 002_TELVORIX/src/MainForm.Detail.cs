@@ -11,7 +11,7 @@ namespace TELVORIX
 {
     /// <summary>
     /// The case file's loaders, the cost and payment-method tools and the buttons' handlers,
-    /// taken over from the older mainForm.8.2.cs.
+    /// taken over from the older mainForm.DetailWerkzeuge.cs.
     /// </summary>
     public partial class MainForm : Form
     {

@@ -12,7 +12,7 @@ namespace TELVORIX
 {
     /// <summary>
     /// The handlers of the list's context menu (globalMenu), taken over from the older
-    /// mainForm.10.2.cs.
+    /// mainForm.PluginsKontextAktionen.cs.
     /// </summary>
     public partial class MainForm : Form
     {

@@ -10,7 +10,8 @@ namespace TELVORIX
 {
     /// <summary>
     /// Plug-ins, the update check, unlocking a customer, an invoice's note, and the column-order
-    /// and registration menu items, taken over from the older mainform.9.2.cs and mainForm.10.2.cs.
+    /// and registration menu items, taken over from the older mainForm.Hauptmenue.cs and
+    /// mainForm.PluginsKontextAktionen.cs.
     /// </summary>
     public partial class MainForm : Form
     {

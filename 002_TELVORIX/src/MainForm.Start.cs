@@ -10,7 +10,7 @@ namespace TELVORIX
 {
     /// <summary>
     /// The window's start: login, the company's session and tree, and the state the views share
-    /// (taken over from the older mainForm.15.cs where it stood there).
+    /// (taken over from the older mainForm.StartAktionen.cs where it stood there).
     /// </summary>
     public partial class MainForm : Form
     {
