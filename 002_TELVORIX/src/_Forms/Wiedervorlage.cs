@@ -34,9 +34,9 @@ namespace TELVORIX._Forms
                 DataTable ComboBoxData = new DataTable();
                 ComboBoxData.Columns.Add("text", typeof(string));
                 ComboBoxData.Columns.Add("value", typeof(string));
-                foreach (DataRow kunde in dt.Rows)
+                foreach (DataRow benutzer in dt.Rows)
                 {
-                    ComboBoxData.Rows.Add(kunde[1].ToString(), kunde[0].ToString());
+                    ComboBoxData.Rows.Add(benutzer[1].ToString(), benutzer[0].ToString());
                 }
                 this.cbUser.DataSource = ComboBoxData;
                 this.cbUser.DisplayMember = "text";
@@ -119,9 +119,9 @@ namespace TELVORIX._Forms
                 this.autoCompleteTitel = dbconn.getSQLResults("use eazybusiness; select cTitel from dbo.vopWVL group by cTitel");
 
                 tbAnlegenTitel.AutoCompleteCustomSource.Clear();
-                foreach (DataRow kunde in autoCompleteTitel.Rows)
+                foreach (DataRow titel in autoCompleteTitel.Rows)
                 {
-                    tbAnlegenTitel.AutoCompleteCustomSource.Add(kunde[0].ToString());
+                    tbAnlegenTitel.AutoCompleteCustomSource.Add(titel[0].ToString());
                 }
 
                 this.AcceptButton = btnSuchekunde;
@@ -195,26 +195,26 @@ namespace TELVORIX._Forms
 
             if (dt.Rows.Count > 0)
             {
-                System.Collections.Generic.List<BetterListViewItem> item = new System.Collections.Generic.List<BetterListViewItem>();
-                foreach (DataRow PENDEL in dt.Rows)
+                System.Collections.Generic.List<BetterListViewItem> items = new System.Collections.Generic.List<BetterListViewItem>();
+                foreach (DataRow treffer in dt.Rows)
                 {
                     // The DataRow itself is kept as the Tag; column 5 (kBestellung) is read back
                     // from it when creating a reminder and for the customer-details menu.
-                    BetterListViewItem lvItem = new BetterListViewItem(PENDEL[0].ToString());
-                    lvItem.SubItems.Add(PENDEL[1].ToString());
-                    lvItem.SubItems.Add(PENDEL[2].ToString());
+                    BetterListViewItem lvItem = new BetterListViewItem(treffer[0].ToString());
+                    lvItem.SubItems.Add(treffer[1].ToString());
+                    lvItem.SubItems.Add(treffer[2].ToString());
                     // Each column may be DBNull, which becomes an empty string, so a missing first
                     // or last name leaves a single space.
-                    lvItem.SubItems.Add(PENDEL[3]?.ToString() + " " + PENDEL[4]?.ToString());
-                    lvItem.Tag = PENDEL;
-                    item.Add(lvItem);
+                    lvItem.SubItems.Add(treffer[3]?.ToString() + " " + treffer[4]?.ToString());
+                    lvItem.Tag = treffer;
+                    items.Add(lvItem);
                 }
 
 
-                if (item.Count > 0)
+                if (items.Count > 0)
                 {
                     lvSucheKunde.SuspendSort();
-                    lvSucheKunde.Items.AddRange(item);
+                    lvSucheKunde.Items.AddRange(items);
                     lvSucheKunde.ItemComparer = new BetterListViewNaturalItemComparer();
                     lvSucheKunde.ResumeSort();
                 }
@@ -374,16 +374,16 @@ namespace TELVORIX._Forms
 
                 if(newID > 0)
                 {
-                    foreach(TreeNode row in tv_anlegen_documents.Nodes)
+                    foreach(TreeNode node in tv_anlegen_documents.Nodes)
                     {
-                        docType dt = (docType)row.Tag;
+                        docType dokument = (docType)node.Tag;
                         SqlCommand cmd1 = new SqlCommand();
 
                         cmd1.CommandText = "use eazybusiness;INSERT INTO [dbo].[vopWVLDocuments] ([kWVL],[cFilename],[bDaten]) VALUES (@kWVL ,@cFilename,@bDaten) ";
 
                         cmd1.Parameters.AddWithValue("@kWVL", newID);
-                        cmd1.Parameters.AddWithValue("@cFilename", dt.name);
-                        cmd1.Parameters.AddWithValue("@bDaten", dt.baseFile);
+                        cmd1.Parameters.AddWithValue("@cFilename", dokument.name);
+                        cmd1.Parameters.AddWithValue("@bDaten", dokument.baseFile);
                         dbconn.insertSQLReturnID(cmd1);
 
                     }
@@ -429,12 +429,10 @@ namespace TELVORIX._Forms
         {
             try
             {
-                int doc_count = tv_anlegen_documents.Nodes.Count;
-
                 // MERGE appends to the order's existing text row or creates one if none exists.
                 // For example, "jdoe - 14.03.2025 - " is added below a "---- WVL ----" line after
                 // whatever text was there.
-                string sql2 = $@"
+                string sql = $@"
                     use {DebitConnectCore.userClass.mandDB};
 
                     merge into
@@ -460,7 +458,7 @@ namespace TELVORIX._Forms
                         new_note.cAnmerkung
                     );";
 
-                dbconn.insertSQL(sql2);
+                dbconn.insertSQL(sql);
             }
             catch (Exception e)
             {
@@ -813,14 +811,14 @@ namespace TELVORIX._Forms
             try
             {
                 BetterListViewItem row = null;
-                lvItemData test = null;
+                lvItemData auftrag = null;
                 // The menu is shared by both lists, so the active tab decides which list and Tag
                 // type to read the order from.
                 if(tabControl1.SelectedTab == tabPage1)
                 {
                     row = this.lvWVL.SelectedItems[0];
                     wvlData wvl = (wvlData)row.Tag;
-                    test = new lvItemData()
+                    auftrag = new lvItemData()
                     {
                         kbestellung = wvl.kBestellung
                     };
@@ -828,15 +826,15 @@ namespace TELVORIX._Forms
                 } else
                 {
                     row = this.lvSucheKunde.SelectedItems[0];
-                    test = new lvItemData()
+                    auftrag = new lvItemData()
                     {
                         kbestellung = ((DataRow)row.Tag)[5].ToString()
                     };
                 }
                 // Free reminders carry kBestellung 0 and open no customer view.
-                if (row != null && Convert.ToInt32(test.kbestellung) > 0 )
+                if (row != null && Convert.ToInt32(auftrag.kbestellung) > 0 )
                 {
-                    kundenUebersicht f = new kundenUebersicht(test);
+                    kundenUebersicht f = new kundenUebersicht(auftrag);
                     f.ShowDialog();
                 }
             } catch(Exception ex)
