@@ -116,11 +116,11 @@ namespace TELVORIX
         {
             // Action entries are enabled only once activated is above zero. Until then they may be
             // visible but greyed out, and the registration entry is shown instead.
-            bool flag = false;
+            bool isEnabled = false;
             this.ctx_FirmaRegistriern.Visible = true;
             if (this.activated > 0)
             {
-                flag = true;
+                isEnabled = true;
                 this.ctx_FirmaRegistriern.Visible = false;
             }
             this.mainView.ContextMenuStrip = this.globalMenu;
@@ -195,11 +195,11 @@ namespace TELVORIX
                     {
                         this.ctx_Boni.Visible = true;
                         this.ctx_Boni_Firmen.Visible = true;
-                        this.ctx_Boni_Firmen.Enabled = flag;
+                        this.ctx_Boni_Firmen.Enabled = isEnabled;
                         this.ctx_Boni_Privat.Visible = true;
-                        this.ctx_Boni_Privat.Enabled = flag;
+                        this.ctx_Boni_Privat.Enabled = isEnabled;
                         this.ctx_Boni_Auskunftansehen.Visible = true;
-                        this.ctx_Boni_Auskunftansehen.Enabled = flag;
+                        this.ctx_Boni_Auskunftansehen.Enabled = isEnabled;
                     }
                     this.ctx_Werkzeuge.Visible = true;
                     // This view has no receivables to copy, annotate or book payments on, so these
@@ -213,21 +213,21 @@ namespace TELVORIX
                     this.ctx_Papierkorb.Visible = true;
                     this.ctx_Werkzeuge_entsperren.Visible = true;
                     this.ctx_Akteneinsicht.Visible = true;
-                    this.ctx_Akteneinsicht.Enabled = flag;
+                    this.ctx_Akteneinsicht.Enabled = isEnabled;
                     // This second assignment is the one that holds; it keeps the completed-dunning
                     // help, tMaErledigt.
                     this.ctx_Hilfe.Tag = (object)texte.text.tMaErledigt;
                     this.ctx_Akteneinsicht.Visible = true;
-                    this.ctx_Akteneinsicht.Enabled = flag;
+                    this.ctx_Akteneinsicht.Enabled = isEnabled;
                     this.ctx_Werkzeuge_entsperren.Visible = true;
-                    this.ctx_Werkzeuge_entsperren.Enabled = flag;
+                    this.ctx_Werkzeuge_entsperren.Enabled = isEnabled;
                     this.ctx_Papierkorb.Visible = true;
                     this.ctx_Papierkorb_entfernen.Visible = true;
                     this.ctx_Auftrag_Synch.Visible = true;
-                    this.ctx_Auftrag_Synch.Enabled = flag;
-                    this.ctx_Auftrag_SachB.Enabled = flag;
+                    this.ctx_Auftrag_Synch.Enabled = isEnabled;
+                    this.ctx_Auftrag_SachB.Enabled = isEnabled;
                     this.ctx_Auftrag_SachB.Visible = true;
-                    this.ctx_Auftrag_Synch.Enabled = flag;
+                    this.ctx_Auftrag_Synch.Enabled = isEnabled;
                     this.ctx_Auftrag_Synch.Visible = true;
                     return;
                 case "papierKorb":
@@ -247,37 +247,37 @@ namespace TELVORIX
                     this.ctx_Werkzeuge_Mahnstopp.Visible = Core.neueJTLWawi;
                     this.ctx_Hilfe.Tag = (object)texte.text.tZeErledigt;
                     this.ctx_Mahnung.Visible = true;
-                    this.ctx_Mahnung.Enabled = flag;
+                    this.ctx_Mahnung.Enabled = isEnabled;
                     this.ctx_Werkzeuge_entsperren.Visible = true;
                     this.ctx_Papierkorb.Visible = true;
                     if (Core.neueJTLWawi)
                     {
                         this.ctx_Zahlungserinnerung.Visible = true;
-                        this.ctx_Zahlungserinnerung.Enabled = flag;
+                        this.ctx_Zahlungserinnerung.Enabled = isEnabled;
                     }
                     this.setContextMenuPlugin(mainForm.PluginHooks.ZE_Versand);
                     return;
                 case "maBear":
                     this.ctx_Hilfe.Tag = (object)texte.text.tInErledigt;
                     this.ctx_Akteneinsicht.Visible = true;
-                    this.ctx_Akteneinsicht.Enabled = flag;
+                    this.ctx_Akteneinsicht.Enabled = isEnabled;
                     this.ctx_Werkzeuge_entsperren.Visible = true;
-                    this.ctx_Werkzeuge_entsperren.Enabled = flag;
+                    this.ctx_Werkzeuge_entsperren.Enabled = isEnabled;
                     // Unlike the other processing views, this one offers no trash.
                     this.ctx_Papierkorb.Visible = false;
                     this.ctx_Auftrag_RGVOP.Visible = true;
                     this.ctx_Auftrag_Synch.Visible = true;
-                    this.ctx_Auftrag_Synch.Enabled = flag;
-                    this.ctx_Auftrag_SachB.Enabled = flag;
+                    this.ctx_Auftrag_Synch.Enabled = isEnabled;
+                    this.ctx_Auftrag_SachB.Enabled = isEnabled;
                     this.ctx_Auftrag_SachB.Visible = true;
-                    this.ctx_Auftrag_Synch.Enabled = flag;
+                    this.ctx_Auftrag_Synch.Enabled = isEnabled;
                     this.ctx_Auftrag_Synch.Visible = true;
                     return;
                 case "zeVor":
                     this.ctx_Ausgleichen.Visible = true;
                     this.ctx_Hilfe.Tag = (object)texte.text.tzeAuftrag;
                     this.ctx_Zahlungserinnerung.Visible = true;
-                    this.ctx_Zahlungserinnerung.Enabled = flag;
+                    this.ctx_Zahlungserinnerung.Enabled = isEnabled;
                     this.ctx_Werkzeuge_Kosten.Visible = true;
                     this.ctx_Papierkorb.Visible = true;
                     this.ctx_Werkzeuge_Mahnstopp.Visible = Core.neueJTLWawi;
@@ -299,9 +299,9 @@ namespace TELVORIX
                     {
                         this.ctx_Auftrag.Visible = true;
                         this.ctx_Auftrag_Inkasso.Visible = true;
-                        this.ctx_Auftrag_Inkasso.Enabled = flag;
+                        this.ctx_Auftrag_Inkasso.Enabled = isEnabled;
                         this.ctx_Auftrag_Mahnung.Visible = true;
-                        this.ctx_Auftrag_Mahnung.Enabled = flag;
+                        this.ctx_Auftrag_Mahnung.Enabled = isEnabled;
                     }
                     this.setContextMenuPlugin(mainForm.PluginHooks.ZE_Vorschlag);
                     return;
@@ -310,7 +310,7 @@ namespace TELVORIX
                     this.ctx_Hilfe.Tag = (object)texte.text.tinAuftrag;
                     this.ctx_Werkzeuge_Mahnstopp.Visible = Core.neueJTLWawi;
                     this.ctx_Inkasso.Visible = true;
-                    this.ctx_Inkasso.Enabled = flag;
+                    this.ctx_Inkasso.Enabled = isEnabled;
                     this.ctx_Werkzeuge_Kosten.Visible = true;
                     this.ctx_Papierkorb.Visible = true;
                     // This assignment overrides the one above, so the help tag in this view ends
@@ -319,14 +319,14 @@ namespace TELVORIX
                     this.ctx_Werkzeuge_Kosten.Visible = true;
                     this.ctx_Werkzeuge_Mahnstopp.Visible = Core.neueJTLWawi;
                     this.ctx_Mahnung.Visible = true;
-                    this.ctx_Mahnung.Enabled = flag;
+                    this.ctx_Mahnung.Enabled = isEnabled;
                     // Only the debt-collection order is offered here. The dunning order entry
                     // keeps its hidden base state.
                     if (userClass.ueberAllInkasso)
                     {
                         this.ctx_Auftrag.Visible = true;
                         this.ctx_Auftrag_Inkasso.Visible = true;
-                        this.ctx_Auftrag_Inkasso.Enabled = flag;
+                        this.ctx_Auftrag_Inkasso.Enabled = isEnabled;
                     }
                     this.ctx_Papierkorb.Visible = true;
                     this.setContextMenuPlugin(mainForm.PluginHooks.MA_Vorschlag);

@@ -524,33 +524,33 @@ namespace TELVORIX
             int height = 20;
             Rectangle rectangle = mainView.ClientRectangleInner;
             Pen pen = new Pen(mainView.ColorGridLines, 1f);
-            int num3 = height;
-            while (num3 < rectangle.Bottom)
+            int y = height;
+            while (y < rectangle.Bottom)
             {
-                eventArgs.Graphics.DrawLine(pen, rectangle.Left, num3, rectangle.Right - 1, num3);
-                num3 += height;
+                eventArgs.Graphics.DrawLine(pen, rectangle.Left, y, rectangle.Right - 1, y);
+                y += height;
             }
             pen.Dispose();
         }
 
         private void mainViewFillGridLines(object sender, BetterListViewDrawBackgroundEventArgs eventArgs)
         {
-            BetterListView collBackgroundTable = (BetterListView)sender;
-            BetterListViewItem collBackgroundRow = collBackgroundTable.BottomItem;
-            if (collBackgroundRow == null)
+            BetterListView listView = (BetterListView)sender;
+            BetterListViewItem item = listView.BottomItem;
+            if (item == null)
             {
                 mainViewFillEmptyGrid(sender, eventArgs);
                 return;
             }
-            BetterListViewItemBounds bounds = collBackgroundTable.GetItemBounds(collBackgroundRow);
+            BetterListViewItemBounds bounds = listView.GetItemBounds(item);
             int height = bounds.BoundsOuterExtended.Height;
-            Rectangle rectangle = collBackgroundTable.ClientRectangleInner;
-            Pen pen = new Pen(collBackgroundTable.ColorGridLines, 1f);
-            int num3 = bounds.BoundsOuterExtended.Bottom + height;
-            while (num3 < rectangle.Bottom)
+            Rectangle rectangle = listView.ClientRectangleInner;
+            Pen pen = new Pen(listView.ColorGridLines, 1f);
+            int y = bounds.BoundsOuterExtended.Bottom + height;
+            while (y < rectangle.Bottom)
             {
-                eventArgs.Graphics.DrawLine(pen, rectangle.Left, num3, rectangle.Right - 1, num3);
-                num3 += height;
+                eventArgs.Graphics.DrawLine(pen, rectangle.Left, y, rectangle.Right - 1, y);
+                y += height;
             }
             pen.Dispose();
         }

@@ -161,8 +161,8 @@ namespace TELVORIX {
         /// </summary>
         private void checkMahnSpeichern() {
             if (userClass.mahnSpeichern != "True") {
-                var asd = MessageBox.Show("Möchten Sie die Mahnstufen automatisch Speichern?", "Mahnstufe", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                if (asd == DialogResult.Yes) {
+                var antwort = MessageBox.Show("Möchten Sie die Mahnstufen automatisch Speichern?", "Mahnstufe", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                if (antwort == DialogResult.Yes) {
                     userClass.mahnSpeichern = "True";
                 }else {
                     MessageBox.Show("Eine Beauftragung ist ohne das setzen der Mahnstufe leider nicht möglich.\nSie können das automatische setzen der Mahnstufe in den Einstellungen konfigurieren.", "Mahnstufe erforderlich", MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -48,7 +48,7 @@ namespace TELVORIX
 
             try
             {
-                List<int> kreTest = new List<int>();
+                List<int> kRechnungen = new List<int>();
 
                 dynamic pluginMainName = ((ToolStripMenuItem)sender).Tag;
                 // The context-menu Tag is indexed: element 1 holds the plugin info, element 0 the
@@ -61,10 +61,10 @@ namespace TELVORIX
                     var item = (lvItemData)listViewItem.Tag;
                     // Each selected row contributes its invoice key; with no selection the plugin
                     // gets an empty list.
-                    kreTest.Add(Convert.ToInt32(item.kRechnung));
+                    kRechnungen.Add(Convert.ToInt32(item.kRechnung));
                 }
 
-                customPlugins[plug.PluginID].instance.runPluginContextMenu(Program.core.config.user.mandDB, Program.core.config.user.userID, Program.core.config.user.kFirma, Program.core.config.user.mandID.ToString(), pluginMainName[0], kreTest);
+                customPlugins[plug.PluginID].instance.runPluginContextMenu(Program.core.config.user.mandDB, Program.core.config.user.userID, Program.core.config.user.kFirma, Program.core.config.user.mandID.ToString(), pluginMainName[0], kRechnungen);
                 // Actions are refreshed only when the entry asks for it, after the plugin call
                 // returns.
                 if (pluginMainName[0].refreshListView)

@@ -263,11 +263,11 @@ namespace TELVORIX
 
                 if (gw_login)
                 {
-                    VOPservice bj = new VOPservice();
+                    VOPservice gateway = new VOPservice();
                     projectZeile[] erg = new projectZeile[6000];
                     // The preallocated array is replaced by the service result; only its first
                     // entry's Error is checked.
-                    erg = bj.getProject(gw_User, gw_passwd, "0");
+                    erg = gateway.getProject(gw_User, gw_passwd, "0");
                     DataTable dt = new DataTable();
                     // Private credit checks need defined projects on the gateway; the specific
                     // error text sends the user to the gateway site.

@@ -43,7 +43,7 @@ namespace TELVORIX
             SqlConnection conn = new SqlConnection(stringbuilder());
             SqlCommand SqlCmd = new SqlCommand();
             SqlDataReader dr1 = null;
-            string test;
+            string sql;
             string qhelp = " ";
             string fromhelp;
             string mahntab;
@@ -86,132 +86,132 @@ namespace TELVORIX
                     addmainViewGroup("Akte wurde nicht bearbeitet");
                 }
                 qhelp += " INNER JOIN eazybusiness.dbo.vopStatus ON eazybusiness.dbo.vopAuftrag.kMandant = eazybusiness.dbo.vopStatus.kMandant AND eazybusiness.dbo.vopAuftrag.kFirma = eazybusiness.dbo.vopStatus.kFirma AND eazybusiness.dbo.vopAuftrag.kRechnung = eazybusiness.dbo.vopStatus.kRechnung ";
-                test = "use eazybusiness ";
-                test += "SELECT [vopAuftrag].[kMandant],[vopAuftrag].[kFirma],[vopAuftrag].[kRechnung],[nVOPStatus],[vopAuftrag].[cRechnungsNr], Convert(varchar(10), vopAuftrag.dErstellt, 104) AS dErstellt ";
-                test += " ,mahntab.Mahnstufe as Mahnstufe,[vopAuftrag].[cKundenNr],[vopAuftrag].[cFirma],[vopAuftrag].[cAnrede],[vopAuftrag].[cTitel],[vopAuftrag].[cVorname],dbo.vopAuftrag.[cName],[vopAuftrag].[cStrasse],[vopAuftrag].[cPLZ],[vopAuftrag].[cOrt],[vopAuftrag].[cLand],[vopAuftrag].[cTel],[vopAuftrag].[cFax],[vopAuftrag].[cEMail],[vopAuftrag].[cKundedat],[vopAuftrag].[cMobil],[vopAuftrag].[cHaendler],[vopAuftrag].[cEbayName],[vopAuftrag].[cGeburtstag],  ";
-                test = test + " [vopAuftrag].[cSperre]," + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.cName as Kundengruppename,[vopAuftrag].[nDebitorennr], CAST(ROUND(fwert,2) as decimal(28,2)) as fwert, CAST(ROUND(fZahlung,2) as decimal(28,2)) as fZahlung, CAST(ROUND(fGutschrift,2) as decimal(28,2)) as fGutschrift ";
-                test += ", CAST(ROUND(vopAuftrag.fGutschein,2) as decimal(28,2)) as fGutschein ";
+                sql = "use eazybusiness ";
+                sql += "SELECT [vopAuftrag].[kMandant],[vopAuftrag].[kFirma],[vopAuftrag].[kRechnung],[nVOPStatus],[vopAuftrag].[cRechnungsNr], Convert(varchar(10), vopAuftrag.dErstellt, 104) AS dErstellt ";
+                sql += " ,mahntab.Mahnstufe as Mahnstufe,[vopAuftrag].[cKundenNr],[vopAuftrag].[cFirma],[vopAuftrag].[cAnrede],[vopAuftrag].[cTitel],[vopAuftrag].[cVorname],dbo.vopAuftrag.[cName],[vopAuftrag].[cStrasse],[vopAuftrag].[cPLZ],[vopAuftrag].[cOrt],[vopAuftrag].[cLand],[vopAuftrag].[cTel],[vopAuftrag].[cFax],[vopAuftrag].[cEMail],[vopAuftrag].[cKundedat],[vopAuftrag].[cMobil],[vopAuftrag].[cHaendler],[vopAuftrag].[cEbayName],[vopAuftrag].[cGeburtstag],  ";
+                sql = sql + " [vopAuftrag].[cSperre]," + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.cName as Kundengruppename,[vopAuftrag].[nDebitorennr], CAST(ROUND(fwert,2) as decimal(28,2)) as fwert, CAST(ROUND(fZahlung,2) as decimal(28,2)) as fZahlung, CAST(ROUND(fGutschrift,2) as decimal(28,2)) as fGutschrift ";
+                sql += ", CAST(ROUND(vopAuftrag.fGutschein,2) as decimal(28,2)) as fGutschein ";
 
-                test += ", CAST(ROUND(fRestWert,2) as decimal(28,2)) as fRestWertold ";
-                test += ", CAST(ROUND(fMahnkosten,2) as decimal(28,2)) as fMahnkosten ";
-                test += ",[oldnVOPStatus],[vopStatus].[kMandant],[vopStatus].[kFirma],[vopStatus].[kRechnung] ";
-                test += ", CAST(ROUND(fGesamt,2) as decimal(28,2)) as fGesamt ";
-                test = test + ", CAST(ROUND(fOffen,2) as decimal(28,2)) as fOffen,[nMandart],[nStatus],[nTituliert],[nTZV],[nErledigt],[nAdresse],[nAdressDat],dbo.vopStatus.lastLea as change ,dVersandt.dVersandt," + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.cName as ZahlArtName " +
+                sql += ", CAST(ROUND(fRestWert,2) as decimal(28,2)) as fRestWertold ";
+                sql += ", CAST(ROUND(fMahnkosten,2) as decimal(28,2)) as fMahnkosten ";
+                sql += ",[oldnVOPStatus],[vopStatus].[kMandant],[vopStatus].[kFirma],[vopStatus].[kRechnung] ";
+                sql += ", CAST(ROUND(fGesamt,2) as decimal(28,2)) as fGesamt ";
+                sql = sql + ", CAST(ROUND(fOffen,2) as decimal(28,2)) as fOffen,[nMandart],[nStatus],[nTituliert],[nTZV],[nErledigt],[nAdresse],[nAdressDat],dbo.vopStatus.lastLea as change ,dVersandt.dVersandt," + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.cName as ZahlArtName " +
                 ",  CASE " +
                 "WHEN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.nKomplettAusgeliefert > 0 THEN 100 " +
                 "ELSE CAST(ROUND(Reserviert.ProzGeliefert,0) As int) " +
                 " END AS prozentGeliefert  ";
-                test = test + ", eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort " +
+                sql = sql + ", eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort " +
                   ",CONVERT(varchar(10),mahntab.datumMahnung,104) as datumMahnung,dEckdaten.gesammt, ISNULL(dEckdaten.offen,CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2))) as fRestWert, " +
                   "eazybusiness.dbo.vopNotizen.cText,dbo.vopAuftrag.nSperre," + fromhelp + ", " +
                   "ISNULL([vopStatus].[orderhash],'0') as orderhash ";
                 if (RMA_ENABLED)
                 {
-                    test = test + " ,ISNULL(" + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.cName,'') as RMASTATUS ";
+                    sql = sql + " ,ISNULL(" + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.cName,'') as RMASTATUS ";
                 }
                 else
                 {
-                    test += ",0 AS RMASTATUS ";
+                    sql += ",0 AS RMASTATUS ";
                 }
-                test = test + "," + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.cBestellNr," + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.kBestellung";
-				test += " from dbo.vopAuftrag INNER JOIN " +
+                sql = sql + "," + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.cBestellNr," + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.kBestellung";
+				sql += " from dbo.vopAuftrag INNER JOIN " +
                 "dbo.vopStatus ON dbo.vopAuftrag.kMandant = dbo.vopStatus.kMandant AND dbo.vopAuftrag.kFirma = dbo.vopStatus.kFirma AND dbo.vopAuftrag.kRechnung = dbo.vopStatus.kRechnung ";
-                test = test + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung on eazybusiness.dbo.vopAuftrag.kRechnung = " +
+                sql = sql + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung on eazybusiness.dbo.vopAuftrag.kRechnung = " +
                     TorveZoCore.userClass.mandDB + ".dbo.tbestellung.tRechnung_kRechnung  AND eazybusiness.dbo.vopAuftrag.kFirma = " +
                     TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kFirma  LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB +
                     ".dbo.tZahlungsart on " + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.kZahlungsart = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kZahlungsart  ";
-                test = test + "left outer join ( SELECT kRechnung, MAX(" + mahnDate + ") as Mahnstufe, MAX(" + mahnDatum + ") as datumMahnung FROM  " + TorveZoCore.userClass.mandDB + "." + mahntab + " GROUP BY " + TorveZoCore.userClass.mandDB + "." + mahntab + ".kRechnung) AS mahntab ON dbo.vopAuftrag.kRechnung = mahntab.kRechnung ";
-                test = test + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung, Convert(varchar(10),Min(" + TorveZoCore.userClass.mandDB + ".dbo.tVersand.dVersendet),104)  AS dVersandt FROM ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein left outer join  ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tVersand on " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kLieferschein = " + TorveZoCore.userClass.mandDB + ".dbo.tVersand.kLieferschein  ";
-                test = test + " GROUP By  " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung) AS dVersandt ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dVersandt.kBestellung left outer join ";
-                test = test + " (SELECT        " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung AS kBestellung, (1 - SUM(" + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.fAnzahlOffen) / SUM(" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nAnzahl)) " +
+                sql = sql + "left outer join ( SELECT kRechnung, MAX(" + mahnDate + ") as Mahnstufe, MAX(" + mahnDatum + ") as datumMahnung FROM  " + TorveZoCore.userClass.mandDB + "." + mahntab + " GROUP BY " + TorveZoCore.userClass.mandDB + "." + mahntab + ".kRechnung) AS mahntab ON dbo.vopAuftrag.kRechnung = mahntab.kRechnung ";
+                sql = sql + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung, Convert(varchar(10),Min(" + TorveZoCore.userClass.mandDB + ".dbo.tVersand.dVersendet),104)  AS dVersandt FROM ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein left outer join  ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tVersand on " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kLieferschein = " + TorveZoCore.userClass.mandDB + ".dbo.tVersand.kLieferschein  ";
+                sql = sql + " GROUP By  " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung) AS dVersandt ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dVersandt.kBestellung left outer join ";
+                sql = sql + " (SELECT        " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung AS kBestellung, (1 - SUM(" + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.fAnzahlOffen) / SUM(" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nAnzahl)) " +
                                    "                                                    * 100 AS ProzGeliefert ";
-                test = test + "                            FROM            " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos LEFT OUTER JOIN ";
-                test = test + "                                                      " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.kBestellPos = " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.kAuftragPosition ";
-                test = test + "                            WHERE        (" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nType IN (0, 1, 11)) ";
-                test = test + "                            GROUP BY " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung) AS Reserviert ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = Reserviert.kBestellung ";
-                test = test + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tgutschrift on " + TorveZoCore.userClass.mandDB + ".dbo.tgutschrift.kRechnung = dbo.vopAuftrag.kRechnung AND dbo.vopAuftrag.kMandant = " + TorveZoCore.userClass.mandID.ToString();
-                test = test + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.kBestellung,";
-                test = test + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2) AS decimal(28, 2)) AS gesammt,";
-                test = test + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2)- ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fZahlung + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschrift + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschein, 2) AS decimal(28, 2)) AS offen FROM " +
+                sql = sql + "                            FROM            " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos LEFT OUTER JOIN ";
+                sql = sql + "                                                      " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.kBestellPos = " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.kAuftragPosition ";
+                sql = sql + "                            WHERE        (" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nType IN (0, 1, 11)) ";
+                sql = sql + "                            GROUP BY " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung) AS Reserviert ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = Reserviert.kBestellung ";
+                sql = sql + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tgutschrift on " + TorveZoCore.userClass.mandDB + ".dbo.tgutschrift.kRechnung = dbo.vopAuftrag.kRechnung AND dbo.vopAuftrag.kMandant = " + TorveZoCore.userClass.mandID.ToString();
+                sql = sql + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.kBestellung,";
+                sql = sql + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2) AS decimal(28, 2)) AS gesammt,";
+                sql = sql + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2)- ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fZahlung + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschrift + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschein, 2) AS decimal(28, 2)) AS offen FROM " +
                     " " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten) AS dEckdaten ON ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dEckdaten.kBestellung";
-                test = test + " LEFT OUTER JOIN eazybusiness.dbo.vopNotizen on eazybusiness.dbo.vopNotizen.kFirma = " + TorveZoCore.userClass.kFirma + " AND eazybusiness.dbo.vopNotizen.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " and eazybusiness.dbo.vopNotizen.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung ";
-                test = test + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.trechnung on " + TorveZoCore.userClass.mandDB + ".dbo.trechnung.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tRechnung_kRechnung ";
-                test = test + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tkunde on " + TorveZoCore.userClass.mandDB + ".dbo.tkunde.kKunde = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tKunde_kKunde ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dEckdaten.kBestellung";
+                sql = sql + " LEFT OUTER JOIN eazybusiness.dbo.vopNotizen on eazybusiness.dbo.vopNotizen.kFirma = " + TorveZoCore.userClass.kFirma + " AND eazybusiness.dbo.vopNotizen.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " and eazybusiness.dbo.vopNotizen.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung ";
+                sql = sql + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.trechnung on " + TorveZoCore.userClass.mandDB + ".dbo.trechnung.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tRechnung_kRechnung ";
+                sql = sql + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tkunde on " + TorveZoCore.userClass.mandDB + ".dbo.tkunde.kKunde = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tKunde_kKunde ";
                 if (RMA_ENABLED)
                 {
-                    test = test + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kBestellung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung ";
-                    test = test + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kRMStatus = " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.kRMStatus ";
+                    sql = sql + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kBestellung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung ";
+                    sql = sql + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kRMStatus = " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.kRMStatus ";
                 }
-                test = test + " left join " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe on " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.kKundenGruppe = dbo.vopAuftrag.kKundenGruppe ";
-                test = test + " where dbo.vopAuftrag.kMandant = " + mandID.ToString() + " AND dbo.vopAuftrag.kFirma =" + kFirma + " AND dbo.vopAuftrag.nVOPStatus IN( " + where + " ) AND "
+                sql = sql + " left join " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe on " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.kKundenGruppe = dbo.vopAuftrag.kKundenGruppe ";
+                sql = sql + " where dbo.vopAuftrag.kMandant = " + mandID.ToString() + " AND dbo.vopAuftrag.kFirma =" + kFirma + " AND dbo.vopAuftrag.nVOPStatus IN( " + where + " ) AND "
                     + sqlfilter + " AND eazybusiness.dbo.vopAuftrag.dErstellt > " + datesqlfilter;
-                test = test + " ORDER BY change DESC ," + Program.core.auftrag.sqlOrderBack + " " + Program.core.auftrag.sqlOrderRichtung + " ";
+                sql = sql + " ORDER BY change DESC ," + Program.core.auftrag.sqlOrderBack + " " + Program.core.auftrag.sqlOrderRichtung + " ";
             }
             else
             {
 
-                test = "use eazybusiness ";
-                test = test + "SELECT vopAuftrag.[kMandant],vopAuftrag.[kFirma],[vopAuftrag].[kRechnung],[nVOPStatus],vopAuftrag.[cRechnungsNr], CONVERT(varchar(10), vopAuftrag.dErstellt, 104) AS dErstellt ";
+                sql = "use eazybusiness ";
+                sql = sql + "SELECT vopAuftrag.[kMandant],vopAuftrag.[kFirma],[vopAuftrag].[kRechnung],[nVOPStatus],vopAuftrag.[cRechnungsNr], CONVERT(varchar(10), vopAuftrag.dErstellt, 104) AS dErstellt ";
 
-                test = test + ",mahntab.Mahnstufe as Mahnstufe,vopAuftrag.[cKundenNr],vopAuftrag.[cFirma],vopAuftrag.[cAnrede],vopAuftrag.[cTitel],vopAuftrag.[cVorname],dbo.vopAuftrag.[cName],vopAuftrag.[cStrasse],vopAuftrag.[cPLZ],vopAuftrag.[cOrt],vopAuftrag.[cLand],vopAuftrag.[cTel],vopAuftrag.[cFax],vopAuftrag.[cEMail],vopAuftrag.[cKundedat],vopAuftrag.[cMobil],vopAuftrag.[cHaendler],vopAuftrag.[cEbayName],vopAuftrag.[cGeburtstag],  ";
-                test = test + " vopAuftrag.[cSperre]," + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.cName as Kundengruppename,vopAuftrag.[nDebitorennr], CAST(ROUND(fwert,2) as decimal(28,2)) as fwert, CAST(ROUND(fZahlung,2) as decimal(28,2)) as fZahlung, CAST(ROUND(fGutschrift,2) as decimal(28,2)) as fGutschrift ";
-                test += " , CAST(ROUND(vopAuftrag.fGutschein,2) as decimal(28,2)) as fGutschein ";
-                test = test + " , CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2)) as fRestWertold , CAST(ROUND(fMahnkosten,2) as decimal(28,2)) as fMahnkosten,[oldnVOPStatus],dVersandt.dVersandt," + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.cName as ZahlArtName ,  CASE " +
+                sql = sql + ",mahntab.Mahnstufe as Mahnstufe,vopAuftrag.[cKundenNr],vopAuftrag.[cFirma],vopAuftrag.[cAnrede],vopAuftrag.[cTitel],vopAuftrag.[cVorname],dbo.vopAuftrag.[cName],vopAuftrag.[cStrasse],vopAuftrag.[cPLZ],vopAuftrag.[cOrt],vopAuftrag.[cLand],vopAuftrag.[cTel],vopAuftrag.[cFax],vopAuftrag.[cEMail],vopAuftrag.[cKundedat],vopAuftrag.[cMobil],vopAuftrag.[cHaendler],vopAuftrag.[cEbayName],vopAuftrag.[cGeburtstag],  ";
+                sql = sql + " vopAuftrag.[cSperre]," + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.cName as Kundengruppename,vopAuftrag.[nDebitorennr], CAST(ROUND(fwert,2) as decimal(28,2)) as fwert, CAST(ROUND(fZahlung,2) as decimal(28,2)) as fZahlung, CAST(ROUND(fGutschrift,2) as decimal(28,2)) as fGutschrift ";
+                sql += " , CAST(ROUND(vopAuftrag.fGutschein,2) as decimal(28,2)) as fGutschein ";
+                sql = sql + " , CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2)) as fRestWertold , CAST(ROUND(fMahnkosten,2) as decimal(28,2)) as fMahnkosten,[oldnVOPStatus],dVersandt.dVersandt," + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.cName as ZahlArtName ,  CASE " +
                 "WHEN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.nKomplettAusgeliefert > 0 THEN 100 " +
                 "ELSE CAST(ROUND(Reserviert.ProzGeliefert,0) As int) " +
                 " END AS prozentGeliefert ";
-                test = test + " , eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort,CONVERT(varchar(10),mahntab.datumMahnung,104) as datumMahnung,dEckdaten.gesammt, ISNULL(dEckdaten.offen,CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2))) as fRestWert , eazybusiness.dbo.vopNotizen.cText,dbo.vopAuftrag.nSperre," + fromhelp;
+                sql = sql + " , eazybusiness.dbo.vopAuftrag.dErstellt AS dErstelltSort,CONVERT(varchar(10),mahntab.datumMahnung,104) as datumMahnung,dEckdaten.gesammt, ISNULL(dEckdaten.offen,CAST(ROUND(vopAuftrag.fRestWert,2) as decimal(28,2))) as fRestWert , eazybusiness.dbo.vopNotizen.cText,dbo.vopAuftrag.nSperre," + fromhelp;
                 if (RMA_ENABLED)
                 {
-                    test = test + " ,ISNULL(" + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.cName,'') as RMASTATUS ";
+                    sql = sql + " ,ISNULL(" + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.cName,'') as RMASTATUS ";
                 }
                 else
                 {
-                    test += ", 0 AS RMASTATUS ";
+                    sql += ", 0 AS RMASTATUS ";
                 }
-                test = test + "," + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.cBestellNr," + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.kBestellung";
-                test += " from dbo.vopAuftrag ";
-                test = test + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung on eazybusiness.dbo.vopAuftrag.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.tRechnung_kRechnung AND eazybusiness.dbo.vopAuftrag.kFirma = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kFirma LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart on " + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.kZahlungsart = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kZahlungsart ";
-                test = test + "left outer join ( SELECT kRechnung, MAX(" + mahnDate + ") as Mahnstufe, MAX(" + mahnDatum + ") as datumMahnung FROM  " + TorveZoCore.userClass.mandDB + "." + mahntab + " GROUP BY " + TorveZoCore.userClass.mandDB + "." + mahntab + ".kRechnung) AS mahntab ON dbo.vopAuftrag.kRechnung = mahntab.kRechnung ";
-                test = test + " LEFT OUTER JOIN  (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung, Convert(varchar(10),Min(" + TorveZoCore.userClass.mandDB + ".dbo.tVersand.dVersendet),104)  AS dVersandt FROM ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein left outer join  ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tVersand on " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kLieferschein = " + TorveZoCore.userClass.mandDB + ".dbo.tVersand.kLieferschein  ";
-                test = test + " GROUP By  " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung) AS dVersandt ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dVersandt.kBestellung left outer join ";
-                test = test + " (SELECT        " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung AS kBestellung, (1 - SUM(" + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.fAnzahlOffen) / SUM(" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nAnzahl)) " +
+                sql = sql + "," + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.cBestellNr," + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.kBestellung";
+                sql += " from dbo.vopAuftrag ";
+                sql = sql + " LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung on eazybusiness.dbo.vopAuftrag.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.tRechnung_kRechnung AND eazybusiness.dbo.vopAuftrag.kFirma = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kFirma LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart on " + TorveZoCore.userClass.mandDB + ".dbo.tZahlungsart.kZahlungsart = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kZahlungsart ";
+                sql = sql + "left outer join ( SELECT kRechnung, MAX(" + mahnDate + ") as Mahnstufe, MAX(" + mahnDatum + ") as datumMahnung FROM  " + TorveZoCore.userClass.mandDB + "." + mahntab + " GROUP BY " + TorveZoCore.userClass.mandDB + "." + mahntab + ".kRechnung) AS mahntab ON dbo.vopAuftrag.kRechnung = mahntab.kRechnung ";
+                sql = sql + " LEFT OUTER JOIN  (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung, Convert(varchar(10),Min(" + TorveZoCore.userClass.mandDB + ".dbo.tVersand.dVersendet),104)  AS dVersandt FROM ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein left outer join  ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tVersand on " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kLieferschein = " + TorveZoCore.userClass.mandDB + ".dbo.tVersand.kLieferschein  ";
+                sql = sql + " GROUP By  " + TorveZoCore.userClass.mandDB + ".dbo.tLieferschein.kBestellung) AS dVersandt ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dVersandt.kBestellung left outer join ";
+                sql = sql + " (SELECT        " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung AS kBestellung, (1 - SUM(" + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.fAnzahlOffen) / SUM(" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nAnzahl)) " +
                                    "                                                    * 100 AS ProzGeliefert ";
-                test = test + "                            FROM            " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos LEFT OUTER JOIN ";
-                test = test + "                                                      " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.kBestellPos = " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.kAuftragPosition ";
-                test = test + "                            WHERE        (" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nType IN (0, 1, 11)) ";
-                test = test + "                            GROUP BY " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung) AS Reserviert ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = Reserviert.kBestellung ";
-                test = test + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.kBestellung,";
-                test = test + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2) AS decimal(28, 2)) AS gesammt,";
-                test = test + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2)- ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fZahlung + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschrift + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschein, 2) AS decimal(28, 2)) AS offen FROM " +
+                sql = sql + "                            FROM            " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos LEFT OUTER JOIN ";
+                sql = sql + "                                                      " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.kBestellPos = " + TorveZoCore.userClass.mandDB + ".Verkauf.tAuftragPositionEckdaten.kAuftragPosition ";
+                sql = sql + "                            WHERE        (" + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.nType IN (0, 1, 11)) ";
+                sql = sql + "                            GROUP BY " + TorveZoCore.userClass.mandDB + ".dbo.tbestellpos.tBestellung_kBestellung) AS Reserviert ON " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = Reserviert.kBestellung ";
+                sql = sql + " LEFT OUTER JOIN (SELECT " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.kBestellung,";
+                sql = sql + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2) AS decimal(28, 2)) AS gesammt,";
+                sql = sql + " CAST(ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fWert, 2)- ROUND(" + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fZahlung + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschrift + " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten.fGutschein, 2) AS decimal(28, 2)) AS offen FROM " +
                     " " + TorveZoCore.userClass.mandDB + ".dbo.vBestellungEckDaten) AS dEckdaten ON ";
-                test = test + " " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dEckdaten.kBestellung";
-                test = test + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.trechnung on " + TorveZoCore.userClass.mandDB + ".dbo.trechnung.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tRechnung_kRechnung ";
+                sql = sql + " " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung = dEckdaten.kBestellung";
+                sql = sql + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.trechnung on " + TorveZoCore.userClass.mandDB + ".dbo.trechnung.kRechnung = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tRechnung_kRechnung ";
 
-                test = test + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tkunde on " + TorveZoCore.userClass.mandDB + ".dbo.tkunde.kKunde = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tKunde_kKunde ";
-                test = test + " LEFT OUTER JOIN eazybusiness.dbo.vopNotizen on eazybusiness.dbo.vopNotizen.kFirma = " + TorveZoCore.userClass.kFirma + " AND eazybusiness.dbo.vopNotizen.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " and eazybusiness.dbo.vopNotizen.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung ";
+                sql = sql + " LEFT JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tkunde on " + TorveZoCore.userClass.mandDB + ".dbo.tkunde.kKunde = " + TorveZoCore.userClass.mandDB + ".dbo.tBestellung.tKunde_kKunde ";
+                sql = sql + " LEFT OUTER JOIN eazybusiness.dbo.vopNotizen on eazybusiness.dbo.vopNotizen.kFirma = " + TorveZoCore.userClass.kFirma + " AND eazybusiness.dbo.vopNotizen.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " and eazybusiness.dbo.vopNotizen.kRechnung = eazybusiness.dbo.vopAuftrag.kRechnung ";
                 if (RMA_ENABLED)
                 {
-                    test = test + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kBestellung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung ";
-                    test = test + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kRMStatus = " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.kRMStatus ";
+                    sql = sql + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kBestellung = " + TorveZoCore.userClass.mandDB + ".dbo.tbestellung.kBestellung ";
+                    sql = sql + "LEFT OUTER JOIN " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache on " + TorveZoCore.userClass.mandDB + ".dbo.tRMRetoure.kRMStatus = " + TorveZoCore.userClass.mandDB + ".dbo.tRMStatusSprache.kRMStatus ";
                 }
-                test = test + " left join " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe on " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.kKundenGruppe = dbo.vopAuftrag.kKundenGruppe ";
-                test = test + " where dbo.vopAuftrag.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " AND dbo.vopAuftrag.kFirma =" + TorveZoCore.userClass.kFirma + " AND dbo.vopAuftrag.nVOPStatus IN ( " + where + " ) AND "
+                sql = sql + " left join " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe on " + TorveZoCore.userClass.mandDB + ".dbo.tKundenGruppe.kKundenGruppe = dbo.vopAuftrag.kKundenGruppe ";
+                sql = sql + " where dbo.vopAuftrag.kMandant = " + TorveZoCore.userClass.mandID.ToString() + " AND dbo.vopAuftrag.kFirma =" + TorveZoCore.userClass.kFirma + " AND dbo.vopAuftrag.nVOPStatus IN ( " + where + " ) AND "
                     + sqlfilter + " AND eazybusiness.dbo.vopAuftrag.dErstellt > " + datesqlfilter;
-                test = test + " ORDER BY " + Program.core.auftrag.sqlOrderBack + " " + Program.core.auftrag.sqlOrderRichtung;
+                sql = sql + " ORDER BY " + Program.core.auftrag.sqlOrderBack + " " + Program.core.auftrag.sqlOrderRichtung;
             }
 
             try
             {
-                listeQuery = test;
-                torveZo.sql_logging("FilllisteVOP -> " + test);
+                listeQuery = sql;
+                torveZo.sql_logging("FilllisteVOP -> " + sql);
 
-                SqlCmd.CommandText = test;
+                SqlCmd.CommandText = sql;
                 SqlCmd.CommandType = CommandType.Text;
                 SqlCmd.Connection = conn;
 
@@ -563,28 +563,7 @@ namespace TELVORIX
                 // BeginUpdate follows the opening of the reader, so only then is EndUpdate owed.
                 if (dr1 != null) { dr1.Close(); mainView.EndUpdate(); }
                 conn.Close();
-                TorveZoCore.db dbhlo = Program.core.dbsettings;
-                string dbhlm = mandID.ToString();
-                string dbhlu = TorveZoCore.userClass.userID;
-                string dbhlt = "Bearbeitungsliste";
-                string dbhlf = kFirma;
-                string dbhm = "";
-                Exception dbhll = ex;
-                string dbhmessage;
-                if (ex == null)
-                {
-                    dbhmessage = null;
-                }
-                else
-                {
-                    dbhmessage = dbhll.ToString();
-                }
-                if (dbhmessage == null)
-                {
-                    dbhmessage = "";
-                }
-
-                dbhlo.insertLogBuch(dbhlm, dbhlu, dbhlt, dbhlf, dbhm, dbhmessage, torveZo.dtNow, "10");
+                Program.core.dbsettings.insertLogBuch(mandID.ToString(), TorveZoCore.userClass.userID, "Bearbeitungsliste", kFirma, "", ex.ToString(), torveZo.dtNow, "10");
             }
 
             expandItems = false;
