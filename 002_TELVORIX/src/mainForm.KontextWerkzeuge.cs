@@ -372,16 +372,16 @@ namespace TELVORIX
     {
       // Closing brackets in the database name are doubled so the name stays inside the [ ]
       // quoting. A null name becomes empty brackets.
-      string p = "use [" + (mandDB ?? "").Replace("]", "]]") + "]; ";
+      string sql = "use [" + (mandDB ?? "").Replace("]", "]]") + "]; ";
       // This removes every queued upload task and moves orders from status 35 to 39. The log
       // delete is appended after a separator so both run as one batch.
-      p += " delete from eazybusiness.dbo.belmefenUploadTask where kUploadTask > 0 ; update eazybusiness.dbo.belmefenAuftrag set nBELMEFENStatus = 39 where nBELMEFENStatus = 35";
-      string l = ";delete from eazybusiness.dbo.belmefenLOG where nLoglevel > 3";
+      sql += " delete from eazybusiness.dbo.belmefenUploadTask where kUploadTask > 0 ; update eazybusiness.dbo.belmefenAuftrag set nBELMEFENStatus = 39 where nBELMEFENStatus = 35";
+      string sqlLog = ";delete from eazybusiness.dbo.belmefenLOG where nLoglevel > 3";
       // The cleanup SQL runs only when neueJTLWawi is set. The refresh and the success message are
       // shown in either case.
       if (DebitConnectCore.Core.neueJTLWawi == true)
       {
-        Program.core.dbsettings.insertSQL(p + l);
+        Program.core.dbsettings.insertSQL(sql + sqlLog);
       }
       checkAktion();
       MessageBox.Show("Datenbankbereinigung ausgeführt. PDF Dokumente und Errorlogs geleert");
