@@ -722,8 +722,7 @@ namespace PriveRel
                     };
                     // The key comes from spGetAndUpdatePK on the same connection and transaction
                     // and is inserted explicitly as kZahlung.
-                    var result = Convert.ToInt32(sqlCommand2.ExecuteScalar()).ToString();
-                    zahlungsIdentity = Convert.ToInt32(result);
+                    zahlungsIdentity = Convert.ToInt32(sqlCommand2.ExecuteScalar());
 
                     var additionalRowsInsert = "";
                     var additionalNParamsInsert = "";
@@ -780,34 +779,24 @@ namespace PriveRel
                     {
                         sqlCommand.Connection = sqlConnection;
                         sqlCommand.Transaction = sqlTransaction;
-                        sqlCommand.Parameters.Add("@kZahlung", SqlDbType.Int).Value =
-                            Convert.ToInt32(result) == null ? DBNull.Value : (object)Convert.ToInt32(result);
+                        sqlCommand.Parameters.Add("@kZahlung", SqlDbType.Int).Value = zahlungsIdentity;
 
                         if (_tzahlungNZahlungstyp)
                         {
-                            sqlCommand.Parameters.Add("@nZahlungstyp", SqlDbType.Int).Value =
-                                0 == null ? DBNull.Value : (object)0;
+                            sqlCommand.Parameters.Add("@nZahlungstyp", SqlDbType.Int).Value = 0;
                         }
 
                         sqlCommand.Parameters.Add("@cName", SqlDbType.VarChar).Value =
                             position.bestellung.cNameZahlart ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@dDatum", SqlDbType.Date).Value =
-                            umsatz.BuchungsDatum == null ? DBNull.Value : (object)umsatz.BuchungsDatum;
+                        sqlCommand.Parameters.Add("@dDatum", SqlDbType.Date).Value = umsatz.BuchungsDatum;
                         sqlCommand.Parameters.Add("@fBetrag", SqlDbType.Decimal).Value =
                             exporttext ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@kBestellung", SqlDbType.Int).Value =
-                            Convert.ToInt32(position.bestellung.kBestellung) == null
-                                ? DBNull.Value
-                                : (object)Convert.ToInt32(position.bestellung.kBestellung);
-                        sqlCommand.Parameters.Add("@kZahlungsart", SqlDbType.Int).Value =
-                            Convert.ToInt32(position.bestellung.kZahlungsart) == null
-                                ? DBNull.Value
-                                : (object)Convert.ToInt32(position.bestellung.kZahlungsart);
-                        sqlCommand.Parameters.Add("@kBenutzer", SqlDbType.Int).Value =
-                            Convert.ToInt32(_kUser) == null ? DBNull.Value : (object)Convert.ToInt32(_kUser);
-                        sqlCommand.Parameters.Add("@nAnzahlung", SqlDbType.Int).Value = (object)0 ?? DBNull.Value;
+                        sqlCommand.Parameters.Add("@kBestellung", SqlDbType.Int).Value = position.bestellung.kBestellung;
+                        sqlCommand.Parameters.Add("@kZahlungsart", SqlDbType.Int).Value = position.bestellung.kZahlungsart;
+                        sqlCommand.Parameters.Add("@kBenutzer", SqlDbType.Int).Value = Convert.ToInt32(_kUser);
+                        sqlCommand.Parameters.Add("@nAnzahlung", SqlDbType.Int).Value = 0;
                         sqlCommand.Parameters.Add("@cHinweis", SqlDbType.VarChar).Value = cHinweis ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@nKeinExport", SqlDbType.Int).Value = (object)0 ?? DBNull.Value;
+                        sqlCommand.Parameters.Add("@nKeinExport", SqlDbType.Int).Value = 0;
 
                         // The invoice amount takes the account entry with nType 0 for the order's
                         // company and payment method. Other parts take the entry for the company
@@ -844,8 +833,7 @@ namespace PriveRel
                             }
                         }
 
-                        sqlCommand.Parameters.Add("@cExternalTransactionId", SqlDbType.VarChar).Value =
-                             "" ?? (object)DBNull.Value;
+                        sqlCommand.Parameters.Add("@cExternalTransactionId", SqlDbType.VarChar).Value = "";
                         // An empty invoice key is stored as null.
                         sqlCommand.Parameters.Add("@kRechnung", SqlDbType.Int).Value =
                             (string.IsNullOrEmpty(position.bestellung.kRechnung) ? null : position.bestellung.kRechnung) ??
@@ -854,7 +842,7 @@ namespace PriveRel
                         sqlCommand.CommandText = sqlTZahlung;
 
                         // Zero affected rows counts as failure.
-                        versuchseintrag = Convert.ToInt32(sqlCommand.ExecuteNonQuery()) <= 0;
+                        versuchseintrag = sqlCommand.ExecuteNonQuery() <= 0;
                     }
                 }
             }
@@ -947,14 +935,14 @@ namespace PriveRel
                     where
                         kUmsatz = @kUmsatz");
                 updateUmsatzSql.Parameters.Add("@kUmsatz", SqlDbType.Int).Value = Convert.ToInt32(umsatz.kUmsatz);
-                updateUmsatzSql.Parameters.Add("@nVerbucht", SqlDbType.Int).Value = (object)1 ?? DBNull.Value;
+                updateUmsatzSql.Parameters.Add("@nVerbucht", SqlDbType.Int).Value = 1;
                 updateUmsatzSql.Parameters.Add("@kUser", SqlDbType.Int).Value = Convert.ToInt32(_kUser);
                 updateUmsatzSql.Connection = sqlConnection;
                 updateUmsatzSql.Transaction = sqlTransaction;
                 updateUmsatzSql.CommandType = CommandType.Text;
                 // The status update must hit exactly one row; zero or several rows count as
                 // failure. It runs once per booked part, each time setting the same values.
-                versuchseintrag = !(Convert.ToInt32(updateUmsatzSql.ExecuteNonQuery()) == 1);
+                versuchseintrag = updateUmsatzSql.ExecuteNonQuery() != 1;
 
                 //Abweichung wird ins debitConnect Log geschrieben
                 if (!versuchseintrag)
