@@ -17,8 +17,6 @@ namespace PriveRel.import
     /// </summary>
     public partial class finAPIImport : Form
     {
-        public const string DefaultBankApiUrl = "http://127.0.0.1:8085/bank";
-
         private readonly bool _automatisch;
 
         /// <summary>
@@ -72,12 +70,7 @@ namespace PriveRel.import
         /// </summary>
         public static int abrufen(DateTime since)
         {
-            var basis = DebitConnectCore.Core.getRegKey("bankApiUrl");
-            if (basis == "")
-            {
-                basis = DefaultBankApiUrl;
-            }
-            basis = basis.TrimEnd('/');
+            var basis = DebitConnectCore.ws.Adressen.BankApiUrl;
 
             var umsaetze = Liste(Laden(basis + "/transactions?from=" + since.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
             var konten = Liste(Laden(basis + "/accounts"));
