@@ -63,7 +63,7 @@ namespace DebitConnect.Tests
                 Assert.Contains("keine Berechtigung", Liste(alf).EmptyText.Text);
                 using (Dialoge.MessageBoxes(DialogResult.OK, texte))
                 {
-                    Handler(alf, "button1_Click_2");
+                    Handler(alf, "btnUmsatz_Click");
                 }
             });
             Assert.Contains(texte, t => t.Contains("Sie haben keine Berechtigung"));
@@ -89,7 +89,7 @@ namespace DebitConnect.Tests
                     Handler(csv, "btnImport_Click");
                 }))
                 {
-                    Handler(alf, "button1_Click_2");
+                    Handler(alf, "btnUmsatz_Click");
                 }
                 Assert.Contains(ALFmain.Umsatzliste, u => u.Vzweck == "Rechnung R-1001" && u.Name == "Max Mustermann" && u.Betrag == "59.50");
             });
@@ -118,7 +118,7 @@ namespace DebitConnect.Tests
                     fin.Close();
                 }))
                 {
-                    Handler(alf, "button1_Click_2");
+                    Handler(alf, "btnUmsatz_Click");
                 }
                 Assert.Contains(ALFmain.Umsatzliste, u => u.identity == "BANK-0003" && u.Vzweck == "Auftrag AU-1020" && u.Betrag == "595.00");
 
@@ -128,7 +128,7 @@ namespace DebitConnect.Tests
                     using (Dialoge.MessageBoxes(DialogResult.OK, texte))
                     using (Antwort<PriveRel.import.finAPIImport>(fin => { Handler(fin, "btnAbrufen_Click"); fin.Close(); }))
                     {
-                        Handler(alf, "button1_Click_2");
+                        Handler(alf, "btnUmsatz_Click");
                     }
                 }
                 finally
@@ -147,7 +147,7 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 Assert.Equal("TX-0001 AU-1002, TX-0002 AU-1007, TX-0003 AU-1021", Paare());
                 var unbekannt = Umsatz("TX-0005");
                 Assert.Empty(unbekannt.positivBuchung);
@@ -163,9 +163,9 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
-                Handler(alf, "button3_Click");
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnSuche_Click");
+                Handler(alf, "btnVerbuchen_Click");
+                Handler(alf, "btnVerbuchen_Click");
                 Assert.Equal("Umsatz verbucht", Zeile(alf, "TX-0001").Group.Header);
                 Assert.Null(Zeile(alf, "TX-0005").Group);
             });
@@ -183,10 +183,10 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 // meanwhile TX-0001 was removed from the imported transactions
                 _db.insertSQL("use eazybusiness; delete from dbo.vopZAUmsatz where cIdentity = 'TX-0001'");
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnVerbuchen_Click");
                 Assert.False(Umsatz("TX-0001").verbucht);
                 Assert.True(Umsatz("TX-0002").verbucht);
             });
@@ -203,8 +203,8 @@ namespace DebitConnect.Tests
 
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnSuche_Click");
+                Handler(alf, "btnVerbuchen_Click");
             });
 
             Assert.Equal("10 1, 10 2", Zeilen("select nEvent, kWorkflow from dbo.tWorkflowQueue where kObjektPk = 1 and nStatus = 1 order by kWorkflow"));
@@ -222,12 +222,12 @@ namespace DebitConnect.Tests
                 Einstellung("workFlows", "1");
                 using (Antwort<csvImport>(csv => csv.Close()))
                 {
-                    Handler(alf, "button1_Click_2");
+                    Handler(alf, "btnUmsatz_Click");
                 }
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 using (Dialoge.MessageBoxes(DialogResult.OK))
                 {
-                    Handler(alf, "button3_Click");
+                    Handler(alf, "btnVerbuchen_Click");
                 }
                 Assert.True(Umsatz("TX-0001").verbucht);
             });
@@ -246,9 +246,9 @@ namespace DebitConnect.Tests
 
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 Assert.Contains(Umsatz("TX-0009").positivBuchung, p => p.bestellung.BestellNr == "AU-1001" && !p.zugeordnet);
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnVerbuchen_Click");
             });
 
             Assert.Equal("1", Zeilen("select count(*) from dbo.tZahlung where kBestellung = 2"));
@@ -275,7 +275,7 @@ namespace DebitConnect.Tests
                     Oeffne(alf, "TX-0005");
                 }
                 Assert.True(Umsatz("TX-0005").verbucheUmsatz);
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnVerbuchen_Click");
             });
 
             Assert.Equal("37,10 DebitConnect  Danke", Zeilen("select cast(fBetrag as decimal(28,2)), cHinweis from dbo.tZahlung where kBestellung = 5"));
@@ -295,7 +295,7 @@ namespace DebitConnect.Tests
                 {
                     Oeffne(alf, "TX-0006");
                 }
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnVerbuchen_Click");
             });
 
             Assert.Equal("200", Zeilen("select cast(fBetrag as int) from dbo.tZahlung where kBestellung = 10 and kZahlung > 7"));
@@ -310,7 +310,7 @@ namespace DebitConnect.Tests
             _db.insertSQL("use eazybusiness; update dbo.vopZAUmsatz set dAbgleich = getdate() where cIdentity = 'TX-0002'");
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 Assert.True(Umsatz("TX-0008").negativBuchung.Single(p => p.zugeordnet).bGutschriftAuszahlung);
                 Assert.False(Umsatz("TX-0004").verbucheUmsatz);
                 var ruecklast = Umsatz("TX-0007").negativBuchung.Single(p => p.zugeordnet);
@@ -319,7 +319,7 @@ namespace DebitConnect.Tests
                 {
                     Oeffne(alf, "TX-0007");
                 }
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnVerbuchen_Click");
                 Assert.Equal("Gutschrift ausbezahlt", Zeile(alf, "TX-0008").Group.Header);
             });
 
@@ -334,7 +334,7 @@ namespace DebitConnect.Tests
             Einstellung("ausgang", "1");
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 using (Antwort<alfDetailAusgang>(detail => Handler(detail, "btnSpeichern_Click")))
                 {
                     Oeffne(alf, "TX-0007");
@@ -342,7 +342,7 @@ namespace DebitConnect.Tests
                 Umsatz("TX-0007").negativBuchung.Single(p => p.zugeordnet).steuererstattung.fWert = "15.20";
                 using (Dialoge.MessageBoxes(DialogResult.OK))
                 {
-                    Handler(alf, "button3_Click");
+                    Handler(alf, "btnVerbuchen_Click");
                 }
                 Assert.True(Umsatz("TX-0007").verbucht);
             });
@@ -355,7 +355,7 @@ namespace DebitConnect.Tests
         {
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 Liste(alf).SelectedItems.Set(new[] { Zeile(alf, "TX-0005") });
                 using (Antwort<skrForm>(skr =>
                 {
@@ -381,7 +381,7 @@ namespace DebitConnect.Tests
             Einstellung("blacklistZahlart", "5");
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 Assert.Equal("TX-0001 AU-1002, TX-0002 AU-1007", Paare());
                 Assert.True(Umsatz("TX-0003").blackListEntry);
                 Assert.Equal("Ausgeschlossene Umsätze", Zeile(alf, "TX-0005").Group.Header);
@@ -400,7 +400,7 @@ namespace DebitConnect.Tests
             NeuerUmsatz("TX-0009", "Lena", "Weber", "R-1004", "100.00");
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
+                Handler(alf, "btnSuche_Click");
                 var zeile = Zeile(alf, "TX-0009");
                 Assert.Equal("Bereits in JTL Wawi Bezahlt", zeile.Group.Header);
                 Liste(alf).SelectedItems.Set(new[] { zeile });
@@ -418,8 +418,8 @@ namespace DebitConnect.Tests
             var abgelegt = new List<string>();
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnSuche_Click");
+                Handler(alf, "btnVerbuchen_Click");
                 Liste(alf).SelectedItems.Set(new[] { Zeile(alf, "TX-0009") });
                 Handler(alf, "löschenToolStripMenuItem_Click");
                 using (Antwort<ALFlog>(log =>
@@ -431,7 +431,7 @@ namespace DebitConnect.Tests
                     log.Close();
                 }))
                 {
-                    Handler(alf, "button4_Click");
+                    Handler(alf, "btnLog_Click");
                 }
             });
 
@@ -459,11 +459,11 @@ namespace DebitConnect.Tests
                         Handler(dialog, "btnSpeichern_Click");
                     }))
                     {
-                        Handler(alf, "button5_Click");
+                        Handler(alf, "btnSetup_Click");
                     }
                     // outgoing transactions are loaded now, and no pair reaches 200 points
                     Assert.Equal(8, Liste(alf).Items.Count);
-                    Handler(alf, "button2_Click");
+                    Handler(alf, "btnSuche_Click");
                     Assert.DoesNotContain(ALFmain.Umsatzliste, u => u.positivBuchung.Any(p => p.zugeordnet));
                 });
             }
@@ -483,8 +483,8 @@ namespace DebitConnect.Tests
             var zeilen = new List<string>();
             Im(alf =>
             {
-                Handler(alf, "button2_Click");
-                Handler(alf, "button3_Click");
+                Handler(alf, "btnSuche_Click");
+                Handler(alf, "btnVerbuchen_Click");
                 using (Antwort<exportForm>(export =>
                 {
                     Feld<DateTimePicker>(export, "dtpVon").Value = DateTime.Today.AddDays(-7);

@@ -56,7 +56,7 @@ namespace PriveRel
         public static string AlfPassword;
         private List<jtlWorkflows> _workFlows = new List<jtlWorkflows>();
         /// <summary>
-        /// Checked by LoopUmsatz to skip remaining rows; button2_Click resets it.
+        /// Checked by LoopUmsatz to skip remaining rows; btnSuche_Click resets it.
         /// </summary>
         public static bool StopAktion;
         private ContextMenuStrip alfContext;
@@ -2534,7 +2534,7 @@ namespace PriveRel
                     }
                 }
 
-                // Closes the splash opened by button2_Click and re-enables its buttons.
+                // Closes the splash opened by btnSuche_Click and re-enables its buttons.
                 ThreadEnd();
             }
             catch (Exception)
@@ -2669,7 +2669,7 @@ namespace PriveRel
         /// Reloading transactions discards every pairing, so the user is warned when any row is
         /// marked for booking.
         /// </summary>
-        private void button5_Click(object sender, EventArgs e)
+        private void btnSetup_Click(object sender, EventArgs e)
         {
             try
             {
@@ -2841,7 +2841,7 @@ namespace PriveRel
         /// importArt 1 opens the finAPI import and 0 the CSV import; the list is reloaded either
         /// way.
         /// </summary>
-        private void button1_Click_2(object sender, EventArgs e)
+        private void btnUmsatz_Click(object sender, EventArgs e)
         {
 
             if (!pluginInfo.run.rechtUmsatzAbruf)
@@ -2878,7 +2878,7 @@ namespace PriveRel
             GetImportedEntrys();
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void btnLog_Click(object sender, EventArgs e)
         {
             if (pluginInfo.run.rechtUmsatzMatching)
             {
@@ -2894,7 +2894,7 @@ namespace PriveRel
         /// <summary>
         /// Buttons stay disabled until ThreadEnd re-enables them at the end of LoopUmsatz.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSuche_Click(object sender, EventArgs e)
         {
             if (DatenVorhanden())
             {
@@ -2913,7 +2913,7 @@ namespace PriveRel
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnVerbuchen_Click(object sender, EventArgs e)
         {
             //Umsätze werden verbucht
             WriteBackPayments();
@@ -3398,7 +3398,7 @@ namespace PriveRel
             btnSetup.Text = "Einstellungen";
             btnSetup.TextAlign = ContentAlignment.MiddleRight;
             btnSetup.UseVisualStyleBackColor = false;
-            btnSetup.Click += button5_Click;
+            btnSetup.Click += btnSetup_Click;
             // 
             // btnLog
             // 
@@ -3415,7 +3415,7 @@ namespace PriveRel
             btnLog.TabIndex = 3;
             btnLog.Text = "     Protokoll";
             btnLog.UseVisualStyleBackColor = false;
-            btnLog.Click += button4_Click;
+            btnLog.Click += btnLog_Click;
             // 
             // btnVerbuchen
             // 
@@ -3432,7 +3432,7 @@ namespace PriveRel
             btnVerbuchen.TabIndex = 2;
             btnVerbuchen.Text = "       Verbuchen";
             btnVerbuchen.UseVisualStyleBackColor = false;
-            btnVerbuchen.Click += button3_Click;
+            btnVerbuchen.Click += btnVerbuchen_Click;
             // 
             // btnSuche
             // 
@@ -3449,7 +3449,7 @@ namespace PriveRel
             btnSuche.TabIndex = 1;
             btnSuche.Text = "      Suchen";
             btnSuche.UseVisualStyleBackColor = false;
-            btnSuche.Click += button2_Click;
+            btnSuche.Click += btnSuche_Click;
             // 
             // btnUmsatz
             // 
@@ -3467,7 +3467,7 @@ namespace PriveRel
             btnUmsatz.TabIndex = 0;
             btnUmsatz.Text = "           Umsätze";
             btnUmsatz.UseVisualStyleBackColor = false;
-            btnUmsatz.Click += button1_Click_2;
+            btnUmsatz.Click += btnUmsatz_Click;
             // 
             // btn_auszahlung
             // 
