@@ -495,7 +495,7 @@ namespace DebitConnect.Tests
                     export.Close();
                 }))
                 {
-                    Handler(alf, "btn_auszahlung_Click");
+                    Handler(alf, "btnExport_Click");
                 }
             });
 
@@ -521,7 +521,7 @@ namespace DebitConnect.Tests
             {
                 using (Dialoge.MessageBoxes(DialogResult.OK, texte))
                 {
-                    Handler(alf, "btn_auszahlung_Click");
+                    Handler(alf, "btnExport_Click");
                 }
             });
             Assert.Contains(texte, t => t.Contains("Es sind derzeit keine Salden gespeichert"));

@@ -106,7 +106,7 @@ namespace PriveRel
         private BetterListViewGroup betterListViewGroup3;
         private BetterListViewGroup betterListViewGroup4;
         private BetterListViewGroup betterListViewGroup7;
-        private Button btn_auszahlung;
+        private Button btnExport;
         private ToolStripMenuItem umsatzNichtInWawiVerbuchenSKRToolStripMenuItem;
 
         #endregion
@@ -3048,7 +3048,7 @@ namespace PriveRel
             Close();
         }
 
-        private void btn_auszahlung_Click(object sender, EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             var readsql =
                 $@"
@@ -3144,7 +3144,7 @@ namespace PriveRel
             btnVerbuchen = new Button();
             btnSuche = new Button();
             btnUmsatz = new Button();
-            btn_auszahlung = new Button();
+            btnExport = new Button();
             debitconnect = new Button();
             panel1 = new Panel();
             subtxt = new Label();
@@ -3372,7 +3372,7 @@ namespace PriveRel
             tableLayoutPanel2.Controls.Add(btnVerbuchen, 2, 0);
             tableLayoutPanel2.Controls.Add(btnSuche, 1, 0);
             tableLayoutPanel2.Controls.Add(btnUmsatz, 0, 0);
-            tableLayoutPanel2.Controls.Add(btn_auszahlung, 5, 0);
+            tableLayoutPanel2.Controls.Add(btnExport, 5, 0);
             tableLayoutPanel2.Controls.Add(debitconnect, 6, 0);
             tableLayoutPanel2.Dock = DockStyle.Fill;
             tableLayoutPanel2.Location = new Point(3, 3);
@@ -3469,23 +3469,23 @@ namespace PriveRel
             btnUmsatz.UseVisualStyleBackColor = false;
             btnUmsatz.Click += btnUmsatz_Click;
             // 
-            // btn_auszahlung
+            // btnExport
             // 
-            btn_auszahlung.BackColor = Color.White;
-            btn_auszahlung.Cursor = Cursors.Hand;
-            btn_auszahlung.Dock = DockStyle.Fill;
-            btn_auszahlung.FlatAppearance.MouseDownBackColor = Color.White;
-            btn_auszahlung.FlatAppearance.MouseOverBackColor = Color.White;
-            btn_auszahlung.FlatStyle = FlatStyle.Flat;
-            btn_auszahlung.Image = Properties.Resources.export;
-            btn_auszahlung.ImageAlign = ContentAlignment.MiddleLeft;
-            btn_auszahlung.Location = new Point(603, 3);
-            btn_auszahlung.Name = "btn_auszahlung";
-            btn_auszahlung.Size = new Size(124, 43);
-            btn_auszahlung.TabIndex = 7;
-            btn_auszahlung.Text = "        Export";
-            btn_auszahlung.UseVisualStyleBackColor = false;
-            btn_auszahlung.Click += btn_auszahlung_Click;
+            btnExport.BackColor = Color.White;
+            btnExport.Cursor = Cursors.Hand;
+            btnExport.Dock = DockStyle.Fill;
+            btnExport.FlatAppearance.MouseDownBackColor = Color.White;
+            btnExport.FlatAppearance.MouseOverBackColor = Color.White;
+            btnExport.FlatStyle = FlatStyle.Flat;
+            btnExport.Image = Properties.Resources.export;
+            btnExport.ImageAlign = ContentAlignment.MiddleLeft;
+            btnExport.Location = new Point(603, 3);
+            btnExport.Name = "btnExport";
+            btnExport.Size = new Size(124, 43);
+            btnExport.TabIndex = 7;
+            btnExport.Text = "        Export";
+            btnExport.UseVisualStyleBackColor = false;
+            btnExport.Click += btnExport_Click;
             // 
             // debitconnect
             // 
