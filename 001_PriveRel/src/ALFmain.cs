@@ -347,7 +347,7 @@ namespace PriveRel
                 var sqlCommand = new SqlCommand();
                 var sqlReader = default(SqlDataReader);
 
-                var sqlFehltonSkonto = "";
+                var bezahltWhere = "";
                 var monthBehind = 0;
                 // Setting 1 keeps 6 months, 2 gives 12 and 3 gives 24. The extra clause also loads
                 // paid, not cancelled orders created since then, so payments for them can land in
@@ -362,7 +362,7 @@ namespace PriveRel
                         monthBehind = 24;
 
                     _limitDatum = DateTime.Now.AddMonths(-monthBehind).ToString("yyyy-dd-MM");
-                    sqlFehltonSkonto = @"
+                    bezahltWhere = @"
                         or ( auftrag.nType = 1
                          and cast(auftrag.nStorno as tinyint) < 1
                          and auftrag.dErstellt > convert(datetime,'" + _limitDatum + "',104) )";
@@ -384,7 +384,7 @@ namespace PriveRel
                     and cast(auftrag.nStorno as tinyint) < 1
                     and auftrageckdaten.fWertBrutto > auftrageckdaten.fZahlung
                     and auftrageckdaten.dBezahlt is null
-                    {sqlFehltonSkonto}
+                    {bezahltWhere}
                     {bestellCheckWhere}";
 
                 string CommandText = Queries.GetBestellungenQuery(_dbMandant, _kMandant, pluginInfo.run.kMandant, whereToAdd);
@@ -2247,17 +2247,17 @@ namespace PriveRel
         /// </summary>
         private bool CheckuserLoginGateway()
         {
-            var dLogin = false;
+            var angemeldet = false;
             _gatewayUser = pluginInfo.run.tool.getPluginValue("gwuser", "");
             _gatewayPassword = pluginInfo.run.tool.getMD5Hash(pluginInfo.run.tool.getPluginValue("gwpwd", ""));
 
             if (!string.IsNullOrEmpty(_gatewayUser) && !string.IsNullOrEmpty(_gatewayPassword))
             {
-                var objClctUser = new gatewayUser();
-                dLogin = objClctUser.checkLogin(_gatewayUser, _gatewayPassword);
+                var gateway = new gatewayUser();
+                angemeldet = gateway.checkLogin(_gatewayUser, _gatewayPassword);
             }
 
-            return dLogin;
+            return angemeldet;
         }
 
         /// <summary>
@@ -2441,7 +2441,7 @@ namespace PriveRel
 
             foreach (var umsatz in sortedUmsaetze)
             {
-                var znugeordnet = "Nein";
+                var zugeordnet = "Nein";
                 var lvItem = new BetterListViewItem(DateTime.Parse(umsatz.datum).ToShortDateString());
                 lvItem.SubItems.Add(umsatz.Name);
                 lvItem.SubItems.Add(umsatz.Betrag);
@@ -2451,10 +2451,10 @@ namespace PriveRel
 
                 if (umsatz.highestMatch.matchtype >= punkte.values.eindeutig)
                 {
-                    znugeordnet = "Ja";
+                    zugeordnet = "Ja";
                 }
 
-                lvItem.SubItems.Add(znugeordnet);
+                lvItem.SubItems.Add(zugeordnet);
                 lvItem.SubItems.Add(umsatz.morematches.Count);
                 lvItem.SubItems.Add("");
                 lvItem.Tag = umsatz;
