@@ -387,9 +387,7 @@ namespace PriveRel
                     {bezahltWhere}
                     {bestellCheckWhere}";
 
-                string CommandText = Queries.GetBestellungenQuery(_dbMandant, _kMandant, pluginInfo.run.kMandant, whereToAdd);
-
-                sqlCommand.CommandText = CommandText;
+                sqlCommand.CommandText = Queries.GetBestellungenQuery(_dbMandant, _kMandant, pluginInfo.run.kMandant, whereToAdd);
                 sqlCommand.CommandType = CommandType.Text;
                 sqlCommand.Connection = _jtlSqlConn;
                 sqlReader = sqlCommand.ExecuteReader();
@@ -1402,9 +1400,9 @@ namespace PriveRel
                                 if (Convert.ToInt32(bestellung.kRechnung) > 0)
                                 {
                                     // Log Buchungslog
-                                    var log = pluginInfo.run.tool.insertLogBuch(_kMandant, _kUser, "Kreditlimit", "0", bestellung.kRechnung,
-                                                                   "Kreditlimit Aktualisiert " + umsatz.Betrag,
-                                                                   DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "1");
+                                    pluginInfo.run.tool.insertLogBuch(_kMandant, _kUser, "Kreditlimit", "0", bestellung.kRechnung,
+                                                                      "Kreditlimit Aktualisiert " + umsatz.Betrag,
+                                                                      DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "1");
                                 }
                             }
                             catch (Exception)
@@ -2217,13 +2215,11 @@ namespace PriveRel
                 Match += punkte.values.extraPunkteNameundBetrag;
             }
 
-            var matchbestellung = new highestMatch
+            return new highestMatch
             {
                 kBestellung = bestellung.kBestellung,
                 matchtype = Match
             };
-
-            return matchbestellung;
         }
 
         /// <summary>
