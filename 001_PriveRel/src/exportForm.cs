@@ -212,25 +212,25 @@ namespace PriveRel
                         var nType = Convert.ToInt32(buchung["nType"]);
                         var betrag = buchung["betrag"] == DBNull.Value ? 0 : Convert.ToDouble(buchung["betrag"]);
                         var zeile = hauptzeile;
-                        if (zeile == null || (nType != 1 && nType != 2 && nType != 3))
+                        if (zeile == null || (nType != (int)ALFmain.BuchungsArt.Mahnkosten && nType != (int)ALFmain.BuchungsArt.Skonto && nType != (int)ALFmain.BuchungsArt.Ueberzahlung))
                         {
                             zeile = Zeile(umsatz, turnoverId, name, buchung, nType, auftraege, gutschriften, konten);
                             _zeilen.Add(zeile);
                             if (hauptzeile == null)
                                 hauptzeile = zeile;
-                            if (nType != 1 && nType != 2 && nType != 3)
+                            if (nType != (int)ALFmain.BuchungsArt.Mahnkosten && nType != (int)ALFmain.BuchungsArt.Skonto && nType != (int)ALFmain.BuchungsArt.Ueberzahlung)
                             {
                                 zeile.value = betrag;
                                 continue;
                             }
                         }
 
-                        if (nType == 1)
+                        if (nType == (int)ALFmain.BuchungsArt.Mahnkosten)
                         {
                             zeile.mahnkosten += betrag;
                             zeile.rowMahnkosten = buchung;
                         }
-                        else if (nType == 2)
+                        else if (nType == (int)ALFmain.BuchungsArt.Skonto)
                             zeile.skontovalue += betrag;
                         else
                         {
