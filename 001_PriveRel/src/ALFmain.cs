@@ -83,10 +83,10 @@ namespace PriveRel
         private TableLayoutPanel tableLayoutPanel1;
         private ToolStripMenuItem löschenToolStripMenuItem;
         /// <summary>
-        /// Counts committed transactions; VerBuchtergs and dVerbuchterGS sum their amounts.
+        /// Counts committed transactions; VerbuchterGS and dVerbuchterGS sum their amounts.
         /// </summary>
         public int Verbucht;
-        public decimal VerBuchtergs;
+        public decimal VerbuchterGS;
         private BetterListViewColumnHeader betterListViewColumnHeader7;
         private BetterListViewGroup betterListViewGroup1;
         private TableLayoutPanel tableLayoutPanel2;
@@ -1167,7 +1167,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
+                            VerbuchterGS += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
@@ -1308,7 +1308,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
+                            VerbuchterGS += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }

@@ -117,7 +117,7 @@ namespace pluginInfo
 
         public double getVerbuchterUmsatz()
         {
-            return (double)_alf.VerBuchtergs;
+            return (double)_alf.VerbuchterGS;
         }
 
         public int returnBlackListCount()
