@@ -1021,8 +1021,8 @@ namespace PriveRel
         /// Marks the VOP receipt as booked with the transaction key, matched by invoice, year,
         /// number and client. Errors are swallowed, so a failure here never rolls back the booking.
         /// </summary>
-        private void UpdateBeleg(BankTransaction umsatz, buchungsDaten position, SqlConnection _SqlConn,
-                                 SqlTransaction _SQLTransaction)
+        private void UpdateBeleg(BankTransaction umsatz, buchungsDaten position, SqlConnection sqlConnection,
+                                 SqlTransaction sqlTransaction)
         {
             try
             {
@@ -1042,8 +1042,8 @@ namespace PriveRel
                         and dbo.vopRechnung.nRechNr = @nRechNr
                         and dbo.vopRechnung.kMandant = @kMandant",
                     CommandType = CommandType.Text,
-                    Transaction = _SQLTransaction,
-                    Connection = _SqlConn
+                    Transaction = sqlTransaction,
+                    Connection = sqlConnection
                 };
                 sqlCommand.Parameters.AddWithValue("@kUmsatz", (object)umsatz.kUmsatz ?? DBNull.Value);
                 sqlCommand.Parameters.AddWithValue("@kRechnung", (object)position.bestellung.kRechnung ?? DBNull.Value);
