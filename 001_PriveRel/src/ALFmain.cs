@@ -56,7 +56,7 @@ namespace PriveRel
         public static string AlfPassword;
         private List<jtlWorkflows> _workFlows = new List<jtlWorkflows>();
         /// <summary>
-        /// Checked by LoopUmsatz to skip remaining rows; button2_Click resets it.
+        /// Checked by LoopUmsatz to skip remaining rows; btnSuche_Click resets it.
         /// </summary>
         public static bool StopAktion;
         private ContextMenuStrip alfContext;
@@ -83,10 +83,10 @@ namespace PriveRel
         private TableLayoutPanel tableLayoutPanel1;
         private ToolStripMenuItem löschenToolStripMenuItem;
         /// <summary>
-        /// Counts committed transactions; VerBuchtergs and dVerbuchterGS sum their amounts.
+        /// Counts committed transactions; VerbuchterGS and dVerbuchterGS sum their amounts.
         /// </summary>
         public int Verbucht;
-        public decimal VerBuchtergs;
+        public decimal VerbuchterGS;
         private BetterListViewColumnHeader betterListViewColumnHeader7;
         private BetterListViewGroup betterListViewGroup1;
         private TableLayoutPanel tableLayoutPanel2;
@@ -106,7 +106,7 @@ namespace PriveRel
         private BetterListViewGroup betterListViewGroup3;
         private BetterListViewGroup betterListViewGroup4;
         private BetterListViewGroup betterListViewGroup7;
-        private Button btn_auszahlung;
+        private Button btnExport;
         private ToolStripMenuItem umsatzNichtInWawiVerbuchenSKRToolStripMenuItem;
 
         #endregion
@@ -347,7 +347,7 @@ namespace PriveRel
                 var sqlCommand = new SqlCommand();
                 var sqlReader = default(SqlDataReader);
 
-                var sqlFehltonSkonto = "";
+                var bezahltWhere = "";
                 var monthBehind = 0;
                 // Setting 1 keeps 6 months, 2 gives 12 and 3 gives 24. The extra clause also loads
                 // paid, not cancelled orders created since then, so payments for them can land in
@@ -362,7 +362,7 @@ namespace PriveRel
                         monthBehind = 24;
 
                     _limitDatum = DateTime.Now.AddMonths(-monthBehind).ToString("yyyy-dd-MM");
-                    sqlFehltonSkonto = @"
+                    bezahltWhere = @"
                         or ( auftrag.nType = 1
                          and cast(auftrag.nStorno as tinyint) < 1
                          and auftrag.dErstellt > convert(datetime,'" + _limitDatum + "',104) )";
@@ -384,12 +384,10 @@ namespace PriveRel
                     and cast(auftrag.nStorno as tinyint) < 1
                     and auftrageckdaten.fWertBrutto > auftrageckdaten.fZahlung
                     and auftrageckdaten.dBezahlt is null
-                    {sqlFehltonSkonto}
+                    {bezahltWhere}
                     {bestellCheckWhere}";
 
-                string CommandText = Queries.GetBestellungenQuery(_dbMandant, _kMandant, pluginInfo.run.kMandant, whereToAdd);
-
-                sqlCommand.CommandText = CommandText;
+                sqlCommand.CommandText = Queries.GetBestellungenQuery(_dbMandant, _kMandant, pluginInfo.run.kMandant, whereToAdd);
                 sqlCommand.CommandType = CommandType.Text;
                 sqlCommand.Connection = _jtlSqlConn;
                 sqlReader = sqlCommand.ExecuteReader();
@@ -722,8 +720,7 @@ namespace PriveRel
                     };
                     // The key comes from spGetAndUpdatePK on the same connection and transaction
                     // and is inserted explicitly as kZahlung.
-                    var result = Convert.ToInt32(sqlCommand2.ExecuteScalar()).ToString();
-                    zahlungsIdentity = Convert.ToInt32(result);
+                    zahlungsIdentity = Convert.ToInt32(sqlCommand2.ExecuteScalar());
 
                     var additionalRowsInsert = "";
                     var additionalNParamsInsert = "";
@@ -780,34 +777,24 @@ namespace PriveRel
                     {
                         sqlCommand.Connection = sqlConnection;
                         sqlCommand.Transaction = sqlTransaction;
-                        sqlCommand.Parameters.Add("@kZahlung", SqlDbType.Int).Value =
-                            Convert.ToInt32(result) == null ? DBNull.Value : (object)Convert.ToInt32(result);
+                        sqlCommand.Parameters.Add("@kZahlung", SqlDbType.Int).Value = zahlungsIdentity;
 
                         if (_tzahlungNZahlungstyp)
                         {
-                            sqlCommand.Parameters.Add("@nZahlungstyp", SqlDbType.Int).Value =
-                                0 == null ? DBNull.Value : (object)0;
+                            sqlCommand.Parameters.Add("@nZahlungstyp", SqlDbType.Int).Value = 0;
                         }
 
                         sqlCommand.Parameters.Add("@cName", SqlDbType.VarChar).Value =
                             position.bestellung.cNameZahlart ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@dDatum", SqlDbType.Date).Value =
-                            umsatz.BuchungsDatum == null ? DBNull.Value : (object)umsatz.BuchungsDatum;
+                        sqlCommand.Parameters.Add("@dDatum", SqlDbType.Date).Value = umsatz.BuchungsDatum;
                         sqlCommand.Parameters.Add("@fBetrag", SqlDbType.Decimal).Value =
                             exporttext ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@kBestellung", SqlDbType.Int).Value =
-                            Convert.ToInt32(position.bestellung.kBestellung) == null
-                                ? DBNull.Value
-                                : (object)Convert.ToInt32(position.bestellung.kBestellung);
-                        sqlCommand.Parameters.Add("@kZahlungsart", SqlDbType.Int).Value =
-                            Convert.ToInt32(position.bestellung.kZahlungsart) == null
-                                ? DBNull.Value
-                                : (object)Convert.ToInt32(position.bestellung.kZahlungsart);
-                        sqlCommand.Parameters.Add("@kBenutzer", SqlDbType.Int).Value =
-                            Convert.ToInt32(_kUser) == null ? DBNull.Value : (object)Convert.ToInt32(_kUser);
-                        sqlCommand.Parameters.Add("@nAnzahlung", SqlDbType.Int).Value = (object)0 ?? DBNull.Value;
+                        sqlCommand.Parameters.Add("@kBestellung", SqlDbType.Int).Value = position.bestellung.kBestellung;
+                        sqlCommand.Parameters.Add("@kZahlungsart", SqlDbType.Int).Value = position.bestellung.kZahlungsart;
+                        sqlCommand.Parameters.Add("@kBenutzer", SqlDbType.Int).Value = Convert.ToInt32(_kUser);
+                        sqlCommand.Parameters.Add("@nAnzahlung", SqlDbType.Int).Value = 0;
                         sqlCommand.Parameters.Add("@cHinweis", SqlDbType.VarChar).Value = cHinweis ?? (object)DBNull.Value;
-                        sqlCommand.Parameters.Add("@nKeinExport", SqlDbType.Int).Value = (object)0 ?? DBNull.Value;
+                        sqlCommand.Parameters.Add("@nKeinExport", SqlDbType.Int).Value = 0;
 
                         // The invoice amount takes the account entry with nType 0 for the order's
                         // company and payment method. Other parts take the entry for the company
@@ -844,8 +831,7 @@ namespace PriveRel
                             }
                         }
 
-                        sqlCommand.Parameters.Add("@cExternalTransactionId", SqlDbType.VarChar).Value =
-                             "" ?? (object)DBNull.Value;
+                        sqlCommand.Parameters.Add("@cExternalTransactionId", SqlDbType.VarChar).Value = "";
                         // An empty invoice key is stored as null.
                         sqlCommand.Parameters.Add("@kRechnung", SqlDbType.Int).Value =
                             (string.IsNullOrEmpty(position.bestellung.kRechnung) ? null : position.bestellung.kRechnung) ??
@@ -854,7 +840,7 @@ namespace PriveRel
                         sqlCommand.CommandText = sqlTZahlung;
 
                         // Zero affected rows counts as failure.
-                        versuchseintrag = Convert.ToInt32(sqlCommand.ExecuteNonQuery()) <= 0;
+                        versuchseintrag = sqlCommand.ExecuteNonQuery() <= 0;
                     }
                 }
             }
@@ -947,14 +933,14 @@ namespace PriveRel
                     where
                         kUmsatz = @kUmsatz");
                 updateUmsatzSql.Parameters.Add("@kUmsatz", SqlDbType.Int).Value = Convert.ToInt32(umsatz.kUmsatz);
-                updateUmsatzSql.Parameters.Add("@nVerbucht", SqlDbType.Int).Value = (object)1 ?? DBNull.Value;
+                updateUmsatzSql.Parameters.Add("@nVerbucht", SqlDbType.Int).Value = 1;
                 updateUmsatzSql.Parameters.Add("@kUser", SqlDbType.Int).Value = Convert.ToInt32(_kUser);
                 updateUmsatzSql.Connection = sqlConnection;
                 updateUmsatzSql.Transaction = sqlTransaction;
                 updateUmsatzSql.CommandType = CommandType.Text;
                 // The status update must hit exactly one row; zero or several rows count as
                 // failure. It runs once per booked part, each time setting the same values.
-                versuchseintrag = !(Convert.ToInt32(updateUmsatzSql.ExecuteNonQuery()) == 1);
+                versuchseintrag = updateUmsatzSql.ExecuteNonQuery() != 1;
 
                 //Abweichung wird ins debitConnect Log geschrieben
                 if (!versuchseintrag)
@@ -1035,8 +1021,8 @@ namespace PriveRel
         /// Marks the VOP receipt as booked with the transaction key, matched by invoice, year,
         /// number and client. Errors are swallowed, so a failure here never rolls back the booking.
         /// </summary>
-        private void UpdateBeleg(BankTransaction umsatz, buchungsDaten position, SqlConnection _SqlConn,
-                                 SqlTransaction _SQLTransaction)
+        private void UpdateBeleg(BankTransaction umsatz, buchungsDaten position, SqlConnection sqlConnection,
+                                 SqlTransaction sqlTransaction)
         {
             try
             {
@@ -1056,8 +1042,8 @@ namespace PriveRel
                         and dbo.vopRechnung.nRechNr = @nRechNr
                         and dbo.vopRechnung.kMandant = @kMandant",
                     CommandType = CommandType.Text,
-                    Transaction = _SQLTransaction,
-                    Connection = _SqlConn
+                    Transaction = sqlTransaction,
+                    Connection = sqlConnection
                 };
                 sqlCommand.Parameters.AddWithValue("@kUmsatz", (object)umsatz.kUmsatz ?? DBNull.Value);
                 sqlCommand.Parameters.AddWithValue("@kRechnung", (object)position.bestellung.kRechnung ?? DBNull.Value);
@@ -1181,7 +1167,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
+                            VerbuchterGS += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
@@ -1322,7 +1308,7 @@ namespace PriveRel
                             commitSuccessful = true;
                             sqlTransaction.Commit();
                             umsatz.verbucht = true;
-                            VerBuchtergs += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
+                            VerbuchterGS += decimal.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             dVerbuchterGS += double.Parse(umsatz.Betrag, System.Globalization.CultureInfo.InvariantCulture);
                             Verbucht++;
                         }
@@ -1414,9 +1400,9 @@ namespace PriveRel
                                 if (Convert.ToInt32(bestellung.kRechnung) > 0)
                                 {
                                     // Log Buchungslog
-                                    var log = pluginInfo.run.tool.insertLogBuch(_kMandant, _kUser, "Kreditlimit", "0", bestellung.kRechnung,
-                                                                   "Kreditlimit Aktualisiert " + umsatz.Betrag,
-                                                                   DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "1");
+                                    pluginInfo.run.tool.insertLogBuch(_kMandant, _kUser, "Kreditlimit", "0", bestellung.kRechnung,
+                                                                      "Kreditlimit Aktualisiert " + umsatz.Betrag,
+                                                                      DateTime.Now.ToString(Common.Constants.DefaultCultureInfo), "1");
                                 }
                             }
                             catch (Exception)
@@ -2229,13 +2215,11 @@ namespace PriveRel
                 Match += punkte.values.extraPunkteNameundBetrag;
             }
 
-            var matchbestellung = new highestMatch
+            return new highestMatch
             {
                 kBestellung = bestellung.kBestellung,
                 matchtype = Match
             };
-
-            return matchbestellung;
         }
 
         /// <summary>
@@ -2259,17 +2243,17 @@ namespace PriveRel
         /// </summary>
         private bool CheckuserLoginGateway()
         {
-            var dLogin = false;
+            var angemeldet = false;
             _gatewayUser = pluginInfo.run.tool.getPluginValue("gwuser", "");
             _gatewayPassword = pluginInfo.run.tool.getMD5Hash(pluginInfo.run.tool.getPluginValue("gwpwd", ""));
 
             if (!string.IsNullOrEmpty(_gatewayUser) && !string.IsNullOrEmpty(_gatewayPassword))
             {
-                var objClctUser = new gatewayUser();
-                dLogin = objClctUser.checkLogin(_gatewayUser, _gatewayPassword);
+                var gateway = new gatewayUser();
+                angemeldet = gateway.checkLogin(_gatewayUser, _gatewayPassword);
             }
 
-            return dLogin;
+            return angemeldet;
         }
 
         /// <summary>
@@ -2453,7 +2437,7 @@ namespace PriveRel
 
             foreach (var umsatz in sortedUmsaetze)
             {
-                var znugeordnet = "Nein";
+                var zugeordnet = "Nein";
                 var lvItem = new BetterListViewItem(DateTime.Parse(umsatz.datum).ToShortDateString());
                 lvItem.SubItems.Add(umsatz.Name);
                 lvItem.SubItems.Add(umsatz.Betrag);
@@ -2463,10 +2447,10 @@ namespace PriveRel
 
                 if (umsatz.highestMatch.matchtype >= punkte.values.eindeutig)
                 {
-                    znugeordnet = "Ja";
+                    zugeordnet = "Ja";
                 }
 
-                lvItem.SubItems.Add(znugeordnet);
+                lvItem.SubItems.Add(zugeordnet);
                 lvItem.SubItems.Add(umsatz.morematches.Count);
                 lvItem.SubItems.Add("");
                 lvItem.Tag = umsatz;
@@ -2546,7 +2530,7 @@ namespace PriveRel
                     }
                 }
 
-                // Closes the splash opened by button2_Click and re-enables its buttons.
+                // Closes the splash opened by btnSuche_Click and re-enables its buttons.
                 ThreadEnd();
             }
             catch (Exception)
@@ -2681,7 +2665,7 @@ namespace PriveRel
         /// Reloading transactions discards every pairing, so the user is warned when any row is
         /// marked for booking.
         /// </summary>
-        private void button5_Click(object sender, EventArgs e)
+        private void btnSetup_Click(object sender, EventArgs e)
         {
             try
             {
@@ -2853,7 +2837,7 @@ namespace PriveRel
         /// importArt 1 opens the finAPI import and 0 the CSV import; the list is reloaded either
         /// way.
         /// </summary>
-        private void button1_Click_2(object sender, EventArgs e)
+        private void btnUmsatz_Click(object sender, EventArgs e)
         {
 
             if (!pluginInfo.run.rechtUmsatzAbruf)
@@ -2890,7 +2874,7 @@ namespace PriveRel
             GetImportedEntrys();
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void btnLog_Click(object sender, EventArgs e)
         {
             if (pluginInfo.run.rechtUmsatzMatching)
             {
@@ -2906,7 +2890,7 @@ namespace PriveRel
         /// <summary>
         /// Buttons stay disabled until ThreadEnd re-enables them at the end of LoopUmsatz.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSuche_Click(object sender, EventArgs e)
         {
             if (DatenVorhanden())
             {
@@ -2925,7 +2909,7 @@ namespace PriveRel
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void btnVerbuchen_Click(object sender, EventArgs e)
         {
             //Umsätze werden verbucht
             WriteBackPayments();
@@ -3060,7 +3044,7 @@ namespace PriveRel
             Close();
         }
 
-        private void btn_auszahlung_Click(object sender, EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             var readsql =
                 $@"
@@ -3156,7 +3140,7 @@ namespace PriveRel
             btnVerbuchen = new Button();
             btnSuche = new Button();
             btnUmsatz = new Button();
-            btn_auszahlung = new Button();
+            btnExport = new Button();
             debitconnect = new Button();
             panel1 = new Panel();
             subtxt = new Label();
@@ -3384,7 +3368,7 @@ namespace PriveRel
             tableLayoutPanel2.Controls.Add(btnVerbuchen, 2, 0);
             tableLayoutPanel2.Controls.Add(btnSuche, 1, 0);
             tableLayoutPanel2.Controls.Add(btnUmsatz, 0, 0);
-            tableLayoutPanel2.Controls.Add(btn_auszahlung, 5, 0);
+            tableLayoutPanel2.Controls.Add(btnExport, 5, 0);
             tableLayoutPanel2.Controls.Add(debitconnect, 6, 0);
             tableLayoutPanel2.Dock = DockStyle.Fill;
             tableLayoutPanel2.Location = new Point(3, 3);
@@ -3410,7 +3394,7 @@ namespace PriveRel
             btnSetup.Text = "Einstellungen";
             btnSetup.TextAlign = ContentAlignment.MiddleRight;
             btnSetup.UseVisualStyleBackColor = false;
-            btnSetup.Click += button5_Click;
+            btnSetup.Click += btnSetup_Click;
             // 
             // btnLog
             // 
@@ -3427,7 +3411,7 @@ namespace PriveRel
             btnLog.TabIndex = 3;
             btnLog.Text = "     Protokoll";
             btnLog.UseVisualStyleBackColor = false;
-            btnLog.Click += button4_Click;
+            btnLog.Click += btnLog_Click;
             // 
             // btnVerbuchen
             // 
@@ -3444,7 +3428,7 @@ namespace PriveRel
             btnVerbuchen.TabIndex = 2;
             btnVerbuchen.Text = "       Verbuchen";
             btnVerbuchen.UseVisualStyleBackColor = false;
-            btnVerbuchen.Click += button3_Click;
+            btnVerbuchen.Click += btnVerbuchen_Click;
             // 
             // btnSuche
             // 
@@ -3461,7 +3445,7 @@ namespace PriveRel
             btnSuche.TabIndex = 1;
             btnSuche.Text = "      Suchen";
             btnSuche.UseVisualStyleBackColor = false;
-            btnSuche.Click += button2_Click;
+            btnSuche.Click += btnSuche_Click;
             // 
             // btnUmsatz
             // 
@@ -3479,25 +3463,25 @@ namespace PriveRel
             btnUmsatz.TabIndex = 0;
             btnUmsatz.Text = "           Umsätze";
             btnUmsatz.UseVisualStyleBackColor = false;
-            btnUmsatz.Click += button1_Click_2;
+            btnUmsatz.Click += btnUmsatz_Click;
             // 
-            // btn_auszahlung
+            // btnExport
             // 
-            btn_auszahlung.BackColor = Color.White;
-            btn_auszahlung.Cursor = Cursors.Hand;
-            btn_auszahlung.Dock = DockStyle.Fill;
-            btn_auszahlung.FlatAppearance.MouseDownBackColor = Color.White;
-            btn_auszahlung.FlatAppearance.MouseOverBackColor = Color.White;
-            btn_auszahlung.FlatStyle = FlatStyle.Flat;
-            btn_auszahlung.Image = Properties.Resources.export;
-            btn_auszahlung.ImageAlign = ContentAlignment.MiddleLeft;
-            btn_auszahlung.Location = new Point(603, 3);
-            btn_auszahlung.Name = "btn_auszahlung";
-            btn_auszahlung.Size = new Size(124, 43);
-            btn_auszahlung.TabIndex = 7;
-            btn_auszahlung.Text = "        Export";
-            btn_auszahlung.UseVisualStyleBackColor = false;
-            btn_auszahlung.Click += btn_auszahlung_Click;
+            btnExport.BackColor = Color.White;
+            btnExport.Cursor = Cursors.Hand;
+            btnExport.Dock = DockStyle.Fill;
+            btnExport.FlatAppearance.MouseDownBackColor = Color.White;
+            btnExport.FlatAppearance.MouseOverBackColor = Color.White;
+            btnExport.FlatStyle = FlatStyle.Flat;
+            btnExport.Image = Properties.Resources.export;
+            btnExport.ImageAlign = ContentAlignment.MiddleLeft;
+            btnExport.Location = new Point(603, 3);
+            btnExport.Name = "btnExport";
+            btnExport.Size = new Size(124, 43);
+            btnExport.TabIndex = 7;
+            btnExport.Text = "        Export";
+            btnExport.UseVisualStyleBackColor = false;
+            btnExport.Click += btnExport_Click;
             // 
             // debitconnect
             // 
