@@ -502,7 +502,7 @@ namespace TELVORIX
                             }
                             else
                             {
-                                lvItems1[br].SubItems.Add(dr.GetValue((int) _mvLV.index).ToString());
+                                lvItems1[br].SubItems.Add(dr.GetValue(_mvLV.index).ToString());
                             }
                         }
 
@@ -688,7 +688,7 @@ namespace TELVORIX
                             }
                             else
                             {
-                                lvItems1[br].SubItems.Add(dr.GetValue((int) _mvLV.index).ToString());
+                                lvItems1[br].SubItems.Add(dr.GetValue(_mvLV.index).ToString());
                             }
                         }
 

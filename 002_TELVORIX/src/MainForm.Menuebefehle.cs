@@ -115,7 +115,7 @@ namespace TELVORIX
                 {
                     // After the registration dialog closes, the login data, IDs and settings are
                     // loaded again. This runs whether or not the registration succeeded.
-                    var z = new regForm(MandDb, UserId, Convert.ToInt32(MandId));
+                    var z = new regForm(MandDb, UserId, MandId);
                     z.ShowDialog();
                     // This must run before GetBelmefenIds and GetSettings, which come after it and
                     // use the new login data.
@@ -628,7 +628,7 @@ namespace TELVORIX
                                 'X'
                             )"
                         };
-                        myCommand1.Parameters.AddWithValue("@kMandant", (object)userClass.mandID ?? DBNull.Value);
+                        myCommand1.Parameters.AddWithValue("@kMandant", userClass.mandID);
                         myCommand1.Parameters.AddWithValue("@kFirma", (object)i.kFirma ?? DBNull.Value);
                         myCommand1.Parameters.AddWithValue("@kRechnung", (object)i.kRechnung ?? DBNull.Value);
                         // The open amount is stored with a comma as the decimal separator. It is

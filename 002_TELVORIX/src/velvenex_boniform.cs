@@ -133,17 +133,17 @@ namespace TELVORIX
             query2 = query2 + "    ,@cNachbehandlung ";
             query2 = query2 + "    ,@cNachbehandlungID,@cHide,@kKunde) ";
             executeSql(query2,
-                new System.Data.SqlClient.SqlParameter("@kMandant", (object)MainForm.MandId),
-                new System.Data.SqlClient.SqlParameter("@kFirma", (object)MainForm.KFirma),
-                new System.Data.SqlClient.SqlParameter("@kBestellung", (object)kBestellung),
-                new System.Data.SqlClient.SqlParameter("@cScorebereich", (object)(scorebereich ?? "")),
-                new System.Data.SqlClient.SqlParameter("@cScorewert", (object)(scorewert ?? "")),
-                new System.Data.SqlClient.SqlParameter("@cArt", (object)art),
-                new System.Data.SqlClient.SqlParameter("@cBewertung", (object)(bewertung ?? "")),
-                new System.Data.SqlClient.SqlParameter("@cNachbehandlung", (object)(nachbehandlung ?? "")),
+                new System.Data.SqlClient.SqlParameter("@kMandant", MainForm.MandId),
+                new System.Data.SqlClient.SqlParameter("@kFirma", MainForm.KFirma),
+                new System.Data.SqlClient.SqlParameter("@kBestellung", kBestellung),
+                new System.Data.SqlClient.SqlParameter("@cScorebereich", scorebereich ?? ""),
+                new System.Data.SqlClient.SqlParameter("@cScorewert", scorewert ?? ""),
+                new System.Data.SqlClient.SqlParameter("@cArt", art),
+                new System.Data.SqlClient.SqlParameter("@cBewertung", bewertung ?? ""),
+                new System.Data.SqlClient.SqlParameter("@cNachbehandlung", nachbehandlung ?? ""),
                 new System.Data.SqlClient.SqlParameter("@cNachbehandlungID", (object)id ?? DBNull.Value),
-                new System.Data.SqlClient.SqlParameter("@cHide", (object)showhide),
-                new System.Data.SqlClient.SqlParameter("@kKunde", (object)kKunde));
+                new System.Data.SqlClient.SqlParameter("@cHide", showhide),
+                new System.Data.SqlClient.SqlParameter("@kKunde", kKunde));
         }
         /// <summary>
         /// Adds a coloured row to the list and inserts a new log row. Because both happen inside
@@ -232,12 +232,12 @@ namespace TELVORIX
                     }
                     listView1.Items.Add(item);
                     executeSql("use eazybusiness ; update dbo.vopBoniLog set cNachbehandlung = 'Nein' , cScorewert = @cScorewert , cScorebereich = @cScorebereich , cBewertung = @cBewertung where kMandant = @kMandant AND kFirma = @kFirma AND kBestellung = @kBestellung",
-                        new System.Data.SqlClient.SqlParameter("@cScorewert", (object)(scorewert ?? "")),
-                        new System.Data.SqlClient.SqlParameter("@cScorebereich", (object)(scorebereich ?? "")),
-                        new System.Data.SqlClient.SqlParameter("@cBewertung", (object)(bewertung ?? "")),
-                        new System.Data.SqlClient.SqlParameter("@kMandant", (object)MainForm.MandId),
-                        new System.Data.SqlClient.SqlParameter("@kFirma", (object)MainForm.KFirma),
-                        new System.Data.SqlClient.SqlParameter("@kBestellung", (object)kBestellung));
+                        new System.Data.SqlClient.SqlParameter("@cScorewert", scorewert ?? ""),
+                        new System.Data.SqlClient.SqlParameter("@cScorebereich", scorebereich ?? ""),
+                        new System.Data.SqlClient.SqlParameter("@cBewertung", bewertung ?? ""),
+                        new System.Data.SqlClient.SqlParameter("@kMandant", MainForm.MandId),
+                        new System.Data.SqlClient.SqlParameter("@kFirma", MainForm.KFirma),
+                        new System.Data.SqlClient.SqlParameter("@kBestellung", kBestellung));
 
                 }));
             }
