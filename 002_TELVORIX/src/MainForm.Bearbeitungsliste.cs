@@ -14,7 +14,7 @@ namespace TELVORIX
         private void FillListeVop(string where)
         {
             _zusammengelegteAkten = new List<ExPandLvData>();
-            var hä_Vorhanden = 0;
+            var anzPos = 0;
             var lvIsChanged = false;
             if (Action == Actions.MahnungBear || Action == Actions.MahnungErl)
             {
@@ -434,8 +434,8 @@ namespace TELVORIX
                 _mainViewobj = null;
                 _mainViewobj = new List<Object>();
 
-                var ify = dr.GetOrdinal("datumMahnung");
-                var ify1 = dr.GetOrdinal("Mahnstufe");
+                var mahnDatumIndex = dr.GetOrdinal("datumMahnung");
+                var mahnstufeIndex = dr.GetOrdinal("Mahnstufe");
                 var kbestellung = dr.GetOrdinal("kBestellung");
                 var notizen = dr.GetOrdinal("cText");
                 var sperreLvl = dr.GetOrdinal("nSperre");
@@ -453,9 +453,9 @@ namespace TELVORIX
                 var land = dr.GetOrdinal("cLand");
                 foreach (string s in _columns)
                 {
-                    mainViewDataTypes _mainViewLv = new mainViewDataTypes();
-                    _mainViewLv.index = dr.GetOrdinal(s);
-                    _mainViewobj.Add(_mainViewLv);
+                    mainViewDataTypes data = new mainViewDataTypes();
+                    data.index = dr.GetOrdinal(s);
+                    _mainViewobj.Add(data);
                 }
 
                 var kundenNr = dr.GetOrdinal(_firstColumn);
@@ -465,7 +465,7 @@ namespace TELVORIX
 
                 for (; dr.Read(); br++)
                 {
-                    hä_Vorhanden++;
+                    anzPos++;
                     summe += double.Parse(dr.GetValue(dr.GetOrdinal("fRestWert")).ToString());
                     Array.Resize(ref lvItems1, lvItems1.Length + 1);
 
@@ -478,22 +478,22 @@ namespace TELVORIX
                             lvItems1[br].BackColor = Color.LightCoral;
                         }
 
-                        foreach (mainViewDataTypes _mvLV in _mainViewobj)
+                        foreach (mainViewDataTypes columnDetail in _mainViewobj)
                         {
-                            string test;
-                            if (_mvLV.index == notizen)
+                            string display;
+                            if (columnDetail.index == notizen)
                             {
-                                if (dr.GetValue(_mvLV.index).ToString().Length > 0)
+                                if (dr.GetValue(columnDetail.index).ToString().Length > 0)
                                 {
-                                    if (dr.GetValue(_mvLV.index).ToString().Length > 10)
+                                    if (dr.GetValue(columnDetail.index).ToString().Length > 10)
                                     {
-                                        test = dr.GetValue(_mvLV.index).ToString().Substring(0, 10);
-                                        test += "...";
+                                        display = dr.GetValue(columnDetail.index).ToString().Substring(0, 10);
+                                        display += "...";
                                     }
                                     else
-                                        test = dr.GetValue(_mvLV.index).ToString();
+                                        display = dr.GetValue(columnDetail.index).ToString();
 
-                                    lvItems1[br].SubItems.Add(test);
+                                    lvItems1[br].SubItems.Add(display);
                                 }
                                 else
                                 {
@@ -502,7 +502,7 @@ namespace TELVORIX
                             }
                             else
                             {
-                                lvItems1[br].SubItems.Add(dr.GetValue(_mvLV.index).ToString());
+                                lvItems1[br].SubItems.Add(dr.GetValue(columnDetail.index).ToString());
                             }
                         }
 
@@ -511,8 +511,8 @@ namespace TELVORIX
                         var tooltip = new BetterListViewToolTipInfo();
                         tooltip.ToolTipIsBalloon = true;
                         tooltip.Location = BetterListViewToolTipLocation.BottomRight;
-                        tooltip.Text = "Mahnstufe " + dr.GetValue(ify1).ToString() + "\r\nMahndatum " +
-                                       dr.GetValue(ify).ToString() +
+                        tooltip.Text = "Mahnstufe " + dr.GetValue(mahnstufeIndex).ToString() + "\r\nMahndatum " +
+                                       dr.GetValue(mahnDatumIndex).ToString() +
                                        "\r\nNotiz:" + "\r\n" + dr.GetValue(notizen).ToString();
                         lvItems1[br].ToolTips.Add(tooltip);
                         lvItems1[br].ImageIndex = GetImageIndex(dr.GetValue(dr.GetOrdinal("fGesamt")).ToString(),
@@ -547,8 +547,8 @@ namespace TELVORIX
                         try
                         {
                             var obCompressedOrder = IstAkteZusammengelegt(dr[dr.GetOrdinal("orderhash")].ToString(), br);
-                            var gesamtRsum = dr.GetValue(dr.GetOrdinal("fGesamt")).ToString();
-                            lvItems1[br].SubItems.Add(gesamtRsum);
+                            var hauptforderung = dr.GetValue(dr.GetOrdinal("fGesamt")).ToString();
+                            lvItems1[br].SubItems.Add(hauptforderung);
                             lvItems1[br].SubItems.Add(dr.GetValue(dr.GetOrdinal("fOffen")).ToString());
                             if (dr.GetValue(dr.GetOrdinal("nAdresse")).ToString() == "1")
                             {
@@ -622,7 +622,7 @@ namespace TELVORIX
                             else
                             {
                                 lvItems1[br].Group = mainView.Groups[3];
-                                if (gesamtRsum == "0,00")
+                                if (hauptforderung == "0,00")
                                 {
                                     lvItems1[br].Group = mainView.Groups[3];
                                 }
@@ -665,21 +665,21 @@ namespace TELVORIX
                     else
                     {
                         lvItems1[br] = new BetterListViewItem(dr.GetValue(kundenNr).ToString(), 3);
-                        foreach (mainViewDataTypes _mvLV in _mainViewobj)
+                        foreach (mainViewDataTypes columnDetail in _mainViewobj)
                         {
-                            string test;
-                            if (_mvLV.index == notizen)
+                            string display;
+                            if (columnDetail.index == notizen)
                             {
-                                if (dr.GetValue(_mvLV.index).ToString().Length > 0)
+                                if (dr.GetValue(columnDetail.index).ToString().Length > 0)
                                 {
-                                    if (dr.GetValue(_mvLV.index).ToString().Length > 10)
+                                    if (dr.GetValue(columnDetail.index).ToString().Length > 10)
                                     {
-                                        test = dr.GetValue(_mvLV.index).ToString().Substring(0, 10);
-                                        test += "...";
+                                        display = dr.GetValue(columnDetail.index).ToString().Substring(0, 10);
+                                        display += "...";
                                     }
                                     else
-                                        test = dr.GetValue(_mvLV.index).ToString();
-                                    lvItems1[br].SubItems.Add(test);
+                                        display = dr.GetValue(columnDetail.index).ToString();
+                                    lvItems1[br].SubItems.Add(display);
                                 }
                                 else
                                 {
@@ -688,7 +688,7 @@ namespace TELVORIX
                             }
                             else
                             {
-                                lvItems1[br].SubItems.Add(dr.GetValue(_mvLV.index).ToString());
+                                lvItems1[br].SubItems.Add(dr.GetValue(columnDetail.index).ToString());
                             }
                         }
 
@@ -707,8 +707,8 @@ namespace TELVORIX
                         var tooltip = new BetterListViewToolTipInfo();
                         tooltip.Location = BetterListViewToolTipLocation.Bottom;
                         tooltip.ToolTipIsBalloon = true;
-                        tooltip.Text = "Mahnstufe " + dr.GetValue(ify1).ToString() + "\r\nMahndatum " +
-                                       dr.GetValue(ify).ToString() +
+                        tooltip.Text = "Mahnstufe " + dr.GetValue(mahnstufeIndex).ToString() + "\r\nMahndatum " +
+                                       dr.GetValue(mahnDatumIndex).ToString() +
                                        "\r\nNotiz:" + "\r\n" + dr.GetValue(notizen).ToString();
                         lvItems1[br].ToolTips.Add(tooltip);
 
@@ -752,7 +752,7 @@ namespace TELVORIX
 
                 dr.Close();
                 con.Close();
-                allepos.Text = "Positionen : " + hä_Vorhanden.ToString();
+                allepos.Text = "Positionen : " + anzPos.ToString();
                 betragos.Text = "Gesamtbetrag : " + (Math.Round(summe, 2)).ToString();
                 ReDrawListViewColumns(false, lvIsChanged);
                 mainView.EndUpdate();

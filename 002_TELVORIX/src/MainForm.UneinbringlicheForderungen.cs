@@ -269,46 +269,46 @@ namespace TELVORIX
 
                 var x = 0;
                 var newli = new BetterListViewItem[0];
-                double gsamt = 0;
+                double gesamtBetrag = 0;
                 _mainViewobj = null;
                 _mainViewobj = new List<object>();
 
-                var ordinalD = rdr.GetOrdinal("datumMahnung");
-                var ordinalS = rdr.GetOrdinal("Mahnstufe");
-                var ordinalB = rdr.GetOrdinal("kBestellung");
-                var ordinalN = rdr.GetOrdinal("cText");
-                var ordinalSp = rdr.GetOrdinal("nSperre");
-                var ordinalk = rdr.GetOrdinal("cKundenNr");
-                var ordinaln = rdr.GetOrdinal("cName");
-                var ordinalv = rdr.GetOrdinal("cVorname");
-                var ordinalp = rdr.GetOrdinal("cPLZ");
-                var ordinals = rdr.GetOrdinal("cStrasse");
-                var ordinalo = rdr.GetOrdinal("cOrt");
-                var ordinalt = rdr.GetOrdinal("cTel");
-                var ordinaljrg = rdr.GetOrdinal("cRechnungsNr");
-                var ordinalml = rdr.GetOrdinal("mahnstopplvl");
-                var ordinalApr = rdr.GetOrdinal("fwert");
-                var ordinalOff = rdr.GetOrdinal("fRestWert");
+                var ordinalMahndatum = rdr.GetOrdinal("datumMahnung");
+                var ordinalMahnstufe = rdr.GetOrdinal("Mahnstufe");
+                var ordinalBestellung = rdr.GetOrdinal("kBestellung");
+                var ordinalNotiz = rdr.GetOrdinal("cText");
+                var ordinalSperre = rdr.GetOrdinal("nSperre");
+                var ordinalKundenNr = rdr.GetOrdinal("cKundenNr");
+                var ordinalName = rdr.GetOrdinal("cName");
+                var ordinalVorname = rdr.GetOrdinal("cVorname");
+                var ordinalPlz = rdr.GetOrdinal("cPLZ");
+                var ordinalStrasse = rdr.GetOrdinal("cStrasse");
+                var ordinalOrt = rdr.GetOrdinal("cOrt");
+                var ordinalTel = rdr.GetOrdinal("cTel");
+                var ordinalRechnungsNr = rdr.GetOrdinal("cRechnungsNr");
+                var ordinalMahnstopp = rdr.GetOrdinal("mahnstopplvl");
+                var ordinalBetrag = rdr.GetOrdinal("fwert");
+                var ordinalOffen = rdr.GetOrdinal("fRestWert");
                 var ordinalLand = rdr.GetOrdinal("cLand");
                 foreach (var column in _columns)
                 {
-                    var mainViewOnsich = new mainViewDataTypes
+                    var columnDetail = new mainViewDataTypes
                     {
                         index = rdr.GetOrdinal(column)
                     };
 
-                    _mainViewobj.Add(mainViewOnsich);
+                    _mainViewobj.Add(columnDetail);
                 }
 
 
-                var ordinalr = rdr.GetOrdinal(_firstColumn);
-                var ordinalRech = rdr.GetOrdinal("kRechnung");
+                var ordinalErsteSpalte = rdr.GetOrdinal(_firstColumn);
+                var ordinalRechnung = rdr.GetOrdinal("kRechnung");
                 debitConnect.copyRechnung = null;
                 debitConnect.copyRechnung = new Dictionary<string, copyClass>();
                 for (; rdr.Read(); x++)
                 {
                     anzPos++;
-                    gsamt += double.Parse(rdr.GetValue(rdr.GetOrdinal("fRestWert")).ToString());
+                    gesamtBetrag += double.Parse(rdr.GetValue(rdr.GetOrdinal("fRestWert")).ToString());
                     Array.Resize(ref newli, newli.Length + 1);
 
 
@@ -317,22 +317,22 @@ namespace TELVORIX
                     if (Action == Actions.InkassoBear || Action == Actions.InkassoErl || Action == Actions.Uneinbringlich)
                     {
                         newli[x] = new BetterListViewItem("", 3);
-                        newli[x].SubItems.Add(rdr.GetValue(ordinalr).ToString());
+                        newli[x].SubItems.Add(rdr.GetValue(ordinalErsteSpalte).ToString());
                         if (Convert.ToInt32(rdr[rdr.GetOrdinal("change")].ToString()) > 0) newli[x].BackColor = Color.LightCoral;
-                        foreach (mainViewDataTypes mainViewOnsich in _mainViewobj)
+                        foreach (mainViewDataTypes columnDetail in _mainViewobj)
                         {
-                            if (mainViewOnsich.index == ordinalN)
+                            if (columnDetail.index == ordinalNotiz)
                             {
-                                if (rdr.GetValue(mainViewOnsich.index).ToString().Length > 0)
+                                if (rdr.GetValue(columnDetail.index).ToString().Length > 0)
                                 {
-                                    if (rdr.GetValue(mainViewOnsich.index).ToString().Length > 10)
+                                    if (rdr.GetValue(columnDetail.index).ToString().Length > 10)
                                     {
-                                        text = rdr.GetValue(mainViewOnsich.index).ToString().Substring(0, 10);
+                                        text = rdr.GetValue(columnDetail.index).ToString().Substring(0, 10);
                                         text = text + "...";
                                     }
                                     else
                                     {
-                                        text = rdr.GetValue(mainViewOnsich.index).ToString();
+                                        text = rdr.GetValue(columnDetail.index).ToString();
                                     }
 
                                     newli[x].SubItems.Add(text);
@@ -344,50 +344,50 @@ namespace TELVORIX
                             }
                             else
                             {
-                                newli[x].SubItems.Add(rdr.GetValue(mainViewOnsich.index).ToString());
+                                newli[x].SubItems.Add(rdr.GetValue(columnDetail.index).ToString());
                             }
                         }
 
-                        newli[x].Name = rdr.GetValue(ordinalRech).ToString();
+                        newli[x].Name = rdr.GetValue(ordinalRechnung).ToString();
                         var toolTip = new BetterListViewToolTipInfo();
                         toolTip.ToolTipIsBalloon = true;
                         toolTip.Location = BetterListViewToolTipLocation.LowerLeft;
-                        toolTip.Text = "Mahnstufe " + rdr.GetValue(ordinalS) + "\r\nMahndatum " + rdr.GetValue(ordinalD) + "\r\nNotiz:\r\n" + rdr.GetValue(ordinalN);
+                        toolTip.Text = "Mahnstufe " + rdr.GetValue(ordinalMahnstufe) + "\r\nMahndatum " + rdr.GetValue(ordinalMahndatum) + "\r\nNotiz:\r\n" + rdr.GetValue(ordinalNotiz);
 
                         newli[x].ToolTips.Add(toolTip);
 
                         newli[x].ImageIndex = GetImageIndex(rdr.GetValue(rdr.GetOrdinal("fGesamt")).ToString(), rdr.GetValue(rdr.GetOrdinal("fOffen")).ToString());
 
-                        var lieferDat = new lvItemData
+                        var lvdata = new lvItemData
                         {
                             kFirma = KFirma,
                             kMandant = MandId.ToString(),
                             kRechnung = newli[x].Name,
-                            sperreLevel = rdr.GetValue(ordinalSp).ToString(),
-                            cKundenNr = rdr.GetValue(ordinalk).ToString(),
-                            cName = rdr.GetValue(ordinaln).ToString(),
-                            cVorname = rdr.GetValue(ordinalv).ToString(),
-                            cOrt = rdr.GetValue(ordinalo).ToString(),
-                            cPLZ = rdr.GetValue(ordinalp).ToString(),
-                            cStrasse = rdr.GetValue(ordinals).ToString(),
-                            cTel = rdr.GetValue(ordinalt).ToString(),
-                            notizen = rdr.GetValue(ordinalN).ToString(),
-                            cRechnungsNr = rdr.GetValue(ordinaljrg).ToString(),
-                            mahnstopplvl = rdr.GetValue(ordinalml).ToString(),
-                            expandRGNR = rdr.GetValue(ordinaljrg).ToString(),
-                            expandBetrag = rdr.GetValue(ordinalApr).ToString(),
-                            unexpandBetrag = rdr.GetValue(ordinalApr).ToString(),
-                            expandOffen = rdr.GetValue(ordinalOff).ToString(),
-                            unexpandOffen = rdr.GetValue(ordinalOff).ToString(),
+                            sperreLevel = rdr.GetValue(ordinalSperre).ToString(),
+                            cKundenNr = rdr.GetValue(ordinalKundenNr).ToString(),
+                            cName = rdr.GetValue(ordinalName).ToString(),
+                            cVorname = rdr.GetValue(ordinalVorname).ToString(),
+                            cOrt = rdr.GetValue(ordinalOrt).ToString(),
+                            cPLZ = rdr.GetValue(ordinalPlz).ToString(),
+                            cStrasse = rdr.GetValue(ordinalStrasse).ToString(),
+                            cTel = rdr.GetValue(ordinalTel).ToString(),
+                            notizen = rdr.GetValue(ordinalNotiz).ToString(),
+                            cRechnungsNr = rdr.GetValue(ordinalRechnungsNr).ToString(),
+                            mahnstopplvl = rdr.GetValue(ordinalMahnstopp).ToString(),
+                            expandRGNR = rdr.GetValue(ordinalRechnungsNr).ToString(),
+                            expandBetrag = rdr.GetValue(ordinalBetrag).ToString(),
+                            unexpandBetrag = rdr.GetValue(ordinalBetrag).ToString(),
+                            expandOffen = rdr.GetValue(ordinalOffen).ToString(),
+                            unexpandOffen = rdr.GetValue(ordinalOffen).ToString(),
                             cLand = rdr.GetValue(ordinalLand).ToString(),
-                            kbestellung = rdr.GetValue(ordinalB).ToString()
+                            kbestellung = rdr.GetValue(ordinalBestellung).ToString()
                         };
 
-                        newli[x].Tag = lieferDat;
+                        newli[x].Tag = lvdata;
                         try
                         {
-                            var restWert = rdr.GetValue(rdr.GetOrdinal("fGesamt")).ToString();
-                            newli[x].SubItems.Add(restWert);
+                            var hauptforderung = rdr.GetValue(rdr.GetOrdinal("fGesamt")).ToString();
+                            newli[x].SubItems.Add(hauptforderung);
 
                             newli[x].SubItems.Add(rdr.GetValue(rdr.GetOrdinal("fOffen")).ToString());
                             if (rdr.GetValue(rdr.GetOrdinal("nAdresse")).ToString() == "1")
@@ -405,7 +405,7 @@ namespace TELVORIX
 
                             newli[x].Group = mainView.Groups[3];
 
-                            if (restWert == "0,00")
+                            if (hauptforderung == "0,00")
                             {
                                 newli[x].Group = mainView.Groups[3];
                             }
@@ -437,21 +437,21 @@ namespace TELVORIX
                         continue;
                     }
 
-                    newli[x] = new BetterListViewItem(rdr.GetValue(ordinalr).ToString(), 3);
-                    foreach (mainViewDataTypes mainViewOnsich in _mainViewobj)
+                    newli[x] = new BetterListViewItem(rdr.GetValue(ordinalErsteSpalte).ToString(), 3);
+                    foreach (mainViewDataTypes columnDetail in _mainViewobj)
                     {
-                        if (mainViewOnsich.index == ordinalN)
+                        if (columnDetail.index == ordinalNotiz)
                         {
-                            if (rdr.GetValue(mainViewOnsich.index).ToString().Length > 0)
+                            if (rdr.GetValue(columnDetail.index).ToString().Length > 0)
                             {
-                                if (rdr.GetValue(mainViewOnsich.index).ToString().Length > 10)
+                                if (rdr.GetValue(columnDetail.index).ToString().Length > 10)
                                 {
-                                    text = rdr.GetValue(mainViewOnsich.index).ToString().Substring(0, 10);
+                                    text = rdr.GetValue(columnDetail.index).ToString().Substring(0, 10);
                                     text = text + "...";
                                 }
                                 else
                                 {
-                                    text = rdr.GetValue(mainViewOnsich.index).ToString();
+                                    text = rdr.GetValue(columnDetail.index).ToString();
                                 }
 
                                 newli[x].SubItems.Add(text);
@@ -463,7 +463,7 @@ namespace TELVORIX
                         }
                         else
                         {
-                            newli[x].SubItems.Add(rdr.GetValue(mainViewOnsich.index).ToString());
+                            newli[x].SubItems.Add(rdr.GetValue(columnDetail.index).ToString());
                         }
                     }
 
@@ -479,30 +479,30 @@ namespace TELVORIX
                     var toolTip2 = new BetterListViewToolTipInfo();
                     toolTip2.Location = BetterListViewToolTipLocation.RightCenter;
                     toolTip2.ToolTipIsBalloon = true;
-                    toolTip2.Text = "Mahnstufe " + rdr.GetValue(ordinalS) + "\r\nMahndatum " + rdr.GetValue(ordinalD) + "\r\nNotiz:\r\n" + rdr.GetValue(ordinalN);
+                    toolTip2.Text = "Mahnstufe " + rdr.GetValue(ordinalMahnstufe) + "\r\nMahndatum " + rdr.GetValue(ordinalMahndatum) + "\r\nNotiz:\r\n" + rdr.GetValue(ordinalNotiz);
                     newli[x].ToolTips.Add(toolTip2);
-                    newli[x].Name = rdr.GetValue(ordinalRech).ToString();
+                    newli[x].Name = rdr.GetValue(ordinalRechnung).ToString();
 
-                    var lieferDat2 = new lvItemData
+                    var lvdata2 = new lvItemData
                     {
                         kFirma = KFirma,
                         kMandant = MandId.ToString(),
                         kRechnung = newli[x].Name,
-                        sperreLevel = rdr.GetValue(ordinalSp).ToString(),
-                        cKundenNr = rdr.GetValue(ordinalk).ToString(),
-                        cName = rdr.GetValue(ordinaln).ToString(),
-                        cVorname = rdr.GetValue(ordinalv).ToString(),
-                        cOrt = rdr.GetValue(ordinalo).ToString(),
-                        cPLZ = rdr.GetValue(ordinalp).ToString(),
-                        cStrasse = rdr.GetValue(ordinals).ToString(),
-                        cTel = rdr.GetValue(ordinalt).ToString(),
-                        notizen = rdr.GetValue(ordinalN).ToString(),
-                        cRechnungsNr = rdr.GetValue(ordinaljrg).ToString(),
-                        mahnstopplvl = rdr.GetValue(ordinalml).ToString(),
+                        sperreLevel = rdr.GetValue(ordinalSperre).ToString(),
+                        cKundenNr = rdr.GetValue(ordinalKundenNr).ToString(),
+                        cName = rdr.GetValue(ordinalName).ToString(),
+                        cVorname = rdr.GetValue(ordinalVorname).ToString(),
+                        cOrt = rdr.GetValue(ordinalOrt).ToString(),
+                        cPLZ = rdr.GetValue(ordinalPlz).ToString(),
+                        cStrasse = rdr.GetValue(ordinalStrasse).ToString(),
+                        cTel = rdr.GetValue(ordinalTel).ToString(),
+                        notizen = rdr.GetValue(ordinalNotiz).ToString(),
+                        cRechnungsNr = rdr.GetValue(ordinalRechnungsNr).ToString(),
+                        mahnstopplvl = rdr.GetValue(ordinalMahnstopp).ToString(),
                         cLand = rdr.GetValue(ordinalLand).ToString(),
-                        kbestellung = rdr.GetValue(ordinalB).ToString()
+                        kbestellung = rdr.GetValue(ordinalBestellung).ToString()
                     };
-                    newli[x].Tag = lieferDat2;
+                    newli[x].Tag = lvdata2;
                 }
 
                 if (x > 0)
@@ -516,7 +516,7 @@ namespace TELVORIX
 
 
                 allepos.Text = "Positionen : " + anzPos;
-                betragos.Text = "Gesamtbetrag : " + Math.Round(gsamt, 2);
+                betragos.Text = "Gesamtbetrag : " + Math.Round(gesamtBetrag, 2);
                 ReDrawListViewColumns(false, check);
                 mainView.EndUpdate();
             }
