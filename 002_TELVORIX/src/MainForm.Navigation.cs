@@ -182,44 +182,44 @@ namespace TELVORIX
                     tmp.Text = sqlRead[0].ToString();
                     // Default width bounds are 80..200. Short code columns get a 40 minimum. The
                     // invoice number is capped at 100 and e-mail allowed up to 300.
-                    var th = 80;
-                    var maxth = 200;
+                    var minBreite = 80;
+                    var maxBreite = 200;
                     switch (sqlRead[1].ToString())
                     {
                         case "cRechnungsNr":
-                            maxth = 100;
+                            maxBreite = 100;
                             break;
                         case "cEMail":
-                            maxth = 300;
+                            maxBreite = 300;
                             break;
                         case "cPLZ":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "cAnrede":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "cTitel":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "cSperre":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "cHaendler":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "Mahnstufe":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "prozentGeliefert":
-                            th = 40;
+                            minBreite = 40;
                             break;
                         case "kKundenGruppe":
-                            th = 40;
+                            minBreite = 40;
                             break;
                     }
 
-                    tmp.MinimumWidth = th;
-                    tmp.MaximumWidth = maxth;
+                    tmp.MinimumWidth = minBreite;
+                    tmp.MaximumWidth = maxBreite;
                     mainView.Columns.Add(tmp);
                 }
 
@@ -791,56 +791,39 @@ namespace TELVORIX
                 // Runs on the worker thread and writes to form controls directly. The form is
                 // shown only after the worker has finished.
                 _stat.info.Text += DateTime.Now.ToString(Constants.DefaultCultureInfo);
-                var pp = new VOPservice();
+                var service = new VOPservice();
 
-                string mahnservice, mandate, mandateinsg, kw, real, realq, tzv, tzvq, titel, titelq, sicher, sicherq, inbear, utzv, utitel;
-                var stat = pp.statistik(InternId1 + ":" + InternId2, AuthCode, BsId);
+                var stat = service.statistik(InternId1 + ":" + InternId2, AuthCode, BsId);
 
                 statistikForm.cFirmaName = stat.name;
                 _stat.Text = "Statistik " + stat.name;
 
-                mahnservice = stat.mahnservice;
-                mandate = stat.mandate;
-                mandateinsg = stat.mandateinsg;
-                kw = stat.kw;
-                real = stat.real;
-                realq = stat.realq;
-                tzv = stat.tzv;
-                tzvq = stat.tzvq;
-                titel = stat.titel;
-                titelq = stat.titelq;
-                sicher = stat.sicher;
-                sicherq = stat.sicherq;
-                inbear = stat.inbear;
-                utzv = stat.utzv;
-                utitel = stat.utitel;
+                _stat._insgesamt.Text = stat.mandateinsg;
+                _stat._mahnservice.Text = stat.mahnservice;
+                _stat.mandText.Text = _stat.mandText.Text + " " + stat.mandate + " Stk.";
+                _stat._6kw.Text = stat.kw;
+                _stat._real.Text = stat.real;
+                _stat._realq.Text = stat.realq;
+                _stat._tzvsicher.Text = stat.tzv;
+                _stat._tzvq.Text = stat.tzvq;
+                _stat._titelsicher.Text = stat.titel;
+                _stat._titelq.Text = stat.titelq;
+                _stat._sicher.Text = stat.sicher;
+                _stat._sicherq.Text = stat.sicherq;
+                _stat._inbear.Text = stat.inbear;
+                _stat._utzv.Text = stat.utzv;
+                _stat._utitel.Text = stat.utitel;
 
-                _stat._insgesamt.Text = mandateinsg;
-                _stat._mahnservice.Text = mahnservice;
-                _stat.mandText.Text = _stat.mandText.Text + " " + mandate + " Stk.";
-                _stat._6kw.Text = kw;
-                _stat._real.Text = real;
-                _stat._realq.Text = realq;
-                _stat._tzvsicher.Text = tzv;
-                _stat._tzvq.Text = tzvq;
-                _stat._titelsicher.Text = titel;
-                _stat._titelq.Text = titelq;
-                _stat._sicher.Text = sicher;
-                _stat._sicherq.Text = sicherq;
-                _stat._inbear.Text = inbear;
-                _stat._utzv.Text = utzv;
-                _stat._utitel.Text = utitel;
-
-                var statG = pp.getStat(InternId1 + ":" + InternId2, AuthCode, BsId);
+                var statG = service.getStat(InternId1 + ":" + InternId2, AuthCode, BsId);
 
                 // realq is read as a comma-decimal string. The integer part becomes the progress
                 // bar value, so for "45,7" the bar shows 45. A value above 100 or one that is not
                 // numeric throws. That error is logged below and handed on to DoWork, which sets
                 // HasDetailError.
-                var realAr = realq.Split(',');
+                var realAr = stat.realq.Split(',');
                 _stat.progressBar1.Maximum = 100;
                 _stat.progressBar1.Value = Convert.ToInt32(realAr[0]);
-                _stat.fortschritt.Text = realq + " % der Forderungen realisiert";
+                _stat.fortschritt.Text = stat.realq + " % der Forderungen realisiert";
 
 
                 for (var i = 0; i < statG.Length; i++)
@@ -900,7 +883,7 @@ namespace TELVORIX
                                 and kFirma = {1}
                                 and kRechnung = {2}
                         )", MandId, KFirma, mainView.SelectedItems[0].Name);
-            var result = Program.core.dbsettings.insertSQL(sqlCmd);
+            Program.core.dbsettings.insertSQL(sqlCmd);
         }
 
         /// <summary>
