@@ -263,8 +263,7 @@ namespace TELVORIX
             if (mainView.SelectedItems.Count == 1)
             {
                 var data = (lvItemData)mainView.SelectedItems[0].Tag;
-                var h = data.kRechnung;
-                Program.core.auftrag.GetAuftragPos(h, KFirma, MandId.ToString(), "1", true);
+                Program.core.auftrag.GetAuftragPos(data.kRechnung, KFirma, MandId.ToString(), "1", true);
             }
         }
 
@@ -482,8 +481,7 @@ namespace TELVORIX
             if (mainView.SelectedItems.Count == 1)
             {
                 var data = (lvItemData)mainView.SelectedItems[0].Tag;
-                var h = data.kRechnung;
-                Program.core.auftrag.GetAuftragPos(h, KFirma, MandId.ToString(), "1", false);
+                Program.core.auftrag.GetAuftragPos(data.kRechnung, KFirma, MandId.ToString(), "1", false);
             }
         }
 
@@ -584,16 +582,16 @@ namespace TELVORIX
                 foreach (BetterListViewItem selItem in mainView.SelectedItems)
                 {
                     lvItemData i;
-                    SqlTransaction myTrans2 = null;
+                    SqlTransaction myTrans = null;
                     try
                     {
                         i = (lvItemData)selItem.Tag;
                         // The invoice key is used as the transaction name. Each transaction is
                         // either committed or rolled back before the next one is started on this
                         // connection.
-                        myTrans2 = vopsql.BeginTransaction(i.kRechnung);
+                        myTrans = vopsql.BeginTransaction(i.kRechnung);
 
-                        SqlCommand myCommand1 = new SqlCommand
+                        SqlCommand myCommand = new SqlCommand
                         {
                             CommandText = @"
                             use eazybusiness;
@@ -628,22 +626,22 @@ namespace TELVORIX
                                 'X'
                             )"
                         };
-                        myCommand1.Parameters.AddWithValue("@kMandant", userClass.mandID);
-                        myCommand1.Parameters.AddWithValue("@kFirma", (object)i.kFirma ?? DBNull.Value);
-                        myCommand1.Parameters.AddWithValue("@kRechnung", (object)i.kRechnung ?? DBNull.Value);
+                        myCommand.Parameters.AddWithValue("@kMandant", userClass.mandID);
+                        myCommand.Parameters.AddWithValue("@kFirma", (object)i.kFirma ?? DBNull.Value);
+                        myCommand.Parameters.AddWithValue("@kRechnung", (object)i.kRechnung ?? DBNull.Value);
                         // The open amount is stored with a comma as the decimal separator. It is
                         // turned into a dot so that the SQL cast to decimal(18,2) accepts it, for
                         // example "12,50" becomes "12.50".
-                        myCommand1.Parameters.AddWithValue("@fSumme", i.unexpandOffen.Replace(",", "."));
-                        myCommand1.Transaction = myTrans2;
-                        myCommand1.Connection = vopsql;
-                        myCommand1.CommandType = System.Data.CommandType.Text;
+                        myCommand.Parameters.AddWithValue("@fSumme", i.unexpandOffen.Replace(",", "."));
+                        myCommand.Transaction = myTrans;
+                        myCommand.Connection = vopsql;
+                        myCommand.CommandType = System.Data.CommandType.Text;
 
                         // If no row was inserted, the write-off record is missing, so the
                         // transaction is rolled back and no payment is booked for this invoice.
-                        if (myCommand1.ExecuteNonQuery() == 0)
+                        if (myCommand.ExecuteNonQuery() == 0)
                         {
-                            myTrans2.Rollback();
+                            myTrans.Rollback();
                             continue;
                         }
 
@@ -653,19 +651,19 @@ namespace TELVORIX
                             // row, so the two are saved together or not at all. Here double.Parse
                             // reads the raw amount with the current culture, not the dot-converted
                             // string used above.
-                            if (!Program.core.dbsettings.Zahlungbuchen(Convert.ToInt32(i.kbestellung), double.Parse(i.unexpandOffen), form.hinweis, vopsql, myTrans2, Convert.ToInt32(form.kZahlungsart), form.NameZahlart, DateTime.Now, form.cSKR, Convert.ToInt32(i.kRechnung)))
+                            if (!Program.core.dbsettings.Zahlungbuchen(Convert.ToInt32(i.kbestellung), double.Parse(i.unexpandOffen), form.hinweis, vopsql, myTrans, Convert.ToInt32(form.kZahlungsart), form.NameZahlart, DateTime.Now, form.cSKR, Convert.ToInt32(i.kRechnung)))
                             {
-                                myTrans2.Rollback();
+                                myTrans.Rollback();
                                 continue;
                             }
                         }
-                        myTrans2.Commit();
+                        myTrans.Commit();
                     }
                     catch (Exception ex)
                     {
                         // Any exception rolls the invoice's transaction back and is shown to the
                         // user, and the loop continues with the next selected invoice.
-                        myTrans2?.Rollback();
+                        myTrans?.Rollback();
                         _ = MessageBox.Show(ex.ToString());
                         continue;
                     }
