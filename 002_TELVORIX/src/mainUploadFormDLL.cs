@@ -46,10 +46,7 @@ namespace TELVORIX
             try
             {
                 ws.VOPservice belmefenSRV = new ws.VOPservice();
-                ws.handshakearray resultHand = new ws.handshakearray();
-
-                resultHand = belmefenSRV.handshake();
-                return resultHand.status;
+                return belmefenSRV.handshake().status;
             }
             catch
             {
@@ -376,28 +373,28 @@ namespace TELVORIX
 
                     if (valid.land)
                     {
-                        auftragError resultZe = Program.core.auftrag.MaAuftrag(inputData.kRechnung);
+                        auftragError result = Program.core.auftrag.MaAuftrag(inputData.kRechnung);
 
-                        if (!resultZe.isError)
+                        if (!result.isError)
                         {
                             insertListView(inputData.kRechnung);
                         }
                         else
                         {
-                            insertListViewFehler(inputData.kRechnung, resultZe.errMsg);
+                            insertListViewFehler(inputData.kRechnung, result.errMsg);
                         }
                     }
                     else if (valid.inkasso)
                     {
-                        auftragError resultZe = Program.core.auftrag.InAuftrag(inputData.kRechnung);
+                        auftragError result = Program.core.auftrag.InAuftrag(inputData.kRechnung);
 
-                        if (!resultZe.isError)
+                        if (!result.isError)
                         {
                             insertListView(inputData.kRechnung);
                         }
                         else
                         {
-                            insertListViewFehler(inputData.kRechnung, resultZe.errMsg);
+                            insertListViewFehler(inputData.kRechnung, result.errMsg);
                         }
                     }
                     else
@@ -425,15 +422,15 @@ namespace TELVORIX
                 {
                     if (checkLand(inputData.land))
                     {
-                        auftragError resultZe = Program.core.auftrag.InAuftrag(inputData.kRechnung);
+                        auftragError result = Program.core.auftrag.InAuftrag(inputData.kRechnung);
 
-                        if (!resultZe.isError)
+                        if (!result.isError)
                         {
                             insertListView(inputData.kRechnung);
                         }
                         else
                         {
-                            insertListViewFehler(inputData.kRechnung, resultZe.errMsg);
+                            insertListViewFehler(inputData.kRechnung, result.errMsg);
                         }
                     }
                     else
@@ -458,15 +455,15 @@ namespace TELVORIX
 
             if (!abbrechen)
             {
-                auftragError resultZe = Program.core.auftrag.RgAuftrag(inputData.kRechnung);
+                auftragError result = Program.core.auftrag.RgAuftrag(inputData.kRechnung);
 
-                if (!resultZe.isError)
+                if (!result.isError)
                 {
                     insertListView(inputData.kRechnung);
                 }
                 else
                 {
-                    insertListViewFehler(inputData.kRechnung, resultZe.errMsg);
+                    insertListViewFehler(inputData.kRechnung, result.errMsg);
                 }
             }
             else
@@ -482,15 +479,15 @@ namespace TELVORIX
             {
                 if (inputData.mahnstopp == "0")
                 {
-                    auftragError resultZe = Program.core.auftrag.ZeAuftrag(inputData.kRechnung, debitConnect.zeVersandArt, debitConnect.zeCCAdresse, debitConnect.zeRechnungVersenden, debitConnect.zeCCBenutzen, updateMahnstufe, debitConnect.zekFormularVorlage);
+                    auftragError result = Program.core.auftrag.ZeAuftrag(inputData.kRechnung, debitConnect.zeVersandArt, debitConnect.zeCCAdresse, debitConnect.zeRechnungVersenden, debitConnect.zeCCBenutzen, updateMahnstufe, debitConnect.zekFormularVorlage);
 
-                    if (!resultZe.isError)
+                    if (!result.isError)
                     {
                         insertListView(inputData.kRechnung);
                     }
                     else
                     {
-                        insertListViewFehler(inputData.kRechnung, resultZe.errMsg);
+                        insertListViewFehler(inputData.kRechnung, result.errMsg);
                     }
                 }
                 else
@@ -518,8 +515,8 @@ namespace TELVORIX
         }
 
         /// <summary>
-        /// _threadCounter is raised atomically because queued items run in parallel. Nothing in the
-        /// code shown reads it.
+        /// _threadCounter is raised atomically because queued items run in parallel. Nothing reads
+        /// it.
         /// </summary>
         private void startMultiThreading(string kRechnung, string kMandant, string kFirma, string mahnstopp, string land)
         {
