@@ -349,11 +349,11 @@ namespace TELVORIX
             conn.Open();
             System.Data.SqlClient.SqlDataReader reader = command.ExecuteReader();
 
-            var OrdiWert = reader.GetOrdinal("cArt");
+            var OrdiArt = reader.GetOrdinal("cArt");
             var OrdiGeb = reader.GetOrdinal("cGeburtstag");
             var OrdiAnrede = reader.GetOrdinal("cAnrede");
             var OrdiBestell = reader.GetOrdinal("cBestellNr");
-            var OrdiFirma = reader.GetOrdinal("fWert");
+            var OrdiWert = reader.GetOrdinal("fWert");
             var OrdiCreate = reader.GetOrdinal("dErstellt");
             var OrdiKFirma = reader.GetOrdinal("cFirma");
             var OrdiKVorname = reader.GetOrdinal("cVorname");
@@ -371,11 +371,11 @@ namespace TELVORIX
             var OrdiTel = reader.GetOrdinal("cTel");
             var OrdiKunde = reader.GetOrdinal("kKunde");
 
-            var Ordilstr = reader.GetOrdinal("vFlag");
-            var Ordildstr = reader.GetOrdinal("lStrasse");
-            var Ordildl = reader.GetOrdinal("lLand");
-            var Ordildplz = reader.GetOrdinal("lPLZ");
-            var Ordildort = reader.GetOrdinal("lOrt");
+            var OrdiVFlag = reader.GetOrdinal("vFlag");
+            var OrdiLStrasse = reader.GetOrdinal("lStrasse");
+            var OrdiLLand = reader.GetOrdinal("lLand");
+            var OrdiLPlz = reader.GetOrdinal("lPLZ");
+            var OrdiLOrt = reader.GetOrdinal("lOrt");
 
 
             string Resultat = "";
@@ -383,7 +383,7 @@ namespace TELVORIX
             string Bereich = "";
             string ID = "";
             int nBH = 0;
-            string connString = "";
+            string queryName = "";
             while (reader.Read())
             {
                 if (action == "Firma")
@@ -391,49 +391,49 @@ namespace TELVORIX
                     // cArt "2" marks a company check that is still waiting for a follow-up. Such
                     // rows are completed through businessScore by their stored cNachbehandlungID
                     // instead of starting a new lookup.
-                    if (reader[OrdiNachb].ToString() == "Ja" && reader[OrdiWert].ToString() == "2")
+                    if (reader[OrdiNachb].ToString() == "Ja" && reader[OrdiArt].ToString() == "2")
                     {
                         try
                         {
-                            gatewayAPI.VOPservice Boniervice = new gatewayAPI.VOPservice();
+                            gatewayAPI.VOPservice boniService = new gatewayAPI.VOPservice();
                             string b2cuser = MainForm.GwUser;
                             string b2cpasswd = MainForm.GwPasswd;
                             string schufaid = reader[OrdiID].ToString();
-                            gatewayAPI.csafeScore schufaResponse = Boniervice.businessScore(b2cuser, b2cpasswd, schufaid, debitConnect.csafe_boniValue.ToString(), "ja");
+                            gatewayAPI.csafeScore schufaResponse = boniService.businessScore(b2cuser, b2cpasswd, schufaid, debitConnect.csafe_boniValue.ToString(), "ja");
                             if (schufaResponse.Error == null)
                             {
                                 // A finished follow-up updates the existing log row through
                                 // insertListViewNachB rather than inserting a new one. This keeps
                                 // exactly one log row per order, mandant and firm.
-                                insertListViewNachB(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), schufaResponse.scorewert, schufaResponse.scorebereich, "Ergebnis Firmenauskunft", schufaResponse.bewertung, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 2, 0);
+                                insertListViewNachB(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), schufaResponse.scorewert, schufaResponse.scorebereich, "Ergebnis Firmenauskunft", schufaResponse.bewertung, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 2, 0);
                             }
                             else if (schufaResponse.Error == "wait")
                             {
 
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Recherche Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Recherche noch nicht erfolgt");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Recherche Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Recherche noch nicht erfolgt");
                             }
                             else if (schufaResponse.Error == "CsafeOffline")
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Schnittstelle nicht verfügbar", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Schnittstelle nicht verfügbar");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Schnittstelle nicht verfügbar", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Schnittstelle nicht verfügbar");
                             }
                             else
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
                             }
 
                         }
                         catch (Exception)
                         {
 
-                            insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
+                            insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
                         }
                     }
                     else
                     {
                         insertStatus("Aktueller Vorgang : Firmenauskunft : " + reader[OrdiKFirma]?.ToString() + " " + reader[OrdiKVorname]?.ToString() + " " + reader[OrdiKNachname]?.ToString() + "....");
 
-                        connString = "SCHUFA B2B";
-                        gatewayAPI.VOPservice Boniervice = new gatewayAPI.VOPservice();
+                        queryName = "SCHUFA B2B";
+                        gatewayAPI.VOPservice boniService = new gatewayAPI.VOPservice();
                         string kennziffer1;
                         if (reselling == true)
                         {
@@ -443,7 +443,7 @@ namespace TELVORIX
                         {
                             kennziffer1 = kennziffer.id;
                         }
-                        gatewayAPI.treffer[] multientity = Boniervice.getSCHUFAB2BTrefferliste(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, reader[OrdiKFirma].ToString(), "", reader[OrdiKStrasse].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString());
+                        gatewayAPI.treffer[] multientity = boniService.getSCHUFAB2BTrefferliste(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, reader[OrdiKFirma].ToString(), "", reader[OrdiKStrasse].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString());
 
                         // Only element 0 is inspected for an error, so an error must arrive as a
                         // single-element array. An empty array has no element 0 and goes to the
@@ -490,7 +490,7 @@ namespace TELVORIX
                             // loop below does nothing and no row is shown.
                             if (request == "stop")
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(),"Keine Recherche gewünscht");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(),"Keine Recherche gewünscht");
                             }
                             else
                             {
@@ -504,11 +504,11 @@ namespace TELVORIX
                                         if (request == item.id)
                                         {
                                             gatewayAPI.schufaArray userModels = new gatewayAPI.schufaArray();
-                                            userModels = Boniervice.getSCHUFAB2BVK(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, "2", request, item.name, item.strasse, item.plz, item.ort, "X3");
+                                            userModels = boniService.getSCHUFAB2BVK(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, "2", request, item.name, item.strasse, item.plz, item.ort, "X3");
                                             if (userModels.Error == null)
                                             {
                                                 
-                                                string Hide = "d";
+                                                string Bewertung = "d";
                                                 // nBH is kept across rows, so a later row that sets
                                                 // nothing of its own reuses this value in its log
                                                 // and view entries.
@@ -522,19 +522,19 @@ namespace TELVORIX
                                                 // "Unbekannter Fehler".
                                                 if (DebitConnectCore.userClass.csafe_boniValue > Convert.ToInt32(userModels.Scorewert))
                                                 {
-                                                    Hide = ":green";
+                                                    Bewertung = ":green";
                                                 }
                                                 else
                                                 {
-                                                    Hide = ":red";
+                                                    Bewertung = ":red";
                                                 }
 
-                                                insertListView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), userModels.Scorewert, userModels.Scorebereich, "Ergebnis Firmenauskunft", Hide, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 2, 0,Convert.ToInt32(reader[OrdiKunde].ToString()));
+                                                insertListView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), userModels.Scorewert, userModels.Scorebereich, "Ergebnis Firmenauskunft", Bewertung, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 2, 0,Convert.ToInt32(reader[OrdiKunde].ToString()));
 
                                             }
                                             else
                                             {
-                                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
+                                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), "", "", "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
 
                                             }
                                         }
@@ -545,7 +545,7 @@ namespace TELVORIX
                                 catch (Exception)
                                 {
 
-                                    insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
+                                    insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Fehler Firmenauskunft", ID, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), "Unbekannter Fehler");
                                 }
 
                             }
@@ -556,14 +556,14 @@ namespace TELVORIX
                 {
                     // cArt "1" marks a consumer check waiting for a follow-up. It is completed by
                     // its stored id through getSCHUFAnachb.
-                    if (reader[OrdiNachb].ToString() == "Ja" && reader[OrdiWert].ToString() == "1")
+                    if (reader[OrdiNachb].ToString() == "Ja" && reader[OrdiArt].ToString() == "1")
                     {
                         insertStatus("Aktueller Vorgang : Nachbehandlung SCHUFA " + reader[OrdiKVorname]?.ToString() + " " + reader[OrdiKNachname]?.ToString() + "....");
-                        gatewayAPI.VOPservice Boniervice = new gatewayAPI.VOPservice();
+                        gatewayAPI.VOPservice boniService = new gatewayAPI.VOPservice();
                         gatewayAPI.schufaArray userModels = new gatewayAPI.schufaArray();
                         try
                         {
-                            userModels = Boniervice.getSCHUFAnachb(MainForm.GwUser, MainForm.GwPasswd, reader[OrdiID].ToString());
+                            userModels = boniService.getSCHUFAnachb(MainForm.GwUser, MainForm.GwPasswd, reader[OrdiID].ToString());
                             if (userModels.Error == null)
                             {
                                 Resultat = "";
@@ -584,18 +584,18 @@ namespace TELVORIX
                                 Score = userModels.Scorewert;
                                 Bereich = userModels.Scorebereich;
 
-                                insertListViewNachB(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 1, 0);
+                                insertListViewNachB(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), "Nein", nBH.ToString(), 1, 0);
 
                             }
 
                             else if (userModels.Error == "wait")
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Nachbehandlung noch nicht erfolgt");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Nachbehandlung noch nicht erfolgt");
 
                             }
                             else
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Unbekannter Fehler");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Unbekannter Fehler");
 
                             }
                         }
@@ -607,16 +607,16 @@ namespace TELVORIX
                                 // there is no '!', splits[1] throws, and the inner catch falls
                                 // back to a generic message.
                                 string[] splits = ex.Message.Split('!');
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Zertifikatsfehler "+splits[1]);
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Zertifikatsfehler "+splits[1]);
                             }
                             catch (Exception)
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Unbekannter Fehler");
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), "Unbekannter Fehler");
                             }
                         }
-                        // connString is only used as a label and is passed into logging as the
+                        // queryName is only used as a label and is passed into logging as the
                         // unused query argument. It is reset after each consumer request.
-                        connString = "SCHUFA ";
+                        queryName = "SCHUFA ";
                         insertStatus("");
                     }
                     else
@@ -625,7 +625,7 @@ namespace TELVORIX
                         // person type "2".
                         string typeOfPerson = reader[OrdiAnrede].ToString() == "Herr" ? "1" : "2";
                         insertStatus("Aktueller Vorgang : Anfrage SCHUFA " + reader[OrdiKVorname]?.ToString() + " " + reader[OrdiKNachname]?.ToString() + "....");
-                        gatewayAPI.VOPservice Boniervice = new gatewayAPI.VOPservice();
+                        gatewayAPI.VOPservice boniService = new gatewayAPI.VOPservice();
                         gatewayAPI.schufaArray userModels = new gatewayAPI.schufaArray();
                         try
                         {
@@ -633,7 +633,7 @@ namespace TELVORIX
                             // The order value is sent with '.' in place of ',', so an amount
                             // formatted with a German decimal comma reaches the gateway as, for
                             // example, 12.50 instead of 12,50.
-                            userModels = Boniervice.getSCHUFAB2C(MainForm.GwUser, MainForm.GwPasswd, "0", "DebitConnect", reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), typeOfPerson, reader[OrdiGeb].ToString(), reader[OrdiKStrasse].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", "", "", reader[OrdiFirma].ToString().Replace(',', '.'), reader[Ordilstr].ToString(), reader[Ordildplz].ToString(), reader[Ordildstr].ToString(), reader[Ordildort].ToString(), reader[Ordildl].ToString(), reader[OrdiLand].ToString(), "", "", "");
+                            userModels = boniService.getSCHUFAB2C(MainForm.GwUser, MainForm.GwPasswd, "0", "DebitConnect", reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), typeOfPerson, reader[OrdiGeb].ToString(), reader[OrdiKStrasse].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", "", "", reader[OrdiWert].ToString().Replace(',', '.'), reader[OrdiVFlag].ToString(), reader[OrdiLPlz].ToString(), reader[OrdiLStrasse].ToString(), reader[OrdiLOrt].ToString(), reader[OrdiLLand].ToString(), reader[OrdiLand].ToString(), "", "", "");
                             if (userModels.Error == null)
                             {
                                 Resultat = "";
@@ -660,12 +660,12 @@ namespace TELVORIX
                                     nBH = Convert.ToInt32(userModels.nachbehandlungID);
                                 }
 
-                                insertListView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), 1, 0, Convert.ToInt32(reader[OrdiKunde].ToString()));
+                                insertListView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), 1, 0, Convert.ToInt32(reader[OrdiKunde].ToString()));
 
                             }
                             else
                             {
-                                insertErrorView(connString, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), userModels.Error);
+                                insertErrorView(queryName, kBestellung, reader[OrdiKVorname].ToString(), reader[OrdiKNachname].ToString(), reader[OrdiKPlz].ToString(), reader[OrdiKOrt].ToString(), "", reader[OrdiKStrasse].ToString(), Score, Bereich, "Ergebnis SCHUFA", Resultat, reader[OrdiBestell].ToString(), userModels.nachbehandlung, nBH.ToString(), userModels.Error);
 
                             }
                         }
@@ -674,7 +674,7 @@ namespace TELVORIX
                             try
                             {
                                 string[] splits = ex.Message.Split('!');
-                                insertErrorView(connString
+                                insertErrorView(queryName
                                     , kBestellung
                                     , reader[OrdiKVorname].ToString()
                                     , reader[OrdiKNachname].ToString()
@@ -696,7 +696,7 @@ namespace TELVORIX
                             }
 
                         }
-                        connString = "SCHUFA ";
+                        queryName = "SCHUFA ";
                         insertStatus("");
                     }
                 }
