@@ -31,8 +31,8 @@ namespace TELVORIX
         public static int MandId;       // Mandanten Id
         public static string KFirma;        // FirmenId
         /// <summary>
-        /// Static state shared by every form. It is set by the demo setup and presumably by the
-        /// login.
+        /// Static state shared by every form. It is set by the demo setup and by GetBelmefenIds
+        /// (the company's third intern ID).
         /// </summary>
         public static string BsId { get; set; }
 
@@ -372,8 +372,7 @@ namespace TELVORIX
         {
             SubAction = null;
 
-            // _lastAction is never assigned in the code shown. The comparison therefore depends on
-            // whoever updates it elsewhere.
+            // _lastAction is the Action that CheckAktion loaded last.
             if (_lastAction != Action)
             {
                 // Leaving the BoniList view, or leaving the Mahnung Bearbeitung/Erledigt pair,
@@ -710,8 +709,8 @@ namespace TELVORIX
                         // The connection is closed only on this path. If Open or the format step
                         // throws, the connection and the command stay open.
                         cons.Close();
-                        // CheckAktion runs after all rows are processed, presumably to refresh the
-                        // list so moved rows drop out of view.
+                        // CheckAktion runs after all rows are processed, to refresh the list so
+                        // moved rows drop out of view.
                         CheckAktion();
                     }
                 }
