@@ -26,8 +26,7 @@ namespace TELVORIX
         private void GetSchuldner()
         {
             VOPservice vp = new VOPservice();
-            schuldnerArray sa = new schuldnerArray();
-            sa = vp.getSchuldner(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
+            schuldnerArray sa = vp.getSchuldner(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
             _detailForm.vopAktenzeichen = sa.az;
             // Exceptions are not caught here. They reach DoWork, which logs them and sets
             // HasDetailError. The birth date is appended only when it is not null.
@@ -52,8 +51,7 @@ namespace TELVORIX
             try
             {
                 VOPservice vp = new VOPservice();
-                fktoArray fktoArr = new fktoArray();
-                fktoArr = vp.getFKTO(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
+                fktoArray fktoArr = vp.getFKTO(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
                 // The service sends amounts with '.' as the decimal point. It is swapped for ','
                 // because Convert.ToDecimal parses with the current culture, so the figures come
                 // out right only where ',' is the decimal separator. Example: "100.50" becomes
@@ -66,8 +64,8 @@ namespace TELVORIX
                     (Convert.ToDecimal(fktoArr.Hauptforderung.Replace(".", ",")) -
                      Convert.ToDecimal(fktoArr.ZEaufHaupt.Replace(".", ","))).ToString();
 
-                _detailForm.hszsoll.Text = fktoArr.Zinsen.Replace(".", ","); ;
-                _detailForm.hszhaben.Text = fktoArr.ZEaufZinsen.Replace(".", ","); ;
+                _detailForm.hszsoll.Text = fktoArr.Zinsen.Replace(".", ",");
+                _detailForm.hszhaben.Text = fktoArr.ZEaufZinsen.Replace(".", ",");
                 _detailForm.hszsaldo.Text =
                     (Convert.ToDecimal(fktoArr.Zinsen.Replace(".", ",")) -
                      Convert.ToDecimal(fktoArr.ZEaufZinsen.Replace(".", ","))).ToString();
@@ -109,10 +107,7 @@ namespace TELVORIX
             try
             {
                 VOPservice vp = new VOPservice();
-                leaZeile[] lea = new leaZeile[6000];
-                // The preallocated array is replaced by whatever the service returns, so its size
-                // sets no limit.
-                lea = vp.getLea(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
+                leaZeile[] lea = vp.getLea(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
 
                 // Each entry with a login adds a date/login/activity row, a time/comment row, the
                 // Erg rows and a blank separator. Entries with an empty login are skipped.
@@ -312,8 +307,7 @@ namespace TELVORIX
             try
             {
                 VOPservice vp = new VOPservice();
-                vbArray vba = new vbArray();
-                vba = vp.getVBDaten(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
+                vbArray vba = vp.getVBDaten(InternId1 + ":" + InternId2, AuthCode, BsId, wegen);
                 // The service signals failure with Error == "Error"; then ev and titelinfo are
                 // left untouched. Any exception is swallowed here and does not set HasDetailError.
                 if (vba.Error != "Error")

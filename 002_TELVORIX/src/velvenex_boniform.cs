@@ -503,8 +503,7 @@ namespace TELVORIX
                                     {
                                         if (request == item.id)
                                         {
-                                            gatewayAPI.schufaArray userModels = new gatewayAPI.schufaArray();
-                                            userModels = boniService.getSCHUFAB2BVK(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, "2", request, item.name, item.strasse, item.plz, item.ort, "X3");
+                                            gatewayAPI.schufaArray userModels = boniService.getSCHUFAB2BVK(MainForm.GwUser, MainForm.GwPasswd, kennziffer1, "2", request, item.name, item.strasse, item.plz, item.ort, "X3");
                                             if (userModels.Error == null)
                                             {
                                                 
