@@ -9,9 +9,9 @@ namespace TELVORIX
 		{
 			try
 			{
-				dynamic PluginID = ((System.Windows.Forms.ToolStripMenuItem)sender).Tag;
+				dynamic plugin = ((System.Windows.Forms.ToolStripMenuItem)sender).Tag;
 
-				if (PluginID.PluginID == "PRIVERELS")
+				if (plugin.PluginID == "PRIVERELS")
 				{
 					ShowAlf();
 					return;
@@ -19,7 +19,7 @@ namespace TELVORIX
 
 				// The tag's PluginID is used as the key into CustomPlugins; the session values are
 				// read from DebitConnectCore.userClass, unlike the context handler.
-				CustomPlugins[PluginID.PluginID].instance.runPlugin(DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.userID, KFirma, DebitConnectCore.userClass.mandID.ToString());
+				CustomPlugins[plugin.PluginID].instance.runPlugin(DebitConnectCore.userClass.mandDB, DebitConnectCore.userClass.userID, KFirma, DebitConnectCore.userClass.mandID.ToString());
 			}
 			catch (Exception ex) { System.Windows.Forms.MessageBox.Show(ex.Message); }
 		}
@@ -47,11 +47,11 @@ namespace TELVORIX
 			try
 			{
 				List<int> kRechnung = new List<int>();
-				dynamic PluginID = ((System.Windows.Forms.ToolStripMenuItem)sender).Tag;
+				dynamic tag = ((System.Windows.Forms.ToolStripMenuItem)sender).Tag;
 
 				// The tag is indexed: element 1 holds the extension info, element 0 the menu entry
 				// passed to the extension.
-				var Plugin = (pluginInfodata)PluginID[1];
+				var plugin = (pluginInfodata)tag[1];
 
 				foreach (ComponentOwl.BetterListView.BetterListViewItem itm in mainView.SelectedItems)
 				{
@@ -59,10 +59,10 @@ namespace TELVORIX
 					kRechnung.Add(Convert.ToInt32(data.kRechnung));
 				}
 
-				CustomPlugins[Plugin.PluginID].instance.runPluginContextMenu(Program.core.config.user.mandDB, Program.core.config.user.userID, Program.core.config.user.kFirma, Program.core.config.user.mandID.ToString(), PluginID[0], kRechnung);
+				CustomPlugins[plugin.PluginID].instance.runPluginContextMenu(Program.core.config.user.mandDB, Program.core.config.user.userID, Program.core.config.user.kFirma, Program.core.config.user.mandID.ToString(), tag[0], kRechnung);
 
 				//refresh
-				if (PluginID[0].refreshListView)
+				if (tag[0].refreshListView)
 				{
 					CheckAktion();
 				}
