@@ -152,12 +152,9 @@ namespace TELVORIX
 
                 if (GwLogin)
                 {
-                    VOPservice bj = new VOPservice();
-                    projectZeile[] erg = new projectZeile[6000];
-                    // The preallocated array is replaced by the service result; only its first
-                    // entry's Error is checked.
-                    erg = bj.getProject(GwUser, GwPasswd, "0");
-                    DataTable dt = new DataTable();
+                    VOPservice gateway = new VOPservice();
+                    // Only the first entry's Error is checked.
+                    projectZeile[] erg = gateway.getProject(GwUser, GwPasswd, "0");
                     // Private credit checks need defined projects on the gateway; the specific
                     // error text sends the user to the gateway site.
                     if (erg[0].Error == null)
