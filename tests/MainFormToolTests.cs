@@ -128,7 +128,7 @@ namespace DebitConnect.Tests
             Assert.NotEqual(System.Drawing.Color.Red, _host.Get<Button>("btnWVL").ForeColor);
             var liste = new List<string>();
 
-            Antworte("button2_Click_6", f => f is TELVORIX._Forms.Wiedervorlage w && NeueWiedervorlage(w, liste));
+            Antworte("btnWVL_Click", f => f is TELVORIX._Forms.Wiedervorlage w && NeueWiedervorlage(w, liste));
 
             Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy") + " Rückruf", liste);
             Assert.Equal(System.Drawing.Color.Red, _host.Get<Button>("btnWVL").ForeColor);
@@ -305,7 +305,7 @@ namespace DebitConnect.Tests
         {
             var summe = new List<string>();
 
-            Antworte("button3_Click_2", f => f is TELVORIX._Forms.opStichtag && Klick(f, "btnAnzeigen") && Nachher(f, () => Lies(f, summe, "lblSumme"))
+            Antworte("btnOpStichtag_Click", f => f is TELVORIX._Forms.opStichtag && Klick(f, "btnAnzeigen") && Nachher(f, () => Lies(f, summe, "lblSumme"))
                 && Klick(f, "btnSchliessen"));
 
             Assert.StartsWith("13 offene Posten am " + DateTime.Today.ToString("dd.MM.yyyy"), summe.Single());
@@ -400,7 +400,7 @@ namespace DebitConnect.Tests
             _host.Open(MainForm.Actions.ZahlungsErinnerungVor);
             try
             {
-                Antworte("button3_Click", f => f is erwSuche && Setze(f, "tbNachname", "Beispiel") && Klick(f, "btnSuchen"));
+                Antworte("eSuchebtn_Click", f => f is erwSuche && Setze(f, "tbNachname", "Beispiel") && Klick(f, "btnSuchen"));
 
                 Assert.Equal(new[] { "Beispiel" }, _host.Column("Name").Distinct());
             }

@@ -185,7 +185,7 @@ namespace DebitConnect.Tests
                 host.Call("zuruecksetzen_Click", null, EventArgs.Empty);
                 using (new Dialoge(f => f is erwSuche && SetzeUndSuche(f)))
                 {
-                    host.Call("button3_Click", null, EventArgs.Empty);
+                    host.Call("eSuchebtn_Click", null, EventArgs.Empty);
                 }
                 Assert.Equal(new[] { "R-1002" }, host.Column("RechnungsNr"));
                 host.Call("zuruecksetzen_Click", null, EventArgs.Empty);

@@ -212,7 +212,7 @@ namespace TELVORIX
             n.ShowDialog();
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void eSuchebtn_Click(object sender, EventArgs e)
         {
             var form = new erwSuche();
             form.ShowDialog();
@@ -485,7 +485,7 @@ namespace TELVORIX
             }
         }
 
-        private void button2_Click_6(object sender, EventArgs e)
+        private void btnWVL_Click(object sender, EventArgs e)
         {
             var wvl = new _Forms.Wiedervorlage(null, false);
             wvl.ShowDialog();
@@ -674,12 +674,12 @@ namespace TELVORIX
             CheckAktion();
         }
 
-        private void Button2_Click_7(object sender, EventArgs e)
+        private void btnFernwartung_Click(object sender, EventArgs e)
         {
             _ = Process.Start("https://get.teamviewer.com/support-desk");
         }
 
-        private void button3_Click_2(object sender, EventArgs e)
+        private void btnOpStichtag_Click(object sender, EventArgs e)
         {
             var x = new _Forms.opStichtag();
             x.ShowDialog();

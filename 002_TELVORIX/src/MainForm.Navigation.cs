@@ -748,7 +748,7 @@ namespace TELVORIX
             SqlSuche();
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void CompanySelectionDropDown_SelectedIndexChanged(object sender, EventArgs e)
         {
             _fixNoticeShowed = false;
             mainView.Items.Clear();

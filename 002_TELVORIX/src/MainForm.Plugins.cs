@@ -273,7 +273,7 @@ namespace TELVORIX
             sf.ShowDialog();
         }
 
-        private void registrierungToolStripMenuItem_Click_1(object sender, EventArgs e)
+        private void registrierung_Click(object sender, EventArgs e)
         {
             regForm ro = new regForm(userClass.mandDB, userClass.userID, userClass.mandID);
             ro.ShowDialog();
